@@ -1,0 +1,52 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Sends the platform back and forth once along X and/or Y by offset, taking speed seconds each
+/// way.
+/// </summary>
+public class PlatformRandomMovement : MonoBehaviour
+{
+	public bool movingX;
+	public bool movingY;
+	public float offset;
+	public float speed;
+	public float startDelay;
+
+	private Vector3 targetPos;
+	private Rigidbody2D rb;
+
+	void OnEnable()
+	{
+		if (movingX) {
+			targetPos = transform.position + new Vector3 (offset, 0, 0);
+			StartCoroutine (MoveX ());
+		}
+		// When both axes are set, this overwrites targetPos before either coroutine reads it, so
+		// both tweens head for the Y target.
+		if (movingY) {
+			targetPos = transform.position + new Vector3 (0, offset, 0);
+			StartCoroutine (MoveY ());
+		}
+	}
+
+	IEnumerator MoveX()
+	{
+		if (startDelay == 0f) {
+			yield return new WaitForSeconds (0);
+		} else {
+			yield return new WaitForSeconds (startDelay);
+		}
+		// Ping-pong looping runs forever without further calls from this script.
+		iTween.MoveTo (gameObject, iTween.Hash ("position", targetPos, "time", speed, "easetype", iTween.EaseType.easeInOutQuad, "looptype", iTween.LoopType.pingPong));
+	}
+	IEnumerator MoveY()
+	{
+		if (startDelay == 0f) {
+			yield return new WaitForSeconds (0);
+		} else {
+			yield return new WaitForSeconds (startDelay);
+		}
+		iTween.MoveTo (gameObject, iTween.Hash ("position", targetPos, "time", speed, "easetype", iTween.EaseType.easeInOutQuad, "looptype", iTween.LoopType.pingPong));
+	}
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+
+/// <summary>
+/// Switches the lever on the same object back off after finishFinishTime seconds of being on.
+/// </summary>
+public class SwitchOnTimer : MonoBehaviour
+{
+
+    SwitchActivator swa;
+    public float finishTime;
+    float timer;
+    public AudioSource timerAudio;
+
+    // Use this for initialization
+    void Start()
+    {
+        swa = GetComponent<SwitchActivator>();
+    }
+
+    void FixedUpdate()
+    {
+        if (swa.activated)
+        {
+            // The timer only runs while on, but it is not cleared when the player turns the lever
+            // off early, so the remaining time carries over.
+            timer += Time.deltaTime;
+
+            if (timerAudio.isPlaying == false)
+            {
+                timerAudio.Play();
+            }
+        }
+        if (timer >= finishTime)
+        {
+            // Writing activated here lets SwitchActivator play its off sound and raise
+            // SwitchDisabled on its next Update.
+            swa.activated = false;
+            timer = 0;
+            if (timerAudio.isPlaying)
+            {
+                timerAudio.Stop();
+            }
+        }
+    }
+}
