@@ -1,0 +1,321 @@
+// The start: the host's part. It gives the engine stand-in the build list, builds the logo, quote, main menu and
+// loading scenes as their scene files would (scene files are not written), and runs the frame loop on commands read
+// from standard input: a key name presses that key for one frame, "click LABEL" clicks the menu entry showing that
+// label, "wait SECONDS" runs frames. It prints each scene load and the menu's labels.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Scenes
+{
+    public static readonly string[] BuildList =
+    {
+        "Logo", "Quotes", "MainMenu", "ACT I - Interphase", "ACT I - Level I", "ACT I - Otherworld", "ACT II - Level I",
+        "ACT II - Otherworld", "ACT III - Level I", "ACT III - Otherworld", "ACT III - Level II", "ACT III - Hotel", "LoadingScene"
+    };
+
+    // Gives the build list; the levels are named only, their scenes are not built here.
+    public static void Register()
+    {
+        foreach (string name in BuildList)
+        {
+            Action build = () => { };
+            if (name == "Logo") build = Logo;
+            if (name == "Quotes") build = Quotes;
+            if (name == "MainMenu") build = MainMenu;
+            if (name == "LoadingScene") build = LoadingScene;
+            Engine.AddScene(name, build);
+        }
+    }
+
+    static void Logo()
+    {
+        Camera();
+        new GameObject("FriskyFatalLogo").AddComponent<SpriteRenderer>().gameObject.AddComponent<FriskyFatalLogo>();
+        new GameObject("Loader").AddComponent<ScriptInsteadOfLogo>();
+    }
+
+    static void Quotes()
+    {
+        Camera();
+        QuotesManager quotes = new GameObject("Quotes").AddComponent<QuotesManager>();
+        quotes.quote = Ui("Quote", quotes.transform, 960, 600, 1200, 200).AddComponent<Text>();
+        quotes.author = Ui("Author", quotes.transform, 960, 400, 600, 60).AddComponent<Text>();
+        quotes.gameObject.AddComponent<ScriptInsteadOfLogo>();
+    }
+
+    static void LoadingScene()
+    {
+        Camera();
+        LevelLoader loader = new GameObject("LevelLoader").AddComponent<LevelLoader>();
+        loader.fadeToBlack = Ui("FadeToBlack", null, 960, 540, 1920, 1080).AddComponent<Image>();
+        loader.fadeToBlack.color = new Color(0, 0, 0, 0);
+    }
+
+    static void MainMenu()
+    {
+        Camera();
+        GameObject settings = new GameObject("Settings");
+        settings.AddComponent<Custom_SaveLoad>();
+        settings.AddComponent<MouseSettings>().mouseEnabled = true;
+        settings.AddComponent<SET_NO_BREAKS>();
+
+        GameObject controls = Ui("MenuControls", null, 960, 540, 0, 0);
+        MainMenuControls menu = controls.AddComponent<MainMenuControls>();
+        ButtonControls continueGame = Button("Continue", controls.transform, 700, "txtContinue");
+        ButtonControls newGame = Button("New Game", controls.transform, 600, "txtNewGame");
+        ButtonControls loadCheckpoint = Button("Load Checkpoint", controls.transform, 500, "txtLoadCheckpoint");
+        ButtonControls exit = Button("Exit", controls.transform, 300, "txtExit");
+        ButtonControls[] buttons = { continueGame, newGame, loadCheckpoint, exit };
+        menu.elements = buttons.Select(b => b.gameObject).ToArray();
+        continueGame.continueGame = true;
+        continueGame.continueText = continueGame.GetComponentInChildren<Text>();
+        newGame.newGame = true;
+        loadCheckpoint.loadCheckpoint = true;
+        exit.exit = true;
+
+        GameObject optionsButton = Ui("Options", null, 960, 400, 80, 80);
+        optionsButton.AddComponent<Image>();
+        optionsButton.AddComponent<ConstantlyRotate>().left = true;
+        Label(optionsButton.transform, "txtOptions");
+        OptionsMenuActivate activate = optionsButton.AddComponent<OptionsMenuActivate>();
+        activate.overColor = new Color32(107, 125, 214, 255);
+        activate.mainMenuControls = controls;
+        activate.mainMenu = controls;
+        activate.optionsMenu = OptionsMenu(controls);
+        menu.oma = activate;
+        menu.optionsMenu = activate.optionsMenu;
+        foreach (ButtonControls b in buttons) b.oma = activate;
+
+        newGame.confirmNewGameObj = ConfirmNewGame(buttons, menu);
+        loadCheckpoint.loadCheckpointObjects = new GameObject("LoadCheckpointObjects");
+        loadCheckpoint.loadCheckpointObjects.SetActive(false);
+    }
+
+    static GameObject ConfirmNewGame(ButtonControls[] buttons, MainMenuControls menu)
+    {
+        GameObject confirm = Ui("ConfirmNewGame", null, 960, 540, 800, 400);
+        Label(confirm.transform, "txtAreYouSureYouWantToStartNewGame");
+        Label(Ui("Warning", confirm.transform, 960, 480, 600, 40).transform, "txtYourProgressWillBeLost");
+        DumbFreakingFade fade = confirm.AddComponent<DumbFreakingFade>();
+        fade.bc = buttons;
+        fade.mmc = menu;
+        fade.yes = Ui("Yes", confirm.transform, 860, 400, 120, 50).AddComponent<Image>();
+        fade.no = Ui("No", confirm.transform, 1060, 400, 120, 50).AddComponent<Image>();
+        Label(fade.yes.transform, "txtYes");
+        Label(fade.no.transform, "txtNo");
+        Options_discardApply yes = fade.yes.gameObject.AddComponent<Options_discardApply>();
+        Options_discardApply no = fade.no.gameObject.AddComponent<Options_discardApply>();
+        yes.newGame = no.newGame = true;
+        yes.other = fade.no;
+        no.other = fade.yes;
+        confirm.SetActive(false);
+        return confirm;
+    }
+
+    static GameObject OptionsMenu(GameObject menuElements)
+    {
+        GameObject options = Ui("OptionsMenu", null, 960, 540, 1200, 800);
+        OptionsMainController main = options.AddComponent<OptionsMainController>();
+        main.menuElements = menuElements;
+        List<GameObject> rows = new List<GameObject>();
+        OptionsMenuOneControl Row(string name, float y, string label)
+        {
+            GameObject row = Ui(name, options.transform, 960, y, 800, 60);
+            row.AddComponent<Image>();
+            Label(row.transform, label);
+            OptionsMenuOneControl control = row.AddComponent<OptionsMenuOneControl>();
+            control.index = rows.Count;
+            rows.Add(row);
+            return control;
+        }
+        GameObject Value(OptionsMenuOneControl row, string property)
+        {
+            GameObject value = Ui(property, row.transform, 1200, row.transform.position.y, 200, 60);
+            value.AddComponent<Text>();
+            Arrow(value.transform, 1080, property, true);
+            Arrow(value.transform, 1320, property, false);
+            return value;
+        }
+        OptionsMenuOneControl resolution = Row("ResolutionRow", 800, "txtResolution");
+        Value(resolution, "resolution").AddComponent<Options_resolution>().omoc = resolution;
+        OptionsMenuOneControl fullscreen = Row("FullscreenRow", 700, "txtFullscreen");
+        Value(fullscreen, "fullscreen").AddComponent<Options_Fullscreen>().omoc = fullscreen;
+        OptionsMenuOneControl display = Row("DisplayRow", 600, "txtDisplay");
+        Value(display, "display").AddComponent<Options_display>().omoc = display;
+        OptionsMenuOneControl audio = Row("AudioRow", 500, "txtAudioVolume");
+        Value(audio, "audio").AddComponent<Options_audio>().omoc = audio;
+        OptionsMenuOneControl language = Row("LanguageRow", 400, "txtLanguage");
+        Options_language languages = Value(language, "language").AddComponent<Options_language>();
+        languages.omoc = language;
+        languages.languages = new[] { "English", "Simplified Chinese", "French", "German", "Russian", "Spanish" };
+        Row("Accept", 250, "txtAccept").accept = true;
+        Row("Back", 170, "txtBack").cancel = true;
+        main.elements = rows.ToArray();
+        options.SetActive(false);
+        return options;
+    }
+
+    static void Arrow(Transform value, float x, string property, bool left)
+    {
+        GameObject arrow = Ui(left ? "Left" : "Right", value, x, value.position.y, 40, 40);
+        arrow.AddComponent<Image>();
+        OptionsMenu_arrows arrows = arrow.AddComponent<OptionsMenu_arrows>();
+        arrows.left = left;
+        arrows.color = new Color32(107, 125, 214, 255);
+        typeof(OptionsMenu_arrows).GetField(property).SetValue(arrows, true);
+    }
+
+    static ButtonControls Button(string name, Transform parent, float y, string label)
+    {
+        GameObject button = Ui(name, parent, 960, y, 300, 60);
+        button.AddComponent<Image>();
+        Label(button.transform, label);
+        return button.AddComponent<ButtonControls>();
+    }
+
+    // A label whose text follows the saved language, as the menu's Text objects carry.
+    public static Text Label(Transform parent, string flag)
+    {
+        GameObject label = Ui("Label", parent, parent.position.x, parent.position.y, 0, 0);
+        Text text = label.AddComponent<Text>();
+        MainMenuUILanguageChanger changer = label.AddComponent<MainMenuUILanguageChanger>();
+        typeof(MainMenuUILanguageChanger).GetField(flag).SetValue(changer, true);
+        return text;
+    }
+
+    // A UI object at a screen position (pixels), as on an overlay canvas.
+    public static GameObject Ui(string name, Transform parent, float x, float y, float width, float height)
+    {
+        GameObject go = new GameObject(name);
+        RectTransform rect = go.AddComponent<RectTransform>();
+        rect.sizeDelta = new Vector2(width, height);
+        if (parent != null) rect.SetParent(parent);
+        rect.position = new Vector3(x, y, 0);
+        return go;
+    }
+
+    public static GameObject Camera()
+    {
+        GameObject camera = new GameObject("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        return camera;
+    }
+}
+
+// The event system's and the player's part: the pointer, clicks and keys.
+public static class Host
+{
+    static readonly HashSet<MonoBehaviour> entered = new HashSet<MonoBehaviour>();
+
+    // Moves the pointer, sending pointer enter and exit to the UI objects under it, as the event system does.
+    public static void PointAt(Vector3 position)
+    {
+        Input.mousePosition = position;
+        foreach (MonoBehaviour b in Engine.AllObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).ToArray())
+        {
+            if (!(b is IPointerEnterHandler) || !(b.transform is RectTransform rect)) continue;
+            bool inside = Contains(rect, position);
+            if (inside && entered.Add(b)) ((IPointerEnterHandler)b).OnPointerEnter(new PointerEventData());
+            if (!inside && entered.Remove(b) && b is IPointerExitHandler exit) exit.OnPointerExit(new PointerEventData());
+        }
+        entered.RemoveWhere(b => b == null);
+    }
+
+    static bool Contains(RectTransform rect, Vector3 p)
+    {
+        Vector3[] c = new Vector3[4];
+        rect.GetWorldCorners(c);
+        return p.x >= c[0].x && p.x < c[2].x && p.y >= c[0].y && p.y < c[2].y;
+    }
+
+    // The active menu entry showing this label (or named so).
+    public static GameObject Find(string label)
+    {
+        foreach (GameObject go in Engine.AllObjects.Where(g => g.activeInHierarchy && g.transform is RectTransform))
+        {
+            Text text = go.GetComponent<Text>();
+            if (go.name == label && go.GetComponent<Image>() != null) return go;
+            if (text != null && string.Equals(text.text, label, StringComparison.OrdinalIgnoreCase) && go.transform.parent != null)
+                return go.transform.parent.gameObject;
+        }
+        return null;
+    }
+
+    // Points at the entry for a frame, then clicks it.
+    public static bool Click(string label)
+    {
+        GameObject target = Find(label);
+        if (target == null) return false;
+        PointAt(target.transform.position);
+        Engine.Step();
+        Input.SetMouseButton(0, true);
+        Engine.Step();
+        Input.SetMouseButton(0, false);
+        return true;
+    }
+
+    public static IEnumerable<string> Labels()
+    {
+        return Engine.AllObjects.Where(g => g.activeInHierarchy && g.GetComponent<MainMenuUILanguageChanger>() != null)
+            .Select(g => g.GetComponent<Text>().text).Where(t => t != "");
+    }
+}
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        Engine.Reset();
+        Scenes.Register();
+        int scene = -1;
+        string labels = "";
+        Engine.LoadScene(0);
+        Action report = () =>
+        {
+            if (Engine.activeScene != scene)
+            {
+                scene = Engine.activeScene;
+                Console.WriteLine("scene " + scene + ": " + SceneManager.GetActiveScene().name);
+                labels = "";
+            }
+            string now = string.Join(" | ", Host.Labels());
+            if (now != labels && now != "") Console.WriteLine("labels: " + now);
+            labels = now;
+        };
+        report();
+        string line;
+        while (!Application.quitRequested && (line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line == "") continue;
+            if (line.StartsWith("wait "))
+            {
+                float seconds = float.Parse(line.Substring(5), System.Globalization.CultureInfo.InvariantCulture);
+                for (int i = 0; i < Math.Round(seconds / Engine.frameTime); i++)
+                {
+                    Engine.Step();
+                    report();
+                }
+            }
+            else if (line.StartsWith("click "))
+            {
+                if (!Host.Click(line.Substring(6))) Console.WriteLine("no entry labelled " + line.Substring(6));
+            }
+            else if (Enum.TryParse(line, true, out KeyCode key))
+            {
+                Input.PressKey(key);
+                Engine.Step();
+            }
+            else Console.WriteLine("unknown command: " + line);
+            report();
+        }
+        if (Application.quitRequested) Console.WriteLine("quit");
+        foreach (string entry in Engine.log) Console.Error.WriteLine(entry);
+    }
+}

@@ -1,0 +1,76 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+ 
+[AddComponentMenu("Scripts/Global/Other/AutoFade")]
+public class AutoFade : MonoBehaviour
+{
+    public static bool shouldFadeIn;
+    public static bool shouldFadeOut;
+    /// <summary>
+    /// cube is the screen-wide tint; the first LoadLevel makes it at the origin and keeps it across loads.
+    /// </summary>
+    public static GameObject cube;
+    float fadeInTime;
+    float fadeOutTime;
+    int sceneIndex;
+    string sceneName;
+    float alpha;
+    
+    void Update()
+    {
+        if (shouldFadeOut)
+        {
+            alpha = Mathf.Clamp(alpha + Time.deltaTime / fadeOutTime, 0f, 1f);
+            if (alpha >= 1f)
+            {
+                shouldFadeOut = false;
+                shouldFadeIn = true;
+                if (sceneName != null)
+                    SceneManager.LoadScene(sceneName);
+                else
+                    SceneManager.LoadScene(sceneIndex);
+            }
+        }
+        else if (shouldFadeIn)
+        {
+            alpha = Mathf.Clamp(alpha - Time.deltaTime / fadeInTime, 0f, 1f);
+            if (alpha <= 0f)
+                shouldFadeIn = false;
+        }
+        Color color = cube.GetComponent<SpriteRenderer>().color;
+        cube.GetComponent<SpriteRenderer>().color = new Color(color.r, color.g, color.b, alpha);
+    }
+
+    public static void LoadLevel(int scene, float fadeOutTime, float fadeInTime, Color color)
+    {
+        Fade(scene, null, fadeOutTime, fadeInTime, color);
+    }    
+
+    public static void LoadLevel(string scene, float fadeOutTime, float fadeInTime, Color color)
+    {
+        Fade(0, scene, fadeOutTime, fadeInTime, color);
+    }
+
+    // Fades to the colour over fadeOutTime, loads the scene, fades back over fadeInTime; a call while a fade runs is ignored.
+    static void Fade(int sceneIndex, string sceneName, float fadeOutTime, float fadeInTime, Color color)
+    {
+        if (cube != null && (shouldFadeOut || shouldFadeIn))
+            return;
+        if (cube == null)
+        {
+            cube = new GameObject("AutoFade");
+            cube.AddComponent<SpriteRenderer>();
+            cube.AddComponent<AutoFade>();
+            DontDestroyOnLoad(cube);
+        }
+        AutoFade fade = cube.GetComponent<AutoFade>();
+        fade.fadeInTime = fadeInTime;
+        fade.fadeOutTime = fadeOutTime;
+        fade.sceneIndex = sceneIndex;
+        fade.sceneName = sceneName;
+        // The tint is written to the object held in cube.
+        cube.GetComponent<SpriteRenderer>().color = new Color(color.r, color.g, color.b, fade.alpha);
+        shouldFadeIn = false;
+        shouldFadeOut = true;
+    }
+}
