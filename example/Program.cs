@@ -92,7 +92,7 @@ public static class Scenes
         foreach (ButtonControls b in buttons) b.oma = activate;
 
         newGame.confirmNewGameObj = ConfirmNewGame(buttons, menu);
-        loadCheckpoint.loadCheckpointObjects = new GameObject("LoadCheckpointObjects");
+        loadCheckpoint.loadCheckpointObjects = CheckpointPicker(controls);
         loadCheckpoint.loadCheckpointObjects.SetActive(false);
     }
 
@@ -205,6 +205,96 @@ public static class Scenes
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
         return camera;
+    }
+
+    // The checkpoint picker that Load Checkpoint opens (hiding mainMenu): the act buttons, each act's row of pictures
+    // named as the levels' Checkpoint objects, with markers where each one places the player, and the yes/no dialog.
+    // Entries past an act's start carry the state flags of the story so far. The pictures slide by world position
+    // (iTween.MoveTo) to an anchored x at y 0, so the rows sit at the origin, where the two agree.
+    static GameObject CheckpointPicker(GameObject mainMenu)
+    {
+        GameObject picker = new GameObject("LoadCheckpointObjects");
+        CheckpointController cc = picker.AddComponent<CheckpointController>();
+        cc.background = Ui("Background", picker.transform, 960, 540, 1920, 1080);
+        cc.background.AddComponent<Image>();
+        cc.background.SetActive(false);
+
+        string[][] names =
+        {
+            new[] { "actI_cp0", "actI_cp1", "actI_cp2", "actI_cp3", "actI_otherworld" },
+            new[] { "actII_cp1", "actII_cp2", "actII_cp3", "actII_otherworld" },
+            new[] { "actIII_cp1", "actIII_cp2", "actIII_cp22", "actIII_cp23", "actIII_otherworld" },
+        };
+        GameObject[] rows = new GameObject[3], markers = new GameObject[3];
+        Sprite locked = new Sprite { name = "Locked" };
+        for (int act = 0; act < 3; act++)
+        {
+            rows[act] = Ui("ACT_" + (act + 1), picker.transform, 0, 0, 1920, 400);
+            markers[act] = new GameObject("ACT_" + (act + 1) + " Positions");
+            markers[act].transform.SetParent(picker.transform);
+            for (int i = 0; i < names[act].Length; i++)
+            {
+                GameObject picture = Ui(names[act][i], rows[act].transform, 450 * i, 0, 400, 225);
+                picture.AddComponent<Image>().sprite = new Sprite { name = names[act][i] };
+                CheckpointPositionHolder entry = picture.AddComponent<CheckpointPositionHolder>();
+                entry.lockedImage = locked;
+                entry.disableAnimacijuIskakanja = act > 0 || i > 0;
+                entry.disableIntroCveceAnimaciju = entry.disableOtherworldIntro_actI = entry.zavrsioOtherworld = entry.disableIntroAnimacijuACT2 = act > 0;
+                entry.movingWallPomeren = entry.disableOtherworldIntro_actII = entry.zavrsioOtherworld2 = act > 1;
+                GameObject marker = new GameObject(names[act][i]);
+                marker.transform.SetParent(markers[act].transform);
+                marker.transform.position = new Vector3(20 * i, 2, 0);
+            }
+            rows[act].SetActive(false);
+        }
+        // After the rows, so that on unloading the pictures leave the question while it still exists.
+        GameObject dialog = Ui("AreYouSure", picker.transform, 960, 540, 800, 400);
+        Label(dialog.transform, "txtAreYouSureCheckpoint");
+        cc.areYouSure = dialog.AddComponent<LoadCheckpoint_areyousure>();
+        cc.areYouSure.yes = Ui("Yes", dialog.transform, 860, 400, 120, 50).AddComponent<Image>();
+        cc.areYouSure.no = Ui("No", dialog.transform, 1060, 400, 120, 50).AddComponent<Image>();
+        Label(cc.areYouSure.yes.transform, "txtYes");
+        Label(cc.areYouSure.no.transform, "txtNo");
+        cc.areYouSure.yes.gameObject.AddComponent<Options_discardApply>().other = cc.areYouSure.no;
+        cc.areYouSure.no.gameObject.AddComponent<Options_discardApply>().other = cc.areYouSure.yes;
+        dialog.SetActive(false);
+
+        foreach (CheckpointPositionHolder entry in picker.GetComponentsInChildren<CheckpointPositionHolder>(true))
+        {
+            entry.areYouSure = dialog;
+            entry.act1cps = rows[0];
+            entry.act2cps = rows[1];
+        }
+        cc.act1 = rows[0];
+        cc.act2 = rows[1];
+        cc.act3 = rows[2];
+        cc.act1checkpoints = markers[0];
+        cc.act2checkpoints = markers[1];
+        cc.act3checkpoints = markers[2];
+
+        GameObject back = Ui("Back", picker.transform, 200, 1000, 200, 60);
+        back.AddComponent<Image>();
+        back.AddComponent<Button_Action>();
+        Label(back.transform, "txtBack");
+        GameObject select = Ui("SelectACT", picker.transform, 960, 540, 1200, 600);
+        string[] buttons = { "ACT I", "ACT II", "ACT III", "Interphase" };
+        for (int i = 0; i < buttons.Length; i++)
+        {
+            GameObject button = Ui(buttons[i], select.transform, 960, 750 - 140 * i, 400, 100);
+            button.AddComponent<Image>();
+            Button_SelectACT selectAct = button.AddComponent<Button_SelectACT>();
+            selectAct.interphase = i == 3;
+            selectAct.act = i < 3 ? rows[i] : null;
+            selectAct.buttons = back;
+            selectAct.cc = cc;
+            selectAct.lc = cc.areYouSure;
+        }
+
+        LoadCheckpoint_Enabler enabler = picker.AddComponent<LoadCheckpoint_Enabler>();
+        enabler.mainMenu = mainMenu;
+        enabler.disableObjects = new[] { cc.background, rows[0], rows[1], rows[2] };
+        enabler.enableObjects = new[] { select };
+        return picker;
     }
 }
 

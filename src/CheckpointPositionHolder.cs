@@ -279,7 +279,7 @@ public class CheckpointPositionHolder : MonoBehaviour {
 
 			if(failedTests) {
 				if(PlayerPrefs.GetInt("failedTests") != 1) 
-					PlayerPrefs.SetInt("failedTest", 1);
+					PlayerPrefs.SetInt("failedTests", 1);
 			}
 			
 			// This runs before the spawn data below is written, but after any DeleteAll above, so

@@ -781,18 +781,20 @@ namespace UnityEngine
         static void DestroyNow(GameObject go)
         {
             if (go.destroyed) return;
-            if (go.activeInHierarchy) foreach (Component c in go.components.ToArray()) Deactivate(c, true);
+            bool disabled = go.activeInHierarchy;
+            if (disabled) foreach (Component c in go.components.ToArray()) Deactivate(c, true);
             foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
-            foreach (Component c in go.components.ToArray()) DestroyComponent(c);
+            foreach (Component c in go.components.ToArray()) DestroyComponent(c, disabled);
             Transform parent = go.transform.parent;
             if (!(parent is null)) parent.children.Remove(go.transform);
             go.destroyed = true;
             objects.Remove(go);
         }
 
-        static void DestroyComponent(Component c)
+        // OnDisable runs once: not again for a component whose object's destruction has already disabled it.
+        static void DestroyComponent(Component c, bool disabled = false)
         {
-            if (c is Behaviour b && b.enabled && c.owner.activeInHierarchy) Deactivate(b, true);
+            if (!disabled && c is Behaviour b && b.enabled && c.owner.activeInHierarchy) Deactivate(b, true);
             if (c is MonoBehaviour m && m.awoken) Call(m, "OnDestroy", null);
             c.destroyed = true;
         }
