@@ -280,7 +280,7 @@ public static class Scenes
         string[] buttons = { "ACT I", "ACT II", "ACT III", "Interphase" };
         for (int i = 0; i < buttons.Length; i++)
         {
-            GameObject button = Ui(buttons[i], select.transform, 960, 750 - 140 * i, 400, 100);
+            GameObject button = Ui(buttons[i], select.transform, 400, 750 - 140 * i, 400, 100);
             button.AddComponent<Image>();
             Button_SelectACT selectAct = button.AddComponent<Button_SelectACT>();
             selectAct.interphase = i == 3;

@@ -209,6 +209,46 @@ public class CheckpointTests : TestWorld
         Assert.Empty(Engine.exceptions);
     }
 
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void OtherworldDoorOpensOnceItsIntroWasSeenAndLoadsTheOtherworld(bool seen)
+    {
+        if (seen) PlayerPrefs.SetFloat("NePustajIntroAnimacijuOtherworldLevel2", 1f);
+        Engine.LoadScene(10);
+        GameObject question = null;
+        Level(Vector3.zero, () =>
+        {
+            GameObject ground = new GameObject("Ground");
+            ground.transform.position = new Vector3(0f, -2f, 0f);
+            ground.AddComponent<BoxCollider2D>().size = new Vector2(10f, 1f);
+            LoadDoorBehaviour door = Trigger("Door_OtherWorldACTII", new Vector3(0f, -1f, 0f)).AddComponent<LoadDoorBehaviour>();
+            door.otherworld = true;
+            door.keyhole = new GameObject("Keyhole");
+            door.keyhole.AddComponent<SpriteRenderer>();
+            door.e = new GameObject("E");
+            door.e.AddComponent<SpriteRenderer>();
+            door.act2 = new GameObject("ACT_2");
+            question = Scenes.Ui("AreYouSure", null, 960, 540, 800, 400);
+            door.areyousure = question.AddComponent<LoadCheckpoint_areyousure>();
+            door.areyousure.yes = Scenes.Ui("Yes", question.transform, 860, 400, 120, 50).AddComponent<Image>();
+            door.areyousure.no = Scenes.Ui("No", question.transform, 1060, 400, 120, 50).AddComponent<Image>();
+            door.areyousure.yes.gameObject.AddComponent<Options_discardApply>().other = door.areyousure.no;
+            door.areyousure.no.gameObject.AddComponent<Options_discardApply>().other = door.areyousure.yes;
+            question.SetActive(false);
+        });
+        Engine.Run(1f);
+        Input.PressKey(KeyCode.E);
+        Engine.Step(2);
+        Assert.Equal(seen, question.activeSelf);
+        if (!seen) return;
+
+        Assert.True(Host.Click("Yes"));
+        RunUntilLoaded("ACT II - Otherworld");
+        Assert.Equal(1f, PlayerPrefs.GetFloat("ACTI_otherworldComplete"));
+        Assert.Empty(Engine.exceptions);
+    }
+
     [Fact]
     public void MenuCheatUnlocksEveryCheckpoint()
     {
