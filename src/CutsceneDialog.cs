@@ -125,8 +125,8 @@ public class CutsceneDialog : MonoBehaviour
 
     void Update()
     {
-        // changeSentenceOnce is cleared by WriteLine, so the light is switched out of idle once
-        // per line, not every frame.
+        // changeSentenceOnce is cleared by WriteLine, so the light is switched out of idle and the
+        // line is put on screen once per line, not every frame.
         if(startFadingIn && !changeSentenceOnce)
         {
             if (hopeLight != null)
@@ -134,6 +134,7 @@ public class CutsceneDialog : MonoBehaviour
                 hopeLight.GetComponent<MoveUpDown>().move = true;
                 hopeLight.GetComponent<MoveUpDown>().idle = false;
             }
+            subsTextObj.text = DialogChangeLanguage.Line(currentSentence);
             changeSentenceOnce = true;
         }
 
