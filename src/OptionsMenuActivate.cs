@@ -68,10 +68,9 @@ public class OptionsMenuActivate : MonoBehaviour, IPointerEnterHandler, IPointer
 	
 		if(isOver)
 		{
-			// && binds tighter than ||, so !optionsActive guards only the last gamepad button; the
-			// other inputs set it true even when already open.
-			if(Input.GetMouseButtonDown(0) || Input.GetKeyDown(KeyCode.Return)||  Input.GetKeyDown(KeyCode.E)
-			 || Input.GetKeyDown(KeyCode.Joystick1Button2) || Input.GetKeyDown(KeyCode.Joystick1Button4) && !optionsActive)
+			// A press opens options when closed; a second click while open closes them.
+			if((Input.GetMouseButtonDown(0) || Input.GetKeyDown(KeyCode.Return)||  Input.GetKeyDown(KeyCode.E)
+			 || Input.GetKeyDown(KeyCode.Joystick1Button2) || Input.GetKeyDown(KeyCode.Joystick1Button4)) && !optionsActive)
 			{
 				optionsActive = true;
 			}

@@ -43,7 +43,36 @@ public class OptionsMenu_arrows : MonoBehaviour, IPointerEnterHandler, IPointerE
 				}
 			}
 
-			// Only audio and language are handled here; the other flags do nothing in this script.
+			if(resolution)
+			{
+				if(left)
+				{
+					GetComponentInParent<Options_resolution>().PreviousResolution();
+				}
+				else
+				{
+					GetComponentInParent<Options_resolution>().NextResolution();
+				}
+			}
+
+			// Both arrows flip fullscreen, as it has only two states.
+			if(fullscreen)
+			{
+				GetComponentInParent<Options_Fullscreen>().Toggle();
+			}
+
+			if(display)
+			{
+				if(left)
+				{
+					GetComponentInParent<Options_display>().PreviousDisplay();
+				}
+				else
+				{
+					GetComponentInParent<Options_display>().NextDisplay();
+				}
+			}
+
 			if(language)
 			{
 				if(left)

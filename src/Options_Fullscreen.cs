@@ -14,10 +14,7 @@ public class Options_Fullscreen : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		text = GetComponent<UnityEngine.UI.Text>();
-		if(Screen.fullScreen)
-			text.text = "Fullscreen";
-		else
-			text.text = "Windowed";
+		SetTextLanguages();
 		// Subscribes to the shared accept so applying all options also applies this row.
 		OptionsMenuOneControl.PressedAccept += new OptionsMenuOneControl.PressedAcceptEventHandler(SetFullscreen);
 	}
@@ -25,10 +22,7 @@ public class Options_Fullscreen : MonoBehaviour {
 	void OnEnable()
 	{
 		text = GetComponent<UnityEngine.UI.Text>();
-		if(Screen.fullScreen)
-			text.text = "Fullscreen";
-		else
-			text.text = "Windowed";
+		SetTextLanguages();
 	}
 
 	void OnDestroy()
@@ -38,24 +32,13 @@ public class Options_Fullscreen : MonoBehaviour {
 
 	public void Toggle()
 	{
-		// The label is the state; Toggle compares only with the English strings.
-		if(text.text == "Fullscreen")
-			text.text = "Windowed";
-		else text.text = "Fullscreen";
+		// The label, in the stored language, is the state.
+		ToggleLanguages();
 	}
 
-	/// <summary>
-	/// Fullscreen is set only when the label reads exactly "Fullscreen"; any other text means
-	/// windowed.
-	/// </summary>
 	public void SetFullscreen()
 	{
-		if(text.text == "Fullscreen")
-			Screen.fullScreen = true;
-		else
-		{
-			Screen.fullScreen = false;
-		}
+		SetFullscreenLanguages();
 	}
 
 	// Update is called once per frame
@@ -115,6 +98,12 @@ public class Options_Fullscreen : MonoBehaviour {
 			else
 				text.text = "Оконный";
 			break;
+		case "Spanish":
+			if(Screen.fullScreen)
+				text.text = "Pantalla completa";
+			else
+				text.text = "Modo ventana";
+			break;
 		default:
 			print("Problem with language selection");
 			break;
@@ -159,6 +148,12 @@ public class Options_Fullscreen : MonoBehaviour {
 			else
 				text.text = "Полноэкранный";
 			break;
+		case "Spanish":
+			if(text.text == "Pantalla completa")
+				text.text = "Modo ventana";
+			else
+				text.text = "Pantalla completa";
+			break;
 		default:
 			print("Problem with language selection");
 			break;
@@ -199,6 +194,12 @@ public class Options_Fullscreen : MonoBehaviour {
 			break;
 		case "Russian":
 			if(text.text == "Полноэкранный")
+				Screen.fullScreen = true;
+			else
+				Screen.fullScreen = false;
+			break;
+		case "Spanish":
+			if(text.text == "Pantalla completa")
 				Screen.fullScreen = true;
 			else
 				Screen.fullScreen = false;

@@ -20,6 +20,7 @@ public class Options_audio : MonoBehaviour {
 		text = GetComponent<UnityEngine.UI.Text>();
 		// Only 10 and 0 are stored; any value but 10 shows as muted.
 		currentAudioVolume = PlayerPrefs.GetInt("AudioVolume",10);
+		mute = currentAudioVolume != 10;
 		if(currentAudioVolume == 10)
 			text.text = "Yes";
 		else
@@ -28,8 +29,6 @@ public class Options_audio : MonoBehaviour {
 	
 	public void Mute()
 	{
-		// mute starts false, not from the stored value, so the first Mute after a stored 0 still
-		// writes 0.
 		mute = !mute;
 		if(mute)
 		{
