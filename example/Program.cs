@@ -66,10 +66,13 @@ public static class Scenes
 
         GameObject controls = Ui("MenuControls", null, 960, 540, 0, 0);
         MainMenuControls menu = controls.AddComponent<MainMenuControls>();
-        ButtonControls continueGame = Button("Continue", controls.transform, 700, "txtContinue");
-        ButtonControls newGame = Button("New Game", controls.transform, 600, "txtNewGame");
-        ButtonControls loadCheckpoint = Button("Load Checkpoint", controls.transform, 500, "txtLoadCheckpoint");
-        ButtonControls exit = Button("Exit", controls.transform, 300, "txtExit");
+        // The buttons have their own parent: hovering the options button hides the controls object, opening options
+        // hides the buttons.
+        GameObject elements = Ui("MenuElements", null, 960, 540, 0, 0);
+        ButtonControls continueGame = Button("Continue", elements.transform, 700, "txtContinue");
+        ButtonControls newGame = Button("New Game", elements.transform, 600, "txtNewGame");
+        ButtonControls loadCheckpoint = Button("Load Checkpoint", elements.transform, 500, "txtLoadCheckpoint");
+        ButtonControls exit = Button("Exit", elements.transform, 300, "txtExit");
         ButtonControls[] buttons = { continueGame, newGame, loadCheckpoint, exit };
         menu.elements = buttons.Select(b => b.gameObject).ToArray();
         continueGame.continueGame = true;
@@ -77,6 +80,10 @@ public static class Scenes
         newGame.newGame = true;
         loadCheckpoint.loadCheckpoint = true;
         exit.exit = true;
+        GameObject title = Ui("SoullessTitle", elements.transform, 960, 900, 600, 120);
+        title.AddComponent<Image>();
+        ButtonControls cheat = title.AddComponent<ButtonControls>();
+        cheat.selneraCheatZaOtkljucavanje = true;
 
         GameObject optionsButton = Ui("Options", null, 960, 400, 80, 80);
         optionsButton.AddComponent<Image>();
@@ -85,11 +92,12 @@ public static class Scenes
         OptionsMenuActivate activate = optionsButton.AddComponent<OptionsMenuActivate>();
         activate.overColor = new Color32(107, 125, 214, 255);
         activate.mainMenuControls = controls;
-        activate.mainMenu = controls;
-        activate.optionsMenu = OptionsMenu(controls);
+        activate.mainMenu = elements;
+        activate.optionsMenu = OptionsMenu(elements);
         menu.oma = activate;
         menu.optionsMenu = activate.optionsMenu;
         foreach (ButtonControls b in buttons) b.oma = activate;
+        cheat.oma = activate;
 
         newGame.confirmNewGameObj = ConfirmNewGame(buttons, menu);
         loadCheckpoint.loadCheckpointObjects = new GameObject("LoadCheckpointObjects");
@@ -142,11 +150,14 @@ public static class Scenes
             return value;
         }
         OptionsMenuOneControl resolution = Row("ResolutionRow", 800, "txtResolution");
-        Value(resolution, "resolution").AddComponent<Options_resolution>().omoc = resolution;
         OptionsMenuOneControl fullscreen = Row("FullscreenRow", 700, "txtFullscreen");
-        Value(fullscreen, "fullscreen").AddComponent<Options_Fullscreen>().omoc = fullscreen;
         OptionsMenuOneControl display = Row("DisplayRow", 600, "txtDisplay");
+        // Accept runs the rows in the order they subscribed (their Start order): the display row reapplies the
+        // current resolution in fullscreen, so it goes first, and the language is stored last, after the fullscreen
+        // row has read its label in the old language.
         Value(display, "display").AddComponent<Options_display>().omoc = display;
+        Value(resolution, "resolution").AddComponent<Options_resolution>().omoc = resolution;
+        Value(fullscreen, "fullscreen").AddComponent<Options_Fullscreen>().omoc = fullscreen;
         OptionsMenuOneControl audio = Row("AudioRow", 500, "txtAudioVolume");
         Value(audio, "audio").AddComponent<Options_audio>().omoc = audio;
         OptionsMenuOneControl language = Row("LanguageRow", 400, "txtLanguage");
