@@ -106,6 +106,8 @@ public class MenuTests : TestWorld
     {
         Menu();
         Options();
+        Host.PointAt(Obj("Accept").transform.position);
+        Engine.Step();
         Assert.False(Obj("New Game").activeInHierarchy);
         Assert.True(Host.Click("Options"));
         Engine.Step(2);
@@ -121,7 +123,7 @@ public class MenuTests : TestWorld
         Options();
         Arrow("resolution", true);
         Arrow("fullscreen", false);
-        Arrow("display", false);
+        Arrow("display", true);
         Arrow("audio", true);
         Arrow("language", false);
         Assert.Equal(new[] { "1600x900", "Windowed", "Display 1", "No", "Simplified Chinese" },
