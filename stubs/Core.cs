@@ -717,17 +717,17 @@ namespace UnityEngine
                 Time.inFixedStep = true;
                 try
                 {
-                    foreach (MonoBehaviour b in Running()) Call(b, "FixedUpdate", null);
+                    foreach (MonoBehaviour b in Running()) if (b.isActiveAndEnabled) Call(b, "FixedUpdate", null);
                     Physics2D.Step(Time.fixedDeltaTime);
                 }
                 finally { Time.inFixedStep = false; }
                 RunStarts();
             }
-            foreach (MonoBehaviour b in Running()) Call(b, "Update", null);
+            foreach (MonoBehaviour b in Running()) if (b.isActiveAndEnabled) Call(b, "Update", null);
             foreach (MonoBehaviour b in objects.ToArray().SelectMany(g => g.GetComponents<MonoBehaviour>()))
                 foreach (Coroutine c in b.coroutines.ToArray())
                     if (!c.done && c.Ready) c.Advance();
-            foreach (MonoBehaviour b in Running()) Call(b, "LateUpdate", null);
+            foreach (MonoBehaviour b in Running()) if (b.isActiveAndEnabled) Call(b, "LateUpdate", null);
             EndFrame();
         }
 
@@ -781,20 +781,19 @@ namespace UnityEngine
         static void DestroyNow(GameObject go)
         {
             if (go.destroyed) return;
-            bool disabled = go.activeInHierarchy;
-            if (disabled) foreach (Component c in go.components.ToArray()) Deactivate(c, true);
+            if (go.activeInHierarchy) foreach (Component c in go.components.ToArray()) Deactivate(c, true);
             foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
-            foreach (Component c in go.components.ToArray()) DestroyComponent(c, disabled);
+            foreach (Component c in go.components.ToArray()) DestroyComponent(c, false);
             Transform parent = go.transform.parent;
             if (!(parent is null)) parent.children.Remove(go.transform);
             go.destroyed = true;
             objects.Remove(go);
         }
 
-        // OnDisable runs once: not again for a component whose object's destruction has already disabled it.
-        static void DestroyComponent(Component c, bool disabled = false)
+        // OnDisable runs once: an object being destroyed has had its components deactivated already.
+        static void DestroyComponent(Component c, bool deactivate = true)
         {
-            if (!disabled && c is Behaviour b && b.enabled && c.owner.activeInHierarchy) Deactivate(b, true);
+            if (deactivate && c is Behaviour b && b.enabled && c.owner.activeInHierarchy) Deactivate(b, true);
             if (c is MonoBehaviour m && m.awoken) Call(m, "OnDestroy", null);
             c.destroyed = true;
         }

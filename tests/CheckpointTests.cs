@@ -259,16 +259,7 @@ public class CheckpointTests : TestWorld
         GameObject menu = Engine.AllObjects.First(g => g.name == "MenuControls");
         Assert.True(menu.activeSelf);
 
-        // The title, which carries the cheat: thirteen clicks within the first seconds, then fifteen seconds.
-        Engine.Build(() =>
-        {
-            GameObject title = Scenes.Ui("SoullessTitle", menu.transform, 960, 950, 600, 100);
-            title.AddComponent<Image>();
-            ButtonControls cheat = title.AddComponent<ButtonControls>();
-            cheat.selneraCheatZaOtkljucavanje = true;
-            cheat.oma = Engine.AllObjects.Select(g => g.GetComponent<OptionsMenuActivate>()).First(o => o != null);
-        });
-        Engine.Step();
+        // The title carries the cheat: thirteen clicks within the first seconds, then fifteen seconds.
         for (int i = 0; i < 13; i++) Assert.True(Host.Click("SoullessTitle"));
         Engine.Run(16f);
 
