@@ -45,7 +45,7 @@ public class CanvasesController : MonoBehaviour {
 		else
 			finalScale = ((Vector3)(oldScale * (newCameraSize/2.06f)));
 
-		iTween.ScaleTo (staticCanvases[currentCanvas], iTween.Hash("scale", finalScale, "speed", zoomSpeed, "easingtype", iTween.EaseType.easeInOutQuad));
+		iTween.ScaleTo (staticCanvases[currentCanvas], iTween.Hash("scale", finalScale, "speed", zoomSpeed, "easetype", iTween.EaseType.easeInOutQuad));
 	}
 
 	public static void ScaleCurrentCanvas(float newCameraSize, float zoomSpeed, iTween.EaseType easingtype) {
@@ -57,7 +57,7 @@ public class CanvasesController : MonoBehaviour {
 		else
 			finalScale = ((Vector3)(oldScale * (newCameraSize/2.06f)));
 
-		iTween.ScaleTo (staticCanvases[currentCanvas], iTween.Hash("scale", finalScale, "speed", zoomSpeed, "easingtype", easingtype));
+		iTween.ScaleTo (staticCanvases[currentCanvas], iTween.Hash("scale", finalScale, "speed", zoomSpeed, "easetype", easingtype));
 	}
 
 	//Funkcija za prelaz na naredni canvas niza. Deaktivira trenutni (izlaz) nakon sto se ugasi efekat.
