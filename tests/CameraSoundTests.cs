@@ -221,4 +221,102 @@ public class CameraSoundTests : SceneryWorld
         Engine.Run(2f);
         Near(9f, cam.transform.position.x);
     }
+
+    // ---- backgrounds ----
+
+    [Theory]
+    [InlineData("Checkpoint")]
+    [InlineData("SetCanvas")]
+    public void ZoneShowsItsCanvasAloneScaledToTheCamera(string script)
+    {
+        GameObject player = null;
+        GameObject[] canvases = null;
+        Engine.Build(() =>
+        {
+            player = Player(2f, true);
+            MainCamera(2f, 2f).orthographicSize = 4.5f;
+            canvases = Canvases(3);
+            if (script == "Checkpoint") Zone<Checkpoint>(6f).indexOfCanvas = 2;
+            else Zone<SetCanvas>(6f).canvasIndex = 2;
+        });
+        Engine.Run(0.5f);
+        Assert.Equal(new[] { true, false, false }, canvases.Select(c => c.activeSelf));
+        Near(1.5f, canvases[0].transform.localScale.x);
+        MovePlayer(player, 6f);
+        Engine.Step(2);
+        Assert.Equal(new[] { false, false, true }, canvases.Select(c => c.activeSelf));
+        Assert.Equal(2, CanvasesController.currentCanvas);
+        Near(1.5f, canvases[2].transform.localScale.x);
+        Assert.Empty(Engine.exceptions);
+    }
+
+    [Fact]
+    public void LightChangeSwitchesToTheNextCanvasAndColoursThenBackOnTheNextEntry()
+    {
+        GameObject player = null, nextFix = null, prevFix = null;
+        GameObject[] canvases = null;
+        SpriteRenderer tree = null;
+        Engine.Build(() =>
+        {
+            player = Player(2f);
+            MainCamera(2f, 2f);
+            canvases = Canvases(3);
+            tree = Sprite("Tree");
+            nextFix = new GameObject("NextCanvasFix");
+            prevFix = new GameObject("PrevCanvasFix");
+            LightChange light = Zone<LightChange>(6f);
+            light.spritesToColor = new[] { tree.gameObject };
+            light.colorsToColorTo = new[] { new Color(1f, 0f, 0f, 1f) };
+            light.nextCanvasFix = nextFix;
+            light.prevCanvasFix = prevFix;
+        });
+        Engine.Run(0.2f);
+        MovePlayer(player, 6f);
+        Engine.Run(1f);
+        Assert.Equal(new[] { true, true, false }, canvases.Select(c => c.activeSelf));
+        Assert.True(canvases[0].GetComponent<SpriteRenderer>().color.a < 0.9f);
+        Engine.Run(2f);
+        Assert.Equal(new[] { false, true, false }, canvases.Select(c => c.activeSelf));
+        Near(0f, tree.color.g);
+        Assert.True(nextFix.activeSelf && !prevFix.activeSelf);
+
+        MovePlayer(player, 2f);
+        Engine.Run(0.5f);
+        MovePlayer(player, 6f);
+        Engine.Run(3f);
+        Assert.Equal(new[] { true, false, false }, canvases.Select(c => c.activeSelf));
+        Assert.Equal(0, CanvasesController.currentCanvas);
+        Near(1f, canvases[0].GetComponent<SpriteRenderer>().color.a);
+        // Back toward the colours read at Start; the first CustomLerp still pulls toward red (see CustomLerp).
+        Assert.InRange(tree.color.g, 0.3f, 1f);
+        Assert.True(prevFix.activeSelf && !nextFix.activeSelf);
+    }
+
+    [Fact]
+    public void LightChangeFixStepsToItsCanvasOnceWhenThePlayerLeaves()
+    {
+        GameObject player = null;
+        GameObject[] canvases = null;
+        Engine.Build(() =>
+        {
+            player = Player(2f);
+            MainCamera(2f, 2f).orthographicSize = 4.5f;
+            canvases = Canvases(3);
+            LightChangeFix fix = Zone<LightChangeFix>(6f);
+            fix.expectedCanvas = 1;
+            fix.nextCanvas = true;
+        });
+        for (int pass = 0; pass < 2; pass++)
+        {
+            Engine.Run(0.2f);
+            MovePlayer(player, 6f);
+            Engine.Run(0.2f);
+            MovePlayer(player, 2f);
+            Engine.Run(3f);
+            Assert.Equal(1, CanvasesController.currentCanvas);
+            Assert.Equal(new[] { false, true, false }, canvases.Select(c => c.activeSelf));
+            // Shown at 4.5 / 3 of its scale, then scaled again to the camera: the calls compound.
+            Near(2.25f, canvases[1].transform.localScale.x);
+        }
+    }
 }

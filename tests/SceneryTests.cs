@@ -22,18 +22,24 @@ public abstract class SceneryWorld : TestWorld
         Custom_SaveLoad.unlockedCheckpoints = new List<string>();
     }
 
-    // The player as the scripts see it: named and tagged "Player", a body and a box, standing on a ground at y 0;
-    // PlayerBehaviour (switched off, only read) when asked for.
+    // The player as the scripts see it: named and tagged "Player", a body and a box, standing on a ground at y 0.
+    // Asked for, it carries PlayerBehaviour, switched off and only read; then it floats there with no ground, as
+    // collision messages reach a switched-off script and its own would need its Start.
     protected static GameObject Player(float x, bool behaviour = false)
     {
-        GameObject ground = new GameObject("Ground");
-        ground.transform.position = new Vector3(0f, -0.5f, 0f);
-        ground.AddComponent<BoxCollider2D>().size = new Vector2(400f, 1f);
         GameObject player = new GameObject("Player") { tag = "Player" };
         player.transform.position = new Vector3(x, 0.5f, 0f);
         player.AddComponent<Rigidbody2D>();
         player.AddComponent<BoxCollider2D>();
-        if (behaviour) player.AddComponent<PlayerBehaviour>().enabled = false;
+        if (behaviour)
+        {
+            player.GetComponent<Rigidbody2D>().gravityScale = 0f;
+            player.AddComponent<PlayerBehaviour>().enabled = false;
+            return player;
+        }
+        GameObject ground = new GameObject("Ground");
+        ground.transform.position = new Vector3(0f, -0.5f, 0f);
+        ground.AddComponent<BoxCollider2D>().size = new Vector2(400f, 1f);
         return player;
     }
 
