@@ -319,4 +319,227 @@ public class CameraSoundTests : SceneryWorld
             Near(2.25f, canvases[1].transform.localScale.x);
         }
     }
+
+    // ---- music and sound ----
+
+    [Fact]
+    public void SongChangerFadesTheOldSongOutAndTheNextIn()
+    {
+        GameObject player = null;
+        AudioSource old = null, next = null;
+        Engine.Build(() =>
+        {
+            player = Player(2f);
+            old = Source("OldSong", 0.8f, true);
+            next = Source("NextSong", 0.6f);
+            SongChanger changer = Zone<SongChanger>(6f);
+            changer.songToStop = old;
+            changer.nextSong = next;
+            changer.fadeOutTime = changer.fadeInTime = 1f;
+        });
+        Engine.Run(0.2f);
+        MovePlayer(player, 6f);
+        Engine.Run(0.5f);
+        Assert.True(old.isPlaying && next.isPlaying);
+        Assert.InRange(old.volume, 0.3f, 0.65f);
+        Assert.InRange(next.volume, 0.1f, 0.4f);
+        Engine.Run(2f);
+        Assert.False(old.isPlaying);
+        Assert.Equal(0f, old.volume);
+        Assert.True(next.isPlaying);
+        Assert.Equal(0.6f, next.volume);
+    }
+
+    [Fact]
+    public void SourceIsSilentWhileTheOptionsStoreTheSoundAsOff()
+    {
+        AudioSource music = null;
+        Engine.Build(() =>
+        {
+            music = Source("Music", 0.7f, true);
+            music.gameObject.AddComponent<SetAudioVolumeFromOptions>();
+        });
+        Engine.Run(0.1f);
+        Assert.Equal(0.7f, music.volume);
+        PlayerPrefs.SetInt("AudioVolume", 0);
+        Engine.Step(2);
+        Assert.Equal(0f, music.volume);
+        PlayerPrefs.SetInt("AudioVolume", 4);
+        Engine.Step(2);
+        Assert.Equal(0.7f, music.volume);
+    }
+
+    // The player is d outside the zone's box both sideways and below: full volume within 2, one step of 0.2 off
+    // per unit beyond, silent past 6.
+    [Theory]
+    [InlineData(1f, 1f)]
+    [InlineData(2.5f, 0.8f)]
+    [InlineData(4.5f, 0.4f)]
+    [InlineData(7f, 0f)]
+    public void SoundEffectFadesSetsTheVolumeByThePlayersDistance(float d, float volume)
+    {
+        AudioSource sound = null;
+        Engine.Build(() =>
+        {
+            Player(2f);
+            sound = Source("Waterfall", 0.5f, true);
+            SoundEffectFades fades = Zone<SoundEffectFades>(0f, 2f);
+            fades.transform.position = new Vector3(3f + d, 1.5f + d, 0f);
+            fades.player = GameObject.Find("Player");
+            fades.soundToPlay = sound;
+            fades.minimalDistance = 2f;
+            fades.distanceStep = 1f;
+            fades.maxVolume = 1f;
+            fades.volumeStep = 0.2f;
+        });
+        Engine.Run(0.1f);
+        Near(volume, sound.volume, 0.001f);
+    }
+
+    [Fact]
+    public void ZonesPlayTheZombieAndSwitchThePlayersSoundBackOn()
+    {
+        GameObject player = null;
+        AudioSource growl = null;
+        Engine.Build(() =>
+        {
+            player = Player(2f);
+            player.AddComponent<AudioSource>().enabled = false;
+            growl = Zone<ZombieSound>(6f).gameObject.AddComponent<AudioSource>();
+            growl.clip = new AudioClip();
+            Zone<bugFixer_playerEnableSound>(10f);
+        });
+        Engine.Run(0.2f);
+        MovePlayer(player, 6f);
+        Engine.Step(2);
+        Assert.True(growl.isPlaying);
+        Assert.False(player.GetComponent<AudioSource>().enabled);
+        MovePlayer(player, 10f);
+        Engine.Step(2);
+        Assert.True(player.GetComponent<AudioSource>().enabled);
+    }
+
+    [Fact]
+    public void FadingWallQuietsTheRainOnceTheCameraHasZoomedIn()
+    {
+        Camera cam = null;
+        SpriteRenderer wall = null;
+        AudioSource rain = null;
+        Engine.Build(() =>
+        {
+            cam = MainCamera(0f, 0f);
+            cam.orthographicSize = 6f;
+            wall = Sprite("Wall");
+            FadeWall fade = wall.gameObject.AddComponent<FadeWall>();
+            fade.mainCam = cam;
+            fade.fadeSpeed = 3f;
+            rain = Source("Rain", 0.8f, true);
+            rain.gameObject.AddComponent<SilentRain>();
+        });
+        FadeWall.shouldFade = true;
+        Engine.Run(0.5f);
+        Assert.Equal(1f, wall.color.a);
+        Assert.Equal(0.8f, rain.volume);
+        cam.orthographicSize = 3f;
+        Engine.Run(2f);
+        Assert.True(wall.color.a < 0.05f);
+        Assert.InRange(rain.volume, 0.031f, 0.3f);
+        Engine.Run(6f);
+        Near(0.03f, rain.volume, 0.01f);
+    }
+
+    [Fact]
+    public void DestroyerSoundPlaysWhileTheDoorIsAwayFromItsStart()
+    {
+        AudioSource hum = null;
+        Engine.Build(() =>
+        {
+            ButtonDoor door = new GameObject("Destroyer").AddComponent<ButtonDoor>();
+            door.transform.position = new Vector3(10f, 2f, 0f);
+            door.noNeedForButton = true;
+            door.offset = new Vector3(5f, 0f, 0f);
+            door.upSpeed = door.downSpeed = 10f;
+            door.toEndWaitTime = door.toStartWaitTime = 1f;
+            hum = Source("DestroyerSound", 1f);
+            hum.gameObject.AddComponent<DestroyerPlatformingSound>().buttonDoor = door.gameObject;
+        });
+        Engine.Run(0.5f);
+        Assert.False(hum.isPlaying);
+        Engine.Run(1.1f);
+        Assert.True(hum.isPlaying);
+        Engine.Run(1.3f);
+        Assert.False(hum.isPlaying);
+    }
+
+    [Fact]
+    public void SpikesSoundPlaysWhenAChildTweenerRaisesGoneUp()
+    {
+        AudioSource clang = null;
+        Engine.Build(() =>
+        {
+            clang = Source("Spikes", 1f);
+            clang.loop = false;
+            clang.gameObject.AddComponent<OutOfGroundSpikesSoundEffect>();
+            GameObject spike = new GameObject("Spike");
+            spike.transform.SetParent(clang.transform);
+            PlatformTweener tweener = spike.AddComponent<PlatformTweener>();
+            tweener.offset = new Vector3(0f, 1f, 0f);
+            tweener.timeOne = tweener.timeTwo = 0.5f;
+            tweener.shouldMove = true;
+        });
+        Engine.Run(0.8f);
+        Assert.False(clang.isPlaying);
+        Engine.Run(0.5f);
+        Assert.True(clang.isPlaying);
+    }
+
+    [Fact]
+    public void RockPlaysOneOfItsSoundsWhenItLands()
+    {
+        AudioSource audio = null;
+        AudioClip[] clips = { new AudioClip { length = 3f }, new AudioClip { length = 3f } };
+        Engine.Build(() =>
+        {
+            Ground();
+            GameObject rock = new GameObject("Rock");
+            rock.transform.position = new Vector3(0f, 3f, 0f);
+            rock.AddComponent<Rigidbody2D>();
+            rock.AddComponent<BoxCollider2D>();
+            audio = rock.AddComponent<AudioSource>();
+            rock.AddComponent<IndianaRocksSound>().rockSounds = clips;
+        });
+        Engine.Run(0.5f);
+        Assert.False(audio.isPlaying);
+        Engine.Run(0.5f);
+        Assert.True(audio.isPlaying);
+        Assert.Contains(audio.clip, clips);
+    }
+
+    [Fact]
+    public void BridgeSoundFadesInOnceTheLeverIsOnThenOutAndStops()
+    {
+        AudioSource bridge = null;
+        SwitchActivator lever = null;
+        pzl2_bridgeSound sound = null;
+        Engine.Build(() =>
+        {
+            lever = new GameObject("Lever").AddComponent<SwitchActivator>();
+            lever.enabled = false;
+            bridge = Source("BridgeSound", 0.9f);
+            sound = bridge.gameObject.AddComponent<pzl2_bridgeSound>();
+            sound.swa = lever;
+        });
+        Engine.Run(0.2f);
+        Assert.False(bridge.isPlaying);
+        lever.activated = true;
+        Engine.Run(0.25f);
+        Assert.True(bridge.isPlaying);
+        Assert.InRange(bridge.volume, 0.1f, 0.8f);
+        Engine.Run(1f);
+        Assert.Equal(0.9f, bridge.volume);
+        Engine.Run(2f);
+        Assert.False(bridge.isPlaying);
+        Assert.Equal(0f, bridge.volume);
+        Assert.False(sound.enabled);
+    }
 }

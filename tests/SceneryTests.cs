@@ -37,10 +37,16 @@ public abstract class SceneryWorld : TestWorld
             player.AddComponent<PlayerBehaviour>().enabled = false;
             return player;
         }
+        Ground();
+        return player;
+    }
+
+    // A solid floor whose top is y 0.
+    protected static void Ground()
+    {
         GameObject ground = new GameObject("Ground");
         ground.transform.position = new Vector3(0f, -0.5f, 0f);
         ground.AddComponent<BoxCollider2D>().size = new Vector2(400f, 1f);
-        return player;
     }
 
     protected static void MovePlayer(GameObject player, float x) { player.transform.position = new Vector3(x, 0.5f, 0f); }
