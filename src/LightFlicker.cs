@@ -44,17 +44,18 @@ public class LightFlicker : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits a random delay, then turns on flickering for good.
+    /// Waits a random delay, then turns on flickering for good and starts the one flicker loop.
     /// </summary>
     IEnumerator FlickCoroutine()
     {
         yield return new WaitForSeconds(Random.Range(timeDelayMin, timeDelayMax));
         flickering = true;
+        StartCoroutine(smoothFlicker ? SmoothFlickCoroutine() : NormalFlickerCoroutine());
     }
 
     /// <summary>
-    /// Toggles direction every smoothTime seconds and reschedules itself, so each call starts a
-    /// loop that never ends.
+    /// Toggles direction every smoothTime seconds and reschedules itself, so the loop runs for as
+    /// long as the object lives.
     /// </summary>
     IEnumerator SmoothFlickCoroutine()
     {
@@ -91,13 +92,10 @@ public class LightFlicker : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs every frame and starts another SmoothFlickCoroutine loop each time, so the number of
-    /// running loops keeps growing.
+    /// Runs every frame, easing the alpha toward the target the loop last chose.
     /// </summary>
     void FlickerSmooth()
     {
-        StartCoroutine(SmoothFlickCoroutine());
-
         if (transToAlpha) {
             // Each frame closes part of the gap to the target alpha; with smoothSpeed 5 at 60 fps
             // that is about 8% of it.
@@ -110,13 +108,10 @@ public class LightFlicker : MonoBehaviour
     }
 
     /// <summary>
-    /// Like FlickerSmooth, this starts a new loop every frame, but jumps straight to the target
-    /// alpha.
+    /// Like FlickerSmooth, but jumps straight to the target alpha.
     /// </summary>
     void FlickerNormal()
     {
-        StartCoroutine(NormalFlickerCoroutine());
-
         if (transToAlpha) {
             spriteRenderer.color = new Color(GetComponent<SpriteRenderer>().color.r, GetComponent<SpriteRenderer>().color.g, GetComponent<SpriteRenderer>().color.b, alphaTo);
         }
