@@ -222,6 +222,31 @@ public class CameraSoundTests : SceneryWorld
         Near(9f, cam.transform.position.x);
     }
 
+    [Fact]
+    public void VignettingEasesToTheZonesTargetAndTheUnsetBeatLeavesIt()
+    {
+        GameObject player = null;
+        UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration vignette = null;
+        Engine.Build(() =>
+        {
+            player = Player(2f);
+            Camera cam = MainCamera(2f, 2f);
+            vignette = cam.gameObject.AddComponent<UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration>();
+            cam.gameObject.AddComponent<VignetteBeat>();
+            ChangeVignetting zone = Zone<ChangeVignetting>(6f);
+            zone.mainCam = cam.gameObject;
+            zone.targetIntensity = 0.3f;
+        });
+        Engine.Run(1f);
+        Assert.Equal(0.036f, vignette.intensity);
+        MovePlayer(player, 6f);
+        Engine.Run(3f);
+        Assert.InRange(vignette.intensity, 0.2f, 0.3f);
+        MovePlayer(player, 2f);
+        Engine.Run(3f);
+        Assert.InRange(vignette.intensity, 0.29f, 0.3f);
+    }
+
     // ---- backgrounds ----
 
     [Theory]

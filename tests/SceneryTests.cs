@@ -4,114 +4,6 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Shared set-up for the camera, background, sound and scenery tests: the scripts' statics back at their start,
-// a minimal player on a ground, trigger zones, a main camera, the parallax canvases and looping sound sources.
-public abstract class SceneryWorld : TestWorld
-{
-    protected SceneryWorld()
-    {
-        ChangeCameraSettings.offsetY = ChangeCameraSettings.oSize = ChangeCameraSettings.zSpeed = 0f;
-        ChangeCameraSettings.xAxisStatic = ChangeCameraSettings.yAxisStatic = 0f;
-        CameraFollowPlayer.followPlayerStatic = CameraFollowCrow.followCrow = Otherworld_Camera.cameraMove = false;
-        Otherworld_Camera.yPosition = 0f;
-        CanvasesController.currentCanvas = 0;
-        CanvasesController.staticCanvases = null;
-        FadeWall.silentRain = FadeWall.shouldFade = false;
-        PlayerBehaviour.dead = PlayerBehaviour.canPlyMove = false;
-        ThunderBehaviour.strike = ThunderBehaviour.changeBoyAndPly = false;
-        Custom_SaveLoad.unlockedCheckpoints = new List<string>();
-    }
-
-    // The player as the scripts see it: named and tagged "Player", a body and a box, standing on a ground at y 0.
-    // Asked for, it carries PlayerBehaviour, switched off and only read; then it floats there with no ground, as
-    // collision messages reach a switched-off script and its own would need its Start.
-    protected static GameObject Player(float x, bool behaviour = false)
-    {
-        GameObject player = new GameObject("Player") { tag = "Player" };
-        player.transform.position = new Vector3(x, 0.5f, 0f);
-        player.AddComponent<Rigidbody2D>();
-        player.AddComponent<BoxCollider2D>();
-        if (behaviour)
-        {
-            player.GetComponent<Rigidbody2D>().gravityScale = 0f;
-            player.AddComponent<PlayerBehaviour>().enabled = false;
-            return player;
-        }
-        Ground();
-        return player;
-    }
-
-    // A solid floor whose top is y 0.
-    protected static void Ground()
-    {
-        GameObject ground = new GameObject("Ground");
-        ground.transform.position = new Vector3(0f, -0.5f, 0f);
-        ground.AddComponent<BoxCollider2D>().size = new Vector2(400f, 1f);
-    }
-
-    protected static void MovePlayer(GameObject player, float x) { player.transform.position = new Vector3(x, 0.5f, 0f); }
-
-    // A trigger box standing on the ground at x, holding the script.
-    protected static T Zone<T>(float x, float width = 1f) where T : Component, new()
-    {
-        GameObject zone = new GameObject(typeof(T).Name);
-        zone.transform.position = new Vector3(x, 1f, 0f);
-        BoxCollider2D box = zone.AddComponent<BoxCollider2D>();
-        box.isTrigger = true;
-        box.size = new Vector2(width, 2f);
-        return zone.AddComponent<T>();
-    }
-
-    // The game's camera: orthographic size 3, 10 in front of the scene.
-    protected static Camera MainCamera(float x, float y)
-    {
-        GameObject camera = Scenes.Camera();
-        camera.transform.position = new Vector3(x, y, -10f);
-        camera.GetComponent<Camera>().orthographicSize = 3f;
-        return camera.GetComponent<Camera>();
-    }
-
-    // The parallax backgrounds under one CanvasesController, each with a sprite.
-    protected static GameObject[] Canvases(int count)
-    {
-        CanvasesController controller = new GameObject("Canvases").AddComponent<CanvasesController>();
-        controller.canvases = Enumerable.Range(0, count).Select(i => new GameObject("Canvas" + i)).ToArray();
-        foreach (GameObject canvas in controller.canvases)
-        {
-            canvas.AddComponent<SpriteRenderer>();
-            canvas.transform.SetParent(controller.transform);
-        }
-        return controller.canvases;
-    }
-
-    protected static AudioSource Source(string name, float volume, bool playing = false)
-    {
-        AudioSource source = new GameObject(name).AddComponent<AudioSource>();
-        source.clip = new AudioClip();
-        source.loop = true;
-        source.volume = volume;
-        if (playing) source.Play();
-        return source;
-    }
-
-    protected static SpriteRenderer Sprite(string name, float x = 0f, float y = 0f)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.position = new Vector3(x, y, 0f);
-        return go.AddComponent<SpriteRenderer>();
-    }
-
-    protected static void Near(float expected, float actual, float tolerance = 0.05f)
-    {
-        Assert.InRange(actual, expected - tolerance, expected + tolerance);
-    }
-
-    protected static void NearV(Vector3 expected, Vector3 actual, float tolerance = 0.05f)
-    {
-        Assert.True(Vector3.Distance(expected, actual) <= tolerance, "expected " + expected + ", was " + actual);
-    }
-}
-
 // The moving scenery and the small start scripts, each changing its object over frames as its code says.
 public class SceneryTests : SceneryWorld
 {
@@ -476,5 +368,511 @@ public class SceneryTests : SceneryWorld
         Near(1f, decor.transform.localScale.x);
         Engine.Run(1f);
         NearV(new Vector3(3f, 3f, 0f), decor.transform.position, 0.05f);
+    }
+
+    // ---- flowers, fades and falling things ----
+
+    [Fact]
+    public void BigFlowerHoldsThePlayerWhileButterfliesFlyOutAndTheTitleShows()
+    {
+        GameObject player = null, butterfly = null;
+        BigAssFlowerBehavior flower = null;
+        NaslovBehavior title = null;
+        Engine.Build(() =>
+        {
+            player = Player(2f);
+            MainCamera(0f, 2f);
+            flower = Zone<BigAssFlowerBehavior>(6f);
+            flower.gameObject.AddComponent<Animator>();
+            flower.butterfly = butterfly = new GameObject("Butterfly");
+            butterfly.AddComponent<Animator>();
+            flower.FlyingButterfliesPrefab = Engine.Prefab("FlyingButterflies");
+            title = Make<NaslovBehavior>(0f, 4f);
+            flower.Naslov = title.gameObject;
+        });
+        PlayerBehaviour.canPlyMove = true;
+        Engine.Run(0.2f);
+        MovePlayer(player, 6f);
+        Engine.Run(0.3f);
+        Assert.False(PlayerBehaviour.canPlyMove);
+        Engine.Run(0.5f);
+        Assert.Equal(1f, butterfly.GetComponent<Animator>().GetFloat("speed"));
+        Assert.Equal(0f, flower.GetComponent<Animator>().GetFloat("speed"));
+        Engine.Run(1f);
+        Assert.Equal(1f, flower.GetComponent<Animator>().GetFloat("speed"));
+        Assert.Empty(Named("FlyingButterflies(Clone)"));
+        Engine.Run(1.5f);
+        Assert.NotEmpty(Named("FlyingButterflies(Clone)"));
+        Assert.True(title.fadeIn);
+        Engine.Run(5f);
+        Assert.True(PlayerBehaviour.canPlyMove);
+        int butterflies = Named("FlyingButterflies(Clone)").Count();
+        Assert.InRange(butterflies, 25, 35);
+        Engine.Run(1f);
+        Assert.Equal(butterflies, Named("FlyingButterflies(Clone)").Count());
+    }
+
+    [Fact]
+    public void PlayerAnimatorGetsCrawlingAtTheStartAndBlackUpInItsZone()
+    {
+        GameObject player = null;
+        Engine.Build(() =>
+        {
+            player = Player(2f);
+            player.AddComponent<Animator>();
+            new GameObject("Trailer").AddComponent<TrailerCrawlScript>().ply = player;
+            Zone<BlackUp2>(6f);
+        });
+        Engine.Run(0.2f);
+        Assert.True(player.GetComponent<Animator>().GetBool("crawling"));
+        Assert.False(player.GetComponent<Animator>().GetBool("blackUp2"));
+        MovePlayer(player, 6f);
+        Engine.Step(2);
+        Assert.True(player.GetComponent<Animator>().GetBool("blackUp2"));
+    }
+
+    [Theory]
+    [InlineData(true, 0f, 1f)]
+    [InlineData(false, 1f, 0f)]
+    public void WhiteCubeFadesOnceThePlayerLeavesItsZone(bool fadeIn, float before, float after)
+    {
+        GameObject player = null;
+        SpriteRenderer cube = null;
+        Engine.Build(() =>
+        {
+            player = Player(6f);
+            cube = Sprite("WhiteCube", 10f, 3f);
+            WhiteCubeFade fade = Zone<WhiteCubeFade>(6f);
+            fade.fadeIn = fadeIn;
+            fade.ObjectToFade = cube.gameObject;
+            fade.speed = 3f;
+        });
+        Engine.Run(0.5f);
+        Assert.Equal(before, cube.color.a);
+        MovePlayer(player, 2f);
+        Engine.Run(3f);
+        Near(after, cube.color.a, 0.01f);
+    }
+
+    [Theory]
+    [InlineData(false, 0f)]
+    [InlineData(true, 1f)]
+    public void FadeOutAfterTimeFadesThenGoes(bool justDestroy, float alpha)
+    {
+        SpriteRenderer sprite = null;
+        Engine.Build(() =>
+        {
+            sprite = Sprite("Text");
+            FadeOutAfterTime fade = sprite.gameObject.AddComponent<FadeOutAfterTime>();
+            fade.time = 1f;
+            fade.justDestroy = justDestroy;
+        });
+        Engine.Run(0.9f);
+        Assert.Equal(1f, sprite.color.a);
+        Engine.Run(1f);
+        Near(alpha, sprite.color.a);
+        Engine.Run(0.2f);
+        Assert.True(sprite == null);
+    }
+
+    // Each removes its object once its own timer runs out.
+    [Theory]
+    [InlineData("SelfDestruct", 1f)]
+    [InlineData("FallingRubleBehavior", 3f)]
+    [InlineData("BackgroundCrowBehavior", 45f)]
+    [InlineData("FadeOutAfterTime", 2f)]
+    public void ObjectRemovesItselfAfterItsTime(string script, float seconds)
+    {
+        GameObject go = null;
+        Engine.Build(() =>
+        {
+            go = Sprite(script).gameObject;
+            if (script == "SelfDestruct") go.AddComponent<SelfDestruct>().time = 1f;
+            if (script == "FallingRubleBehavior") go.AddComponent<FallingRubleBehavior>();
+            if (script == "BackgroundCrowBehavior") go.AddComponent<BackgroundCrowBehavior>();
+            if (script == "FadeOutAfterTime")
+            {
+                FadeOutAfterTime fade = go.AddComponent<FadeOutAfterTime>();
+                fade.time = 1f;
+                fade.justDestroy = true;
+            }
+        });
+        Engine.Run(seconds - 0.1f);
+        Assert.True(go != null);
+        Engine.Run(0.2f);
+        Assert.True(go == null);
+    }
+
+    [Fact]
+    public void FallingRockDropsSpinningUntilARockDestroyer()
+    {
+        FallingRockBehavior rock = null;
+        Engine.Build(() =>
+        {
+            rock = Make<FallingRockBehavior>(0f, 30f);
+            rock.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
+            rock.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+            GameObject destroyer = new GameObject("RockDestroyer") { tag = "RockDestroyer" };
+            destroyer.AddComponent<BoxCollider2D>().size = new Vector2(20f, 1f);
+        });
+        Engine.Run(0.5f);
+        Assert.InRange(30f - rock.transform.position.y, 4.9f, 10.1f);
+        Assert.InRange(Angle(rock.transform.eulerAngles.z), 49f, 101f);
+        Assert.InRange(rock.transform.localScale.x, 0.2f, 0.65f);
+        Assert.Equal((Color)new Color32(0x1D, 0x3C, 0x4E, 255), rock.GetComponent<SpriteRenderer>().color);
+        Engine.Run(3f);
+        Assert.True(rock == null);
+    }
+
+    [Fact]
+    public void RubbleFallsFromTheGeneratorsSpanAndFades()
+    {
+        GenerateRubble generator = null;
+        Engine.Build(() =>
+        {
+            generator = new GameObject("GenerateRubble").AddComponent<GenerateRubble>();
+            generator.transform.position = new Vector3(10f, 8f, 0f);
+            generator.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(4f, 1f);
+            generator.rubble = Engine.Prefab("Rubble", go =>
+            {
+                go.AddComponent<SpriteRenderer>();
+                go.AddComponent<FallingRubleBehavior>();
+            });
+        });
+        Engine.Run(0.9f);
+        Assert.Empty(Named("Rubble(Clone)"));
+        Engine.Run(1.2f);
+        GameObject piece = Named("Rubble(Clone)").First();
+        Assert.InRange(piece.transform.position.x, 10f, 12f);
+        float y = piece.transform.position.y;
+        Assert.InRange(y, 6.2f, 8f);
+        Engine.Run(1f);
+        Near(y - 1.5f, piece.transform.position.y);
+        Assert.True(piece.GetComponent<SpriteRenderer>().color.a < 0.2f);
+        Engine.Run(4f);
+        Assert.InRange(Named("Rubble(Clone)").Count(), 1, 3);
+    }
+
+    [Fact]
+    public void LevelFadeClearsTheBlackThenRemovesItself()
+    {
+        LevelFade fade = null;
+        UnityEngine.UI.Image black = null;
+        Engine.Build(() =>
+        {
+            fade = new GameObject("LevelFade").AddComponent<LevelFade>();
+            fade.blackFade = black = Scenes.Ui("Black", null, 960, 540, 1920, 1080).AddComponent<UnityEngine.UI.Image>();
+            black.color = Color.black;
+        });
+        Engine.Step();
+        Assert.Equal(Color.white, black.color with { a = 1f });
+        Assert.True(black.color.a > 0.9f);
+        Engine.Run(0.5f);
+        Assert.InRange(black.color.a, 0.2f, 0.8f);
+        Engine.Run(4.6f);
+        Assert.Equal(0f, black.color.a);
+        Assert.True(fade == null);
+    }
+
+    [Fact]
+    public void PortalParticlesBurstOncePerRequestAndTheColliderGoesWithTheDeadPlayer()
+    {
+        ParticleSystem particles = null;
+        Engine.Build(() =>
+        {
+            particles = new GameObject("PortalParticles").AddComponent<ParticleSystem>();
+            particles.gameObject.AddComponent<BoxCollider2D>();
+            particles.gameObject.AddComponent<PortalParticlesOnPlayer>();
+        });
+        Engine.Step();
+        Assert.Equal(0f, particles.startSize);
+        Assert.True(particles.isPlaying);
+        PortalParticlesOnPlayer.particleColor = Color.red;
+        PortalParticlesOnPlayer.emitParticles = true;
+        Engine.Step(3);
+        Assert.Equal(200, particles.particleCount);
+        Assert.Equal(0.1f, particles.startSize);
+        Assert.Equal(Color.red, particles.startColor);
+        Assert.True(particles.GetComponent<Collider2D>().enabled);
+        PlayerBehaviour.dead = true;
+        Engine.Step();
+        Assert.False(particles.GetComponent<Collider2D>().enabled);
+    }
+
+    // ---- creatures ----
+
+    static FluffballBehaviour Fluffball(float x, float y = 0.5f)
+    {
+        FluffballBehaviour fluff = Make<FluffballBehaviour>(x, y);
+        fluff.gameObject.AddComponent<Animator>();
+        fluff.gameObject.AddComponent<Rigidbody2D>();
+        fluff.gameObject.AddComponent<BoxCollider2D>();
+        fluff.gameObject.AddComponent<AudioSource>().clip = new AudioClip();
+        return fluff;
+    }
+
+    [Fact]
+    public void FluffballIdlesAndHopsAbout()
+    {
+        FluffballBehaviour fluff = null;
+        UnityEngine.Random.seed = 3;
+        Engine.Build(() =>
+        {
+            Ground();
+            fluff = Fluffball(5f);
+            fluff.moves = true;
+        });
+        Engine.Run(2.9f);
+        Assert.Equal(5f, fluff.transform.position.x);
+        Engine.Run(20f);
+        Animator anim = fluff.GetComponent<Animator>();
+        Assert.True(anim.GetBool("lookup") || anim.GetBool("blink"));
+        Assert.NotEqual(5f, fluff.transform.position.x);
+    }
+
+    [Fact]
+    public void FluffballIsScaredWhileThePlayerTouchesIt()
+    {
+        GameObject player = null;
+        FluffballBehaviour fluff = null;
+        Engine.Build(() =>
+        {
+            player = Player(2f);
+            fluff = Fluffball(5f);
+        });
+        Animator anim = fluff.GetComponent<Animator>();
+        Engine.Run(0.2f);
+        MovePlayer(player, 6f);
+        Engine.Step(2);
+        Assert.True(anim.GetBool("scared"));
+        Assert.Equal(1f, anim.GetFloat("scaredTransition"));
+        MovePlayer(player, 9f);
+        Engine.Step(2);
+        Assert.Equal(-1f, anim.GetFloat("scaredTransition"));
+        Assert.True(anim.GetBool("scared"));
+        Engine.Run(0.3f);
+        Assert.False(anim.GetBool("scared"));
+    }
+
+    [Fact]
+    public void DeadFluffballDarkensWithItsSoundAndADrownedOneFloatsUp()
+    {
+        FluffballBehaviour dead = null, drowned = null;
+        Engine.Build(() =>
+        {
+            Ground();
+            dead = Fluffball(2f);
+            drowned = Fluffball(6f);
+        });
+        Engine.Run(0.2f);
+        dead.dead = dead.canPlayDeath = true;
+        drowned.drowned = true;
+        Engine.Run(1f);
+        Assert.True(dead.GetComponent<SpriteRenderer>().color.r < 0.05f);
+        Assert.True(dead.GetComponent<AudioSource>().isPlaying);
+        Assert.InRange(drowned.GetComponent<SpriteRenderer>().color.r, 0.05f, 0.3f);
+        Assert.Equal(0.05f, drowned.GetComponent<Rigidbody2D>().gravityScale);
+        Assert.True(drowned.transform.position.y > 0.6f);
+        Assert.False(drowned.GetComponent<AudioSource>().isPlaying);
+    }
+
+    [Fact]
+    public void ClipsStartAtRandomFrames()
+    {
+        GAF.Core.GAFMovieClip[] clips = null;
+        UnityEngine.Random.seed = 7;
+        Engine.Build(() => clips = Enumerable.Range(0, 3)
+            .Select(i => new GameObject("Clip" + i).AddComponent<GAF.Core.GAFMovieClip>()).ToArray());
+        foreach (GAF.Core.GAFMovieClip clip in clips) clip.gameObject.AddComponent<PlayOnRandomFrame>();
+        Engine.Step();
+        Assert.All(clips, c => Assert.True(c.isPlaying()));
+        Assert.True(clips.Select(c => c.currentFrameNumber).Distinct().Count() > 1);
+    }
+
+    [Fact]
+    public void HopeFollowsItsLightFacingThePlayer()
+    {
+        GameObject light = null, player = null;
+        SetPosToHopeLight hope = null, turned = null;
+        Engine.Build(() =>
+        {
+            player = new GameObject("Player");
+            light = new GameObject("HopeLight");
+            light.transform.position = new Vector3(5f, 2f, 0f);
+            hope = new GameObject("Hope").AddComponent<SetPosToHopeLight>();
+            turned = new GameObject("HopeTurned").AddComponent<SetPosToHopeLight>();
+            turned.ignoreRotation = true;
+            foreach (SetPosToHopeLight h in new[] { hope, turned })
+            {
+                h.hopeLight = light;
+                h.ply = player;
+            }
+        });
+        Engine.Step();
+        NearV(light.transform.position, hope.transform.position, 0f);
+        Assert.Equal(Quaternion.identity, hope.transform.rotation);
+        light.transform.position = new Vector3(-5f, 2f, 0f);
+        Engine.Step();
+        NearV(light.transform.position, hope.transform.position, 0f);
+        Assert.Equal(Quaternion.Euler(0f, 180f, 0f), hope.transform.rotation);
+        // Faces away from the player: the heading to the player (-158.2 degrees from (5, 2)) plus 180.
+        light.transform.position = new Vector3(5f, 2f, 0f);
+        Engine.Step();
+        Near(21.8f, Angle(turned.transform.eulerAngles.z), 0.1f);
+    }
+
+    [Fact]
+    public void LoadingHopeWandersInsideItsBox()
+    {
+        LoadingHopeRandomMovement hope = null;
+        Engine.Build(() =>
+        {
+            hope = Make<LoadingHopeRandomMovement>();
+            hope.min = new Vector3(-4f, -2f, 0f);
+            hope.max = new Vector3(4f, 2f, 0f);
+        });
+        Engine.Step();
+        Vector3 start = hope.transform.position;
+        Func<Vector3, bool> inside = p => p.x >= -4f && p.x <= 4f && p.y >= -2f && p.y <= 2f;
+        Assert.True(inside(start));
+        Engine.Run(4f);
+        Assert.True(inside(hope.transform.position));
+        Assert.NotEqual(start, hope.transform.position);
+        Assert.InRange(hope.transform.localScale.x, 0.7f, 1f);
+        Assert.NotEqual(0f, hope.transform.eulerAngles.z);
+    }
+
+    // ---- camera effects, thunder and start scripts ----
+
+    static ThunderBehaviour Thunder()
+    {
+        ThunderBehaviour thunder = Make<ThunderBehaviour>();
+        thunder.gameObject.AddComponent<AudioSource>().clip = new AudioClip { length = 3f };
+        return thunder;
+    }
+
+    [Fact]
+    public void ScriptedThunderFlashesTwiceAndSwapsThePlayerForTheBoy()
+    {
+        ThunderBehaviour thunder = null;
+        SpriteRenderer ply = null, boy = null;
+        Engine.Build(() =>
+        {
+            thunder = Thunder();
+            thunder.ply = (ply = Sprite("Player")).gameObject;
+            thunder.boy = (boy = Sprite("Boy")).gameObject;
+            FadeWall wall = ply.gameObject.AddComponent<FadeWall>();
+            wall.mainCam = MainCamera(0f, 0f);
+            boy.color = new Color(1f, 1f, 1f, 0f);
+        });
+        SpriteRenderer flash = thunder.GetComponent<SpriteRenderer>();
+        Engine.Step();
+        Assert.Equal(0f, flash.color.a);
+        ThunderBehaviour.strike = ThunderBehaviour.changeBoyAndPly = true;
+        Engine.Step();
+        Assert.True(flash.color.a > 0.9f);
+        Assert.True(thunder.GetComponent<AudioSource>().isPlaying);
+        Assert.False(ThunderBehaviour.strike);
+        Assert.Equal(0f, ply.color.a);
+        Assert.Equal(1f, boy.color.a);
+        Assert.False(ply.GetComponent<FadeWall>().enabled);
+        Engine.Run(0.3f);
+        Assert.True(flash.color.a < 0.5f);
+        Engine.Run(0.12f);
+        Assert.True(flash.color.a > 0.9f);
+        Engine.Run(1.6f);
+        Assert.True(flash.color.a < 0.05f);
+        Assert.True(ply.color.a > 0.95f && boy.color.a < 0.05f);
+    }
+
+    [Fact]
+    public void RandomThunderStrikesDoubleAfterEachCooldown()
+    {
+        ThunderBehaviour thunder = null;
+        Engine.Build(() =>
+        {
+            thunder = Thunder();
+            thunder.randomlyStrike = true;
+            thunder.cooldownTimeMin = thunder.cooldownTimeMax = 1f;
+        });
+        int flashes = 0;
+        float last = 0f;
+        for (int i = 0; i < 125; i++)
+        {
+            Engine.Step();
+            float a = thunder.GetComponent<SpriteRenderer>().color.a;
+            if (a > last + 0.5f) flashes++;
+            last = a;
+        }
+        Assert.Equal(5, flashes);
+    }
+
+    [Fact]
+    public void StartScriptsKeepTheScreenAwakeStartCrashReportsAndUnload()
+    {
+        Engine.Build(() =>
+        {
+            new GameObject("FPS").AddComponent<FPS>();
+            new GameObject("TestFairy").AddComponent<TestFairy_Enabler>();
+            new GameObject("Unload").AddComponent<Mobile_UnloadShit>();
+        });
+        Assert.Contains("Here unloading", Engine.log);
+        Engine.Step();
+        Assert.Equal(-1, Screen.sleepTimeout);
+        Assert.True(TestFairyUnity.TestFairy.started);
+        Assert.Equal("YOUR_TESTFAIRY_APP_TOKEN", TestFairyUnity.TestFairy.appToken);
+    }
+
+    [Fact]
+    public void HotelZoneUnloadsTheAnimalsWhenThePlayerEnters()
+    {
+        GameObject player = null;
+        GameObject[] animals = null;
+        Engine.Build(() =>
+        {
+            player = Player(2f);
+            Mobile_HotelLoadAnimal zone = Zone<Mobile_HotelLoadAnimal>(6f);
+            zone.unload = true;
+            animals = new[] { "Receptionist", "Ogry", "Anger", "Worm", "Weasel" }.Select(n => new GameObject(n)).ToArray();
+            zone.receptionist = animals[0];
+            zone.ogry = animals[1];
+            zone.anger = animals[2];
+            zone.worm = animals[3];
+            zone.weasel = animals[4];
+        });
+        Engine.Run(0.2f);
+        Assert.All(animals, a => Assert.True(a != null));
+        MovePlayer(player, 6f);
+        Engine.Step(2);
+        Assert.All(animals, a => Assert.True(a == null));
+        Assert.Empty(Engine.exceptions);
+    }
+
+    // Outside the hotel the zone saves its spot and loads the next level through the loading scene; in it, it goes.
+    [Theory]
+    [InlineData(10)]
+    [InlineData(11)]
+    public void ActThreeTransitionLoadsTheHotelOrSwitchesOff(int scene)
+    {
+        Engine.LoadScene(scene);
+        GameObject player = null;
+        Mobile_Act3SceneTransition zone = null;
+        Engine.Build(() =>
+        {
+            player = Player(2f);
+            zone = Zone<Mobile_Act3SceneTransition>(6f);
+        });
+        Engine.Run(0.2f);
+        MovePlayer(player, 6f);
+        Engine.Run(3f);
+        if (scene == 11)
+        {
+            Assert.False(zone.gameObject.activeSelf);
+            Assert.Equal(new[] { "ACT III - Hotel" }, Engine.loadedScenes);
+            return;
+        }
+        Assert.Equal(new[] { "ACT III - Level II", "LoadingScene", "ACT III - Hotel" }, Engine.loadedScenes);
+        Assert.Equal(6f, PlayerPrefs.GetFloat("checkpointX"));
+        Assert.Equal(1f, PlayerPrefs.GetFloat("checkpointY"));
     }
 }
