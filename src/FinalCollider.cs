@@ -33,7 +33,7 @@ public class FinalCollider : MonoBehaviour {
 		{
 			if(CutsceneDialog.doneTalking)
 			{
-				PlayerBehaviourInterphaseI.canPlyMove = true;
+				Mobile_PlayerBehaviourInterphase.canPlyMove = true;
 				if(pAnim.GetBool("lookDown"))
 					pAnim.SetBool("lookDown", false);
 				if(!hopeProceed)
@@ -44,7 +44,7 @@ public class FinalCollider : MonoBehaviour {
 				Destroy(gameObject);
 			}
 			else
-				PlayerBehaviourInterphaseI.canPlyMove = false;
+				Mobile_PlayerBehaviourInterphase.canPlyMove = false;
 		}
 	}
 
@@ -71,7 +71,7 @@ public class FinalCollider : MonoBehaviour {
 				col.gameObject.GetComponent<AudioSource>().Stop();
 			else
 				col.transform.parent.GetComponent<AudioSource>().Stop();
-			PlayerBehaviourInterphaseI.canPlyMove = false;
+			Mobile_PlayerBehaviourInterphase.canPlyMove = false;
 			openOnce = true;
 			// hopeProceed turns true after 3 s whether or not the dialog has ended.
 			StartCoroutine(DoorOpens());

@@ -86,10 +86,10 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 
 	//start
 	void Start() {
-		pickedUpObject = false;
+		PlayerBehaviour.pickedUpObject = false;
 		isOnBox = false;
 		dieOnce = true;
-		dead = false;
+		PlayerBehaviour.dead = false;
 		plyRB = GetComponent<Rigidbody2D> ();
 		anim = transform.GetComponent<Animator>();
 		ledgeChecker = GetComponentInChildren<LedgeChecker>();
@@ -178,9 +178,9 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 		} else {
 			invertedGravity = false;
 		}
-		chaoticDeath = false;
-		drownDeath = false;
-		dead = false;
+		PlayerBehaviour.chaoticDeath = false;
+		PlayerBehaviour.drownDeath = false;
+		PlayerBehaviour.dead = false;
 	}
 
 	//onenable
@@ -255,7 +255,7 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 			// set gliding.
 			if(!Grounded() || WindTurbine.insideTurbine) {
 				
-				if(canGlide && !spaceOnce && !pickedUpObject) {
+				if(canGlide && !spaceOnce && !PlayerBehaviour.pickedUpObject) {
 					gliding = true;
 					stopGliding = false;
 				}
@@ -369,7 +369,7 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 		BoxCheck();
 
 		//hra rolu
-		if(notMovingButAnimating && !canPlyMove) {
+		if(PlayerBehaviour.notMovingButAnimating && !canPlyMove) {
 			if(Falling()) {
 				anim.SetBool("jumpingDown", true);
 				anim.SetBool("jumping", false);
@@ -384,7 +384,7 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 		}
 
 		//ak hrac zomrel...
-		if(dead) {
+		if(PlayerBehaviour.dead) {
 			Die();
 			canPlyMove = false;
 		}
@@ -396,12 +396,12 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 			anim.SetBool("moving", false);
 
 			//ak nezomrel, povypinaj zvuk
-			if(!dead) {
+			if(!PlayerBehaviour.dead) {
 				DisablePlayerSound();
 			}
 
 			//zastav mu hyb ak sa neanimuje
-			if(!notMovingButAnimating) {
+			if(!PlayerBehaviour.notMovingButAnimating) {
 				plyRB.velocity = Vector2.zero;
 			}
 
@@ -414,7 +414,7 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 		}
 
 		//vypinaj schopnost otvarania kridiel ak drzi nejaky objekt
-		if(pickedUpObject) {
+		if(PlayerBehaviour.pickedUpObject) {
 			canGlide = false;
 		}
 
@@ -486,7 +486,7 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 			if(gliding && !stopGliding) {
 
 				//ak je vacsie ako nula skok tak mu daj nalapnutie dole
-				if(plyRB.velocity.y > 0 && !insideTurbine) {
+				if(plyRB.velocity.y > 0 && !WindTurbine.insideTurbine) {
 					plyRB.velocity = new Vector2(plyRB.velocity.x, -0.1f);
 				}
 
@@ -806,7 +806,7 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 			GetComponent<Rigidbody2D>().isKinematic = true;
 
 			//ak zomrel v potoku alebo komete alebo asteroide
-			if(drownDeath) {
+			if(PlayerBehaviour.drownDeath) {
 				canPlyMove = false;
 				audio.clip = waterDeathAudio;
 				audio.Play();
@@ -824,7 +824,7 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 				deathParticles.Emit(30);
 
 				//zisti pozadanie splashovania krvi
-				if(chaoticDeath) {
+				if(PlayerBehaviour.chaoticDeath) {
 					// Seven separate gib prefabs are spawned at the death spot for a chaotic
 					// death; each field must be assigned or Instantiate fails.
 					Instantiate(gib1, transform.position, Quaternion.identity);
@@ -1169,13 +1169,12 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 
 	//sluzi na to aby mohol hrac zachytit lano
 	public void Move() {
-		// This sets the flag on PlayerBehaviour, not on this class's own crawlCanMove.
-		PlayerBehaviour.crawlCanMove = true;
+		crawlCanMove = true;
 	}
 
 	//opak
 	public void DontMove() {
-		PlayerBehaviour.crawlCanMove = false;
+		crawlCanMove = false;
 	}
 
 	//sluzi na to aby hrac hovoril akym pixelom zvukom sa pohybuje po urcitej texture

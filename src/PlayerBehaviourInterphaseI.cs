@@ -63,8 +63,8 @@ public class PlayerBehaviourInterphaseI : MonoBehaviour
 
         turnOffRaycast = false;
 
-		canPlyMove = true;
-		getUp = false;
+		Mobile_PlayerBehaviourInterphase.canPlyMove = true;
+		Mobile_PlayerBehaviourInterphase.getUp = false;
         anim.SetBool("lookDown", false);
 
 		canJump = true;
@@ -98,7 +98,7 @@ public class PlayerBehaviourInterphaseI : MonoBehaviour
             return;
         }
 
-        if (canPlyMove == false)
+        if (Mobile_PlayerBehaviourInterphase.canPlyMove == false)
         {
             // Zeroing input here as well as in Update keeps SmoothDamp from resuming at the old
             // input once movement is re-enabled.
@@ -144,22 +144,22 @@ public class PlayerBehaviourInterphaseI : MonoBehaviour
         if (LedgeCheckerInterphaseI.caught)
             return;
 
-		if (getUp)
+		if (Mobile_PlayerBehaviourInterphase.getUp)
         {
             anim.SetBool("sitToIdle", true);
             IntroBehaviour.startGame = false;
         }
 		// getUp stays set until the animator reaches the idle state, so control returns only after
 		// the sit-to-idle transition finishes.
-		if (anim.GetCurrentAnimatorStateInfo(0).IsName("Elin Idle") && getUp)
+		if (anim.GetCurrentAnimatorStateInfo(0).IsName("Elin Idle") && Mobile_PlayerBehaviourInterphase.getUp)
         {
-			canPlyMove = true;
-			getUp = false;
+			Mobile_PlayerBehaviourInterphase.canPlyMove = true;
+			Mobile_PlayerBehaviourInterphase.getUp = false;
 		}
 
         anim.SetFloat("fallingVelocity", Mathf.Abs(plyRB.velocity.y) * 2f);
 
-		if (canPlyMove == false)
+		if (Mobile_PlayerBehaviourInterphase.canPlyMove == false)
 		{
             horizontalInput = 0;
 			plyRB.velocity = new Vector2(0, plyRB.velocity.y);
@@ -330,7 +330,7 @@ public class PlayerBehaviourInterphaseI : MonoBehaviour
 
 	private void EnableControls()
 	{
-		canPlyMove = true;
+		Mobile_PlayerBehaviourInterphase.canPlyMove = true;
 		plyRB.isKinematic = false;
 	}
 
