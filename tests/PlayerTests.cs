@@ -28,6 +28,7 @@ public class PlayerTests : TestWorld
         PlayerWorld.Control<Mobile_AxisInput>().PressedHalfTheScreen();
         Engine.Step();
         Input.SetTouches(PlayerWorld.Touch(0, 300 + dx, 200, TouchPhase.Moved));
+        Engine.Step();
     }
 
     static void Release()
@@ -55,7 +56,7 @@ public class PlayerTests : TestWorld
         Release();
         float x = Ply.transform.position.x;
         Engine.Run(0.5f);
-        Assert.InRange(Ply.transform.position.x - x, 0f, 0.5f);
+        Assert.InRange(Ply.transform.position.x - x, 0f, 0.3f);
 
         Jump();
         float top = Standing;
@@ -65,6 +66,192 @@ public class PlayerTests : TestWorld
         Engine.Run(1f);
         Assert.Equal(Standing, Ply.transform.position.y, 2);
         Assert.False(Ply.GetComponent<Animator>().GetBool("jumping"));
+        Assert.Empty(Engine.exceptions);
+    }
+
+    [Fact]
+    public void GlidesWhileTheJumpIsHeldInTheAirAndLandsWithItsColliderBack()
+    {
+        Level(() => { PlayerWorld.Ground(0, Floor, 40); PlayerWorld.Player(new Vector3(0, Standing, 0)); });
+        Engine.Run(0.2f);
+        Jump();
+        Engine.Run(0.2f);
+        JumpOut();
+        Engine.Run(0.2f);
+        Jump();
+        Engine.Run(1f);
+        PlayerBehaviour pb = Ply.GetComponent<PlayerBehaviour>();
+        Assert.True(pb.gliding);
+        Assert.Equal(0.1f, Ply.GetComponent<Rigidbody2D>().gravityScale);
+        Assert.InRange(Ply.transform.position.y, 1.5f, 2.4f);
+        Engine.Run(2f);
+        Assert.False(pb.gliding);
+        Assert.Equal(Standing, Ply.transform.position.y, 2);
+        Assert.Equal(1f, Ply.GetComponent<Rigidbody2D>().gravityScale);
+        Assert.Equal(new Vector2(1.02f, 2.6f), Ply.GetComponent<BoxCollider2D>().size);
+        Assert.Empty(Engine.exceptions);
+    }
+
+    // The crawl clip's events Move/DontMove reach both PlayerBehaviour (crawlCanMove) and CrawlMovementTemp (moveSpeed).
+    [Fact]
+    public void CrawlsSlowlyBetweenTheClipsMoveAndDontMoveEvents()
+    {
+        Level(() => { PlayerWorld.Ground(0, Floor, 40); PlayerWorld.Player(new Vector3(0, Standing, 0)).AddComponent<CrawlMovementTemp>(); });
+        Engine.Step();
+        Ply.SendMessage("Move");
+        Drag(200);
+        Engine.Run(1f);
+        Assert.InRange(Ply.GetComponent<Rigidbody2D>().velocity.x, 0.15f, 0.25f);
+        Ply.SendMessage("DontMove");
+        Release();
+        Drag(-200);
+        float x = Ply.transform.position.x;
+        Engine.Run(0.5f);
+        Assert.True(Ply.transform.position.x >= x);
+        Assert.Empty(Engine.exceptions);
+    }
+
+    // A platform to the right whose top-left corner (2, 1.5) carries a "ledge" trigger; the player stands below it.
+    static void LedgeLevel()
+    {
+        PlayerWorld.Ground(0, Floor, 40);
+        PlayerWorld.Ground(4.5f, 1.5f, 5f, 1.5f);
+        GameObject ledge = new GameObject("Ledge");
+        ledge.tag = "ledge";
+        ledge.transform.position = new Vector3(2f, 1.5f, 0);
+        BoxCollider2D t = ledge.AddComponent<BoxCollider2D>();
+        t.isTrigger = true;
+        t.size = new Vector2(0.3f, 0.3f);
+        PlayerWorld.Player(new Vector3(1.7f, Standing, 0));
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void GrabsALedgeOnTheWayUpThenClimbsOrDrops(bool climb)
+    {
+        Level(LedgeLevel);
+        Engine.Run(0.2f);
+        Jump();
+        Engine.Run(0.5f);
+        JumpOut();
+        Assert.True(LedgeChecker.grabbedLedge);
+        Assert.False(PlayerBehaviour.canPlyMove);
+        Assert.True(Ply.GetComponent<Rigidbody2D>().isKinematic);
+        Assert.Equal(1.7f, Ply.transform.position.x, 1);
+        Assert.Equal(1.8f, Ply.transform.position.y, 1);
+        Ply.SendMessage("SetLedgeCheckerCanClimb");
+        if (climb)
+        {
+            Jump();
+            JumpOut();
+            Engine.Run(0.3f);
+            Assert.True(Ply.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("HangingToClimb"));
+            Assert.Equal(1.8f, Ply.transform.position.y, 1);
+            Ply.SendMessage("ClimbAnimationEnded");
+            Engine.Run(1f);
+            Assert.Equal(1.5f + PlayerWorld.FeetBelowPivot, Ply.transform.position.y, 2);
+            Assert.InRange(Ply.transform.position.x, 2f, 2.2f);
+        }
+        else
+        {
+            Drag(-200);
+            Jump();
+            JumpOut();
+            Engine.Run(1f);
+            Assert.Equal(Standing, Ply.transform.position.y, 2);
+            Assert.True(Ply.transform.position.x < 1.7f);
+        }
+        Assert.False(LedgeChecker.grabbedLedge);
+        Assert.True(PlayerBehaviour.canPlyMove);
+        Assert.False(Ply.GetComponent<Rigidbody2D>().isKinematic);
+        Assert.Empty(Engine.exceptions);
+    }
+
+    // A box as the levels carry it: a solid collider, a wider trigger that notices the player, and PickableObject.
+    static void BoxParts(GameObject box)
+    {
+        box.tag = "Box";
+        box.AddComponent<Rigidbody2D>();
+        box.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+        BoxCollider2D reach = box.AddComponent<BoxCollider2D>();
+        reach.isTrigger = true;
+        reach.size = new Vector2(1.5f, 1f);
+        box.AddComponent<SpriteRenderer>();
+        box.AddComponent<AudioSource>();
+        box.AddComponent<PickableObject>();
+    }
+
+    static GameObject Box(float x, float bottom)
+    {
+        GameObject box = new GameObject("Box");
+        box.transform.position = new Vector3(x, bottom + 0.25f, 0);
+        BoxParts(box);
+        return box;
+    }
+
+    static GameObject CarriedBox { get { return PlayerBehaviour.pickedObject; } }
+
+    static void Action() { PlayerWorld.Control<Button_Action>().OnButtonPressed(); PlayerWorld.Control<Button_Action>().OnButtonOut(); }
+
+    [Fact]
+    public void PicksUpABoxWithTheActionButtonCarriesItAndPutsItDown()
+    {
+        Level(() => { PlayerWorld.Ground(0, Floor, 40); PlayerWorld.Player(new Vector3(0, Standing, 0)); Box(0.6f, Floor); });
+        Engine.Run(0.3f);
+        GameObject box = GameObject.Find("Box");
+        Action();
+        Engine.Run(0.5f);
+        Assert.True(PlayerBehaviour.pickedUpObject);
+        Assert.Same(box, CarriedBox);
+        Drag(200);
+        Engine.Run(1f);
+        Release();
+        Vector3 ply = Ply.transform.position;
+        Assert.True(ply.x > 3f);
+        Assert.Equal(ply.x + 0.22f, box.transform.position.x, 2);
+        Assert.Equal(ply.y - 0.22f, box.transform.position.y, 2);
+        Action();
+        Engine.Run(1f);
+        Assert.False(PlayerBehaviour.pickedUpObject);
+        Assert.Null(CarriedBox);
+        Assert.True(box.GetComponent<Collider2D>().enabled);
+        Assert.InRange(box.transform.position.y, Floor + 0.25f, Floor + 0.3f);
+        Assert.True(box.transform.position.x > Ply.transform.position.x);
+        Assert.Empty(Engine.exceptions);
+    }
+
+    // A box that dies breaks into gibs and a new one comes from the "Box" prefab: stuck in a BoxStuckChecker, at the
+    // checker's respawn point; lost below y = -300 (it falls past the ground's end), where it started.
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void ABoxThatDiesRespawnsWhereTheCodeSays(bool stuck)
+    {
+        Resources.Add("Box", Engine.Prefab("Box", BoxParts));
+        Level(() =>
+        {
+            PlayerWorld.Ground(-10, Floor, 20);
+            PlayerWorld.Player(new Vector3(-5, Standing, 0));
+            Box(3f, 2f);
+            if (stuck)
+            {
+                GameObject spot = new GameObject("RespawnSpot");
+                spot.transform.position = new Vector3(-2f, 1f, 0);
+                GameObject checker = new GameObject("StuckChecker");
+                checker.transform.position = new Vector3(3f, 0.5f, 0);
+                checker.AddComponent<BoxCollider2D>().isTrigger = true;
+                checker.AddComponent<BoxStuckChecker>().whereToRespawn = spot.transform;
+            }
+        });
+        GameObject first = GameObject.Find("Box");
+        Engine.Run(stuck ? 1f : 8.5f);
+        Assert.True(first == null);
+        GameObject[] boxes = Engine.AllObjects.Where(g => g.tag == "Box").ToArray();
+        Assert.Single(boxes);
+        Assert.Equal("Box(Clone)", boxes[0].name);
+        Assert.Equal(stuck ? -2f : 3f, boxes[0].transform.position.x, 2);
+        Assert.InRange(Engine.AllObjects.Count(g => g.name.StartsWith("BoxGib")), 5, 6);
         Assert.Empty(Engine.exceptions);
     }
 }

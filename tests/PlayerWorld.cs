@@ -19,7 +19,6 @@ public static class PlayerWorld
         dynamic pb = ply.AddComponent<T>();
         pb.moveSpeed = 300f;
         pb.sideFacing = 1f;
-        pb.listenCheckpoints = true;
         pb.jumpAudio = Clip("jump");
         pb.glidingAudio = Clip("gliding");
         pb.grassWalkingAudio = Clip("grass");
@@ -74,6 +73,8 @@ public static class PlayerWorld
     {
         GameObject ply = new GameObject("Player");
         ply.tag = "Player";
+        // On Ignore Raycast, as the player's own rays (Grounded, the glide ray) must not hit its collider.
+        ply.layer = LayerMask.NameToLayer("Ignore Raycast");
         ply.transform.position = position;
         ply.transform.localScale = new Vector3(0.4f, 0.4f, 1f);
         ply.AddComponent<Rigidbody2D>();
@@ -102,6 +103,7 @@ public static class PlayerWorld
         GameObject child = new GameObject(name);
         child.transform.SetParent(parent.transform);
         child.transform.localPosition = Vector3.zero;
+        child.transform.localScale = Vector3.one;
         return child;
     }
 
