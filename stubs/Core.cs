@@ -783,16 +783,17 @@ namespace UnityEngine
             if (go.destroyed) return;
             if (go.activeInHierarchy) foreach (Component c in go.components.ToArray()) Deactivate(c, true);
             foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
-            foreach (Component c in go.components.ToArray()) DestroyComponent(c);
+            foreach (Component c in go.components.ToArray()) DestroyComponent(c, false);
             Transform parent = go.transform.parent;
             if (!(parent is null)) parent.children.Remove(go.transform);
             go.destroyed = true;
             objects.Remove(go);
         }
 
-        static void DestroyComponent(Component c)
+        // An object being destroyed has had its components deactivated already, so OnDisable runs once.
+        static void DestroyComponent(Component c, bool deactivate = true)
         {
-            if (c is Behaviour b && b.enabled && c.owner.activeInHierarchy) Deactivate(b, true);
+            if (deactivate && c is Behaviour b && b.enabled && c.owner.activeInHierarchy) Deactivate(b, true);
             if (c is MonoBehaviour m && m.awoken) Call(m, "OnDestroy", null);
             c.destroyed = true;
         }

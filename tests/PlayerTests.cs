@@ -254,4 +254,130 @@ public class PlayerTests : TestWorld
         Assert.InRange(Engine.AllObjects.Count(g => g.name.StartsWith("BoxGib")), 5, 6);
         Assert.Empty(Engine.exceptions);
     }
+
+    // A side portal (ChangeGravity with its Left and Right sensors) between a floor and a ceiling whose underside is at y 3.
+    [Fact]
+    public void ASidePortalFlipsThePlayersAndTheCarriedBoxsGravity()
+    {
+        Level(() =>
+        {
+            PlayerWorld.Ground(0, Floor, 40);
+            PlayerWorld.Ground(0, 4f, 40);
+            PlayerWorld.Player(new Vector3(0, Standing, 0)).GetComponent<PlayerBehaviour>().canInvertGravity = true;
+            Box(0.6f, Floor);
+            GameObject portal = new GameObject("Portal");
+            portal.transform.position = new Vector3(4f, 1.5f, 0);
+            Trigger(portal, 1f);
+            portal.AddComponent<AudioSource>();
+            portal.AddComponent<ChangeGravity>().speed = 0.02f;
+            foreach (string side in new[] { "Left", "Right" })
+            {
+                GameObject sensor = new GameObject(side);
+                sensor.transform.SetParent(portal.transform);
+                sensor.transform.localPosition = new Vector3(side == "Left" ? -0.75f : 0.75f, 0, 0);
+                Trigger(sensor, 0.5f);
+                sensor.AddComponent<LeftOrRightOfPortal>();
+            }
+        });
+        Engine.Run(0.3f);
+        Action();
+        Engine.Run(0.5f);
+        GameObject box = CarriedBox;
+        Assert.NotNull(box);
+        Drag(200);
+        Engine.Run(1.5f);
+        Release();
+        Engine.Run(0.5f);
+        Assert.Equal(-1f, Ply.GetComponent<Rigidbody2D>().gravityScale);
+        Assert.True(PlayerBehaviour.invertedGravity);
+        Assert.Equal(3f - PlayerWorld.FeetBelowPivot, Ply.transform.position.y, 2);
+        Assert.True(Ply.transform.position.x > 4.5f);
+        Assert.Equal(-1f, box.GetComponent<PickableObject>().previousGravity);
+        Assert.Equal(Ply.transform.position.y + 0.22f, box.transform.position.y, 2);
+        Action();
+        Engine.Run(1f);
+        Assert.Equal(-1f, box.GetComponent<Rigidbody2D>().gravityScale);
+        Assert.InRange(box.transform.position.y, 2.7f, 2.75f);
+        Assert.Empty(Engine.exceptions);
+    }
+
+    static void Trigger(GameObject go, float width)
+    {
+        BoxCollider2D t = go.AddComponent<BoxCollider2D>();
+        t.isTrigger = true;
+        t.size = new Vector2(width, 3f);
+    }
+
+    // The level starts at the stored checkpoint (-3); the player passes a checkpoint at -1.5 (stored as Checkpoint does)
+    // and walks into a DeathTouch at 0. Mobile_PlayerBehaviour reads PlayerBehaviour's dead and chaoticDeath too.
+    [Theory]
+    [InlineData("chaotic", false)]
+    [InlineData("water", false)]
+    [InlineData("blank", false)]
+    [InlineData("chaotic", true)]
+    public void ADeathTouchKillsOnceAndTheLevelReloadsAtTheStoredCheckpoint(string kind, bool mobile)
+    {
+        Checkpoint.SetPositionInPrefs(-3f, Standing, 0f);
+        Level(() =>
+        {
+            PlayerWorld.Ground(0, Floor, 40);
+            Vector3 scenePosition = new Vector3(10, Standing, 0);
+            if (mobile) PlayerWorld.Player<Mobile_PlayerBehaviour>(scenePosition).GetComponent<Mobile_PlayerBehaviour>().listenCheckpoints = true;
+            else PlayerWorld.Player(scenePosition).GetComponent<PlayerBehaviour>().listenCheckpoints = true;
+            GameObject hazard = new GameObject(kind == "water" ? "Water" : "Spikes");
+            hazard.transform.position = new Vector3(0.5f, 0.5f, 0);
+            hazard.AddComponent<BoxCollider2D>().isTrigger = true;
+            DeathTouch touch = hazard.AddComponent<DeathTouch>();
+            touch.chaotic = kind == "chaotic";
+            touch.water = kind == "water";
+            touch.blankDeath = kind == "blank";
+        });
+        Engine.Step();
+        GameObject first = Ply;
+        Assert.Equal(-3f, first.transform.position.x, 2);
+        Drag(200);
+        Engine.Run(0.15f);
+        Checkpoint.SetPositionInPrefs(-1.5f, Standing, 0f);
+        for (int i = 0; i < 150 && !PlayerBehaviour.dead; i++) Engine.Step();
+        Release();
+        Engine.Run(1f);
+        Assert.True(first != null);
+        Assert.Equal(1, PlayerPrefs.GetInt("PlayerDied"));
+        Assert.False(first.GetComponent<BoxCollider2D>().enabled);
+        Assert.True(first.GetComponent<Rigidbody2D>().isKinematic);
+        Assert.Equal(kind == "water" ? 0 : 30, Particles(first, "DeathParticles"));
+        Assert.Equal(kind == "water" ? 500 : 0, Particles(first, "WaterDeathParticles"));
+        Assert.Equal(kind == "chaotic" ? 7 : 0, Engine.AllObjects.Count(g => g.name.StartsWith("Gib")));
+        Engine.Run(4f);
+        Assert.Equal(2, Engine.loadedScenes.Count(n => n == "Test Level"));
+        Assert.True(first == null);
+        Assert.False(PlayerBehaviour.dead);
+        // (PlayerBehaviour.horizontalInput is static and the dead player stopped updating it, so the new one takes one
+        // step of the old input before its first Update.)
+        Assert.InRange(Ply.transform.position.x, -1.5f, -1.35f);
+        Assert.Equal(Standing, Ply.transform.position.y, 2);
+        Assert.True(Ply.GetComponent<BoxCollider2D>().enabled);
+        // Beside Mobile_PlayerBehaviour the LedgeChecker child throws each frame: it reads PlayerBehaviour from its parent.
+        if (!mobile) Assert.True(Engine.exceptions.Count == 0, string.Join("\n", Engine.log.Where(l => l.StartsWith("Exception")).Take(3)));
+    }
+
+    static int Particles(GameObject ply, string name)
+    {
+        return ply.GetComponentsInChildren<ParticleSystem>().First(p => p.name == name).particleCount;
+    }
+
+    // Mobile_PlayerBehaviour's own Move/DontMove (the rope and crawl clips' events) gate its own walking.
+    [Fact]
+    public void TheMobilePlayerTakesNoAxisBetweenDontMoveAndMove()
+    {
+        Level(() => { PlayerWorld.Ground(0, Floor, 40); PlayerWorld.Player<Mobile_PlayerBehaviour>(new Vector3(0, Standing, 0)); });
+        Engine.Step();
+        Ply.SendMessage("DontMove");
+        Drag(200);
+        Engine.Run(0.5f);
+        Assert.Equal(0f, Ply.transform.position.x, 2);
+        Ply.SendMessage("Move");
+        Engine.Run(0.5f);
+        Assert.True(Ply.transform.position.x > 1f);
+    }
 }
