@@ -380,4 +380,72 @@ public class PlayerTests : TestWorld
         Engine.Run(0.5f);
         Assert.True(Ply.transform.position.x > 1f);
     }
+
+    // The interphase (build index 3): the intro freezes the player, the hope light's arrival (IntroBehaviour's timer,
+    // HopeLightBehaviour.Appear) sets getUp, the sit-to-idle ends it, and the trap door's FinalCollider freezes it again;
+    // whichever of the two interphase controllers the player carries.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void TheInterphasePlayerIsFrozenByTheIntroGetsUpAndIsFrozenAtTheTrapDoor(bool mobile)
+    {
+        Engine.LoadScene(3);
+        Engine.Build(() =>
+        {
+            PlayerWorld.Ground(0, Floor, 40);
+            Vector3 start = new Vector3(0, Standing, 0);
+            if (mobile) PlayerWorld.InterphasePlayer<Mobile_PlayerBehaviourInterphase>(start);
+            else PlayerWorld.InterphasePlayer<PlayerBehaviourInterphaseI>(start);
+            IntroBehaviour intro = new GameObject("Intro").AddComponent<IntroBehaviour>();
+            intro.bg = Scenes.Ui("Bg", null, 960, 540, 1920, 1080).AddComponent<UnityEngine.UI.Image>();
+            intro.quote1 = Scenes.Ui("Quote1", null, 960, 600, 800, 100).AddComponent<UnityEngine.UI.Image>();
+            intro.quote2 = Scenes.Ui("Quote2", null, 960, 400, 800, 100).AddComponent<UnityEngine.UI.Image>();
+            GameObject hope = new GameObject("HopeLight");
+            hope.AddComponent<LensFlare>();
+            hope.AddComponent<MoveUpDown>();
+            hope.AddComponent<AudioSource>();
+            HopeLightBehaviour light = hope.AddComponent<HopeLightBehaviour>();
+            light.hopelightBody = new GameObject("HopeLightBody");
+            light.hopelightBody.transform.SetParent(hope.transform);
+            GameObject trap = new GameObject("FinalCollider");
+            trap.transform.position = new Vector3(6f, 1f, 0);
+            trap.AddComponent<BoxCollider2D>().isTrigger = true;
+            trap.AddComponent<FinalCollider>().trapDoor = Engine.Prefab("TrapDoor", g => g.AddComponent<Animator>());
+        });
+        Engine.Step();
+        Animator anim = Ply.GetComponent<Animator>();
+        PushRight();
+        Engine.Run(1f);
+        Assert.Equal(0f, Ply.transform.position.x, 2);
+        StopPushing();
+        Engine.Run(37f);
+        Assert.True(anim.GetBool("sitToIdle"));
+        Assert.Equal(0f, Ply.transform.position.x, 2);
+        anim.Play("Elin Idle");
+        Engine.Step();
+        PushRight();
+        Engine.Run(0.5f);
+        Assert.InRange(Ply.transform.position.x, 1f, 5f);
+        Engine.Run(1.5f);
+        float x = Ply.transform.position.x;
+        Assert.InRange(x, 5f, 6f);
+        Engine.Run(1f);
+        Assert.Equal(x, Ply.transform.position.x, 2);
+        Assert.True(anim.GetBool("lookDown"));
+        Assert.True(Engine.exceptions.Count == 0, string.Join("\n", Engine.log.Where(l => l.StartsWith("Exception")).Take(3)));
+    }
+
+    // A finger held on the left half, dragged right, also pressing the interphase's right button: each controller
+    // takes its own input (the axis or Button_Right).
+    static void PushRight()
+    {
+        Drag(200);
+        PlayerWorld.Control<Button_Right>().OnButtonPressed();
+    }
+
+    static void StopPushing()
+    {
+        PlayerWorld.Control<Button_Right>().OnButtonOut();
+        Release();
+    }
 }

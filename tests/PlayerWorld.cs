@@ -35,7 +35,7 @@ public static class PlayerWorld
     }
 
     // The interphase player: PlayerBehaviourInterphaseI (or Mobile_PlayerBehaviourInterphase) with LedgeCheckerInterphaseI,
-    // and the interphase touch controls (left and right buttons, jump half, action button).
+    // and the touch controls with the interphase's left and right buttons.
     public static GameObject InterphasePlayer<T>(Vector3 position) where T : MonoBehaviour, new()
     {
         GameObject ply = Body(position);
@@ -111,25 +111,23 @@ public static class PlayerWorld
 
     static GameObject Gib(int i) { return Engine.Prefab("Gib" + i, g => g.AddComponent<SpriteRenderer>()); }
 
-    // The touch-control canvas, as the scenes lay it out on a 1920x1080 screen.
+    // The touch-control canvas, as the scenes lay it out on a 1920x1080 screen: the axis half (its controller appears
+    // under the finger), the jump half and the action button, and in the interphase the left and right buttons.
     static void Controls(bool interphase)
     {
         if (Camera.main == null) Scenes.Camera();
+        GameObject controller = Scenes.Ui("Mobile_AxisController", null, 300, 200, 200, 200);
+        controller.AddComponent<Image>();
+        controller.AddComponent<Mobile_AxisController>();
+        Scenes.Ui("Knob", controller.transform, 300, 200, 60, 60).AddComponent<Image>();
+        controller.SetActive(false);
+        GameObject axis = Scenes.Ui("Mobile_AxisInput", null, 480, 540, 960, 1080);
+        axis.AddComponent<Image>();
+        axis.AddComponent<Mobile_AxisInput>().controller = controller;
         if (interphase)
         {
             Scenes.Ui("Button_Left", null, 150, 150, 200, 200).AddComponent<Image>().gameObject.AddComponent<Button_Left>();
             Scenes.Ui("Button_Right", null, 400, 150, 200, 200).AddComponent<Image>().gameObject.AddComponent<Button_Right>();
-        }
-        else
-        {
-            GameObject controller = Scenes.Ui("Mobile_AxisController", null, 300, 200, 200, 200);
-            controller.AddComponent<Image>();
-            controller.AddComponent<Mobile_AxisController>();
-            Scenes.Ui("Knob", controller.transform, 300, 200, 60, 60).AddComponent<Image>();
-            controller.SetActive(false);
-            GameObject axis = Scenes.Ui("Mobile_AxisInput", null, 480, 540, 960, 1080);
-            axis.AddComponent<Image>();
-            axis.AddComponent<Mobile_AxisInput>().controller = controller;
         }
         Scenes.Ui("Mobile_JumpInput", null, 1440, 540, 960, 1080).AddComponent<Image>().gameObject.AddComponent<Mobile_JumpInput>();
         Scenes.Ui("Button_Action", null, 1700, 300, 150, 150).AddComponent<Image>().gameObject.AddComponent<Button_Action>();
