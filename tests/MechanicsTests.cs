@@ -1,0 +1,481 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+// The level mechanics (issue 8), each run from its start: a "Player"-tagged body entering a trigger, the action
+// button pressed through Button_Action as the UI raises it, a lever pulled, a box set on a button.
+public partial class MechanicsTests : TestWorld
+{
+    Button_Action action;
+
+    public MechanicsTests()
+    {
+        PlayerBehaviour.dead = PlayerBehaviour.chaoticDeath = PlayerBehaviour.pickedUpObject = false;
+        PlayerBehaviour.canPlyMove = true;
+    }
+
+    static GameObject Obj(string name, float x = 0f, float y = 0f, Transform parent = null)
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null) go.transform.SetParent(parent);
+        go.transform.position = new Vector3(x, y, 0f);
+        return go;
+    }
+
+    static T Add<T>(GameObject go, Action<T> set = null) where T : Component, new()
+    {
+        T c = go.AddComponent<T>();
+        set?.Invoke(c);
+        return c;
+    }
+
+    static GameObject Zone(GameObject go, float w = 1f, float h = 1f)
+    {
+        BoxCollider2D c = go.AddComponent<BoxCollider2D>();
+        c.isTrigger = true;
+        c.size = new Vector2(w, h);
+        return go;
+    }
+
+    static GameObject Body(GameObject go, float gravity = 0f, bool kinematic = false)
+    {
+        Rigidbody2D rb = go.AddComponent<Rigidbody2D>();
+        rb.gravityScale = gravity;
+        rb.isKinematic = kinematic;
+        return go;
+    }
+
+    // The minimal player; PlayerBehaviour (with what its Start and Die read) only for the scripts that read it.
+    static GameObject Player(float x, float y, bool behaviour = false, float gravity = 0f)
+    {
+        GameObject ply = Body(Obj("Player", x, y), gravity);
+        ply.tag = "Player";
+        ply.AddComponent<BoxCollider2D>();
+        if (behaviour)
+        {
+            ply.AddComponent<Animator>();
+            ply.AddComponent<AudioSource>();
+            ply.AddComponent<SpriteRenderer>();
+            Obj("Flare", x, y, ply.transform).AddComponent<LensFlare>();
+            ply.AddComponent<PlayerBehaviour>().deathParticles = ply.AddComponent<ParticleSystem>();
+        }
+        return ply;
+    }
+
+    static GameObject Box(float x, float y, float gravity = 0f)
+    {
+        GameObject box = Body(Obj("Box", x, y), gravity);
+        box.tag = "Box";
+        box.layer = LayerMask.NameToLayer("Box");
+        box.AddComponent<BoxCollider2D>();
+        return box;
+    }
+
+    static SwitchActivator Lever(float x, float y)
+    {
+        GameObject lever = Zone(Obj("Lever", x, y), 2f, 2f);
+        SwitchActivator swa = lever.AddComponent<SwitchActivator>();
+        swa.handle = Obj("Handle", x, y, lever.transform).transform;
+        swa.leverOn = lever.AddComponent<AudioSource>();
+        swa.leverOff = lever.AddComponent<AudioSource>();
+        return swa;
+    }
+
+    static PushGroundButton GroundButton(float x, float y)
+    {
+        GameObject button = Zone(Obj("GroundButton", x, y), 1f, 0.5f);
+        button.AddComponent<SpriteRenderer>();
+        button.AddComponent<AudioSource>();
+        return button.AddComponent<PushGroundButton>();
+    }
+
+    // The on-screen action button, pressed and let go as its UI event handlers are called.
+    void PressAction()
+    {
+        if (action == null)
+            Engine.Build(() =>
+            {
+                GameObject b = Scenes.Ui("Action", null, 1800f, 200f, 150f, 150f);
+                b.AddComponent<Image>();
+                action = b.AddComponent<Button_Action>();
+            });
+        action.OnButtonPressed();
+    }
+
+    void ReleaseAction() { action.OnPointerExit(new PointerEventData()); }
+
+    static void Near(float expected, float actual, float tolerance = 0.05f)
+    {
+        Assert.True(Math.Abs(expected - actual) <= tolerance, "expected " + expected + ", was " + actual);
+    }
+
+    // ---- levers and buttons ----
+
+    [Fact]
+    public void LeverPulledWithTheActionButtonDrivesItsDoorsGatesAndPlatforms()
+    {
+        SwitchActivator swa = null;
+        GameObject ply = null, door = null, follower = null, bridge = null, gate = null, wall = null, black = null, white = null;
+        ConstantlyRotate cog = null;
+        PlatformTweener platform = null;
+        Engine.Build(() =>
+        {
+            swa = Lever(0f, 0f);
+            door = Obj("Door", 5f, 0f);
+            Add<ButtonDoor>(door, d => { d.noNeedForButton = true; d.swa = swa; d.offset = new Vector3(0f, 3f, 0f); d.upSpeed = d.downSpeed = 10f; });
+            follower = Obj("Door2", 8f, 0f);
+            Add<ButtonDoor>(follower, d => { d.noNeedForButton = true; d.offset = new Vector3(0f, -2f, 0f); d.upSpeed = d.downSpeed = 10f; d.toEndWaitTime = d.toStartWaitTime = 100f; });
+            Add<ButtonDoorOnSwitch>(follower, s => s.swa = swa);
+            bridge = Obj("Bridge", 10f, 0f);
+            Add<DropOnSwitch>(bridge, s => s.lever = swa);
+            gate = Obj("Gate", 12f, 0f);
+            gate.AddComponent<SpriteRenderer>();
+            gate.AddComponent<BoxCollider2D>();
+            Add<JapaneseGate>(gate, g => { g.swa = swa; g.speed = 5f; });
+            wall = Obj("Wall", 14f, 0f);
+            Add<MoveOnSwitch>(wall, m => { m.trueSwitch = swa.gameObject; m.trueOffset = new Vector3(0f, 4f, 0f); m.moveTime = 1f; });
+            black = Obj("BlackPortal", 16f, 0f);
+            white = Obj("WhitePortal", 17f, 0f);
+            Add<pzl2_blackAndWhitePortal>(swa.gameObject, p => { p.blackPortal = black; p.whitePortal = white; });
+            cog = Add<ConstantlyRotate>(Obj("Cog", 18f, 0f), c => c.speed = 90f);
+            platform = Add<PlatformTweener>(Obj("Platform", 20f, 0f), p => { p.shouldMove = true; p.offset = new Vector3(0f, 2f, 0f); p.timeOne = p.timeTwo = 1f; p.delayTwo = 10f; p.enabled = false; });
+            Add<ActivateOnSwitch>(Obj("Activator"), a => { a.swa = swa; a.rotate = cog; a.platformTween = platform; });
+            ply = Player(0f, 5f);
+        });
+        Engine.Run(0.2f);
+        PressAction();
+        Engine.Run(0.2f);
+        Assert.False(swa.activated);
+
+        ply.transform.position = Vector3.zero;
+        Engine.Run(0.1f);
+        PressAction();
+        Engine.Run(2f);
+        Assert.True(swa.activated);
+        Near(3f, door.transform.position.y);
+        Near(-2f, follower.transform.position.y);
+        Assert.False(bridge.activeSelf);
+        Assert.False(gate.GetComponent<BoxCollider2D>().enabled);
+        Assert.True(gate.GetComponent<SpriteRenderer>().color.a < 0.1f);
+        Near(4f, wall.transform.position.y);
+        Assert.False(black.activeSelf);
+        Assert.True(white.activeSelf);
+        Assert.True(cog.enabled);
+        Near(2f, platform.transform.position.y);
+        Near(0.7f, swa.handle.localPosition.x, 0.1f);
+
+        PressAction();
+        Engine.Run(2f);
+        Assert.False(swa.activated);
+        Near(0f, door.transform.position.y);
+        Near(0f, follower.transform.position.y);
+        Assert.True(gate.GetComponent<BoxCollider2D>().enabled);
+        Assert.True(black.activeSelf);
+        Assert.False(white.activeSelf);
+        Assert.False(cog.enabled);
+        Assert.False(platform.enabled);
+        Assert.Empty(Engine.exceptions);
+    }
+
+    [Theory]
+    [InlineData(false, false, true)]
+    [InlineData(true, false, false)]
+    [InlineData(false, true, false)]
+    public void LeverIsLockedByOneTimeUseOrACarriedObject(bool oneTime, bool carrying, bool flipsBack)
+    {
+        SwitchActivator swa = null;
+        Engine.Build(() =>
+        {
+            swa = Lever(0f, 0f);
+            swa.oneTimeLever = oneTime;
+            Player(0f, 0f);
+        });
+        Engine.Run(0.1f);
+        PressAction();
+        Engine.Run(0.1f);
+        PlayerBehaviour.pickedUpObject = carrying;
+        PressAction();
+        Engine.Run(0.1f);
+        Assert.Equal(!flipsBack, swa.activated);
+    }
+
+    [Fact]
+    public void TimedLeverSwitchesItselfOffAndItsDoorCloses()
+    {
+        SwitchActivator swa = null;
+        GameObject door = null;
+        Engine.Build(() =>
+        {
+            swa = Lever(0f, 0f);
+            Add<SwitchOnTimer>(swa.gameObject, t => { t.finishTime = 2f; t.timerAudio = swa.gameObject.AddComponent<AudioSource>(); });
+            door = Obj("Door", 5f, 0f);
+            Add<ButtonDoor>(door, d => { d.noNeedForButton = true; d.swa = swa; d.offset = new Vector3(0f, 3f, 0f); d.upSpeed = d.downSpeed = 10f; });
+            Player(0f, 0f);
+        });
+        Engine.Run(0.1f);
+        PressAction();
+        Engine.Run(1.5f);
+        Assert.True(swa.activated);
+        Near(3f, door.transform.position.y);
+        Engine.Run(2f);
+        Assert.False(swa.activated);
+        Near(0f, door.transform.position.y);
+    }
+
+    [Fact]
+    public void SpringLeverPushesTheBoatOncePerPullAndSpringsBack()
+    {
+        SwitchToggler swt = null;
+        GameObject boat = null;
+        Engine.Build(() =>
+        {
+            GameObject lever = Zone(Obj("Toggler", 0f, 0f), 2f, 2f);
+            swt = Add<SwitchToggler>(lever, s => { s.handle = Obj("Handle", 0f, 0f, lever.transform).transform; s.leverOn = lever.AddComponent<AudioSource>(); s.leverOff = lever.AddComponent<AudioSource>(); });
+            boat = Body(Obj("Boat", 10f, 0f));
+            Add<RowingBoat>(boat, r => { r.swt = swt; r.force = new Vector2(2f, 0f); });
+            Player(0f, 0f);
+        });
+        Engine.Run(0.1f);
+        PressAction();
+        Engine.Run(0.5f);
+        Assert.True(swt.activated);
+        Near(2f, boat.GetComponent<Rigidbody2D>().velocity.x);
+        Engine.Run(1f);
+        Assert.False(swt.activated);
+        PressAction();
+        Engine.Run(0.2f);
+        Near(4f, boat.GetComponent<Rigidbody2D>().velocity.x);
+    }
+
+    [Fact]
+    public void BoxOnTheGroundButtonOpensItsDoorGateAndDoorwayUntilItIsTakenAway()
+    {
+        PushGroundButton button = null;
+        GameObject door = null, gate = null, box = null;
+        EdgeCollider2D doorway = null;
+        Engine.Build(() =>
+        {
+            button = GroundButton(0f, 0f);
+            door = Obj("Door", 5f, 0f);
+            Add<ButtonDoor>(door, d => { d.groundSwitch = button.gameObject; d.offset = new Vector3(0f, 3f, 0f); d.upSpeed = d.downSpeed = 10f; });
+            gate = Obj("Gate", 8f, 0f);
+            gate.AddComponent<SpriteRenderer>();
+            gate.AddComponent<BoxCollider2D>();
+            Add<JapaneseGate>(gate, g => { g.activator = button.gameObject; g.speed = 5f; });
+            GameObject secret = Obj("SecretDoorway", 10f, 0f);
+            doorway = secret.AddComponent<EdgeCollider2D>();
+            Add<ACTIISecretRoomDoorway>(secret, s => s.pressurePad = button);
+            box = Box(0f, 3f);
+        });
+        Engine.Run(0.5f);
+        Assert.False(button.pushed);
+        box.transform.position = new Vector3(0f, 0.5f, 0f);
+        Engine.Run(2f);
+        Assert.True(button.pushed);
+        Near(3f, door.transform.position.y);
+        Assert.False(gate.GetComponent<BoxCollider2D>().enabled);
+        Assert.False(doorway.enabled);
+
+        box.transform.position = new Vector3(0f, 5f, 0f);
+        Engine.Run(2f);
+        Assert.False(button.pushed);
+        Near(0f, door.transform.position.y);
+        Assert.True(gate.GetComponent<BoxCollider2D>().enabled);
+        Assert.True(doorway.enabled);
+        Assert.Empty(Engine.exceptions);
+    }
+
+    [Theory]
+    [InlineData("Player", "Default", false, true)]
+    [InlineData("Untagged", "IgnoreCollision", false, false)]
+    [InlineData("Untagged", "Animals", false, false)]
+    [InlineData("Fluffball", "Default", false, false)]
+    [InlineData("Untagged", "Default", true, false)]
+    public void GroundButtonIsPushedOnlyBySolidBodiesOutsideTheIgnoredLayers(string tag, string layer, bool trigger, bool pushed)
+    {
+        PushGroundButton button = null;
+        Engine.Build(() =>
+        {
+            button = GroundButton(0f, 0f);
+            GameObject body = Body(Obj("Body", 0f, 0.5f));
+            body.tag = tag;
+            body.layer = LayerMask.NameToLayer(layer);
+            body.AddComponent<BoxCollider2D>().isTrigger = trigger;
+        });
+        Engine.Run(0.3f);
+        Assert.Equal(pushed, button.pushed);
+    }
+
+    [Fact]
+    public void EnteringTheTriggerStartsItsPlatformsAndSpinners()
+    {
+        PlatformTweener platform = null;
+        ConstantlyRotate cog = null;
+        GameObject ply = null;
+        Engine.Build(() =>
+        {
+            platform = Add<PlatformTweener>(Obj("Platform", 10f, 0f), p => { p.shouldMove = true; p.offset = new Vector3(3f, 0f, 0f); p.timeOne = 1f; p.delayTwo = 10f; p.enabled = false; });
+            cog = Add<ConstantlyRotate>(Obj("Cog", 12f, 0f), c => { c.speed = 90f; c.enabled = false; });
+            Add<ActivateOnTrigger>(Zone(Obj("Trigger", 0f, 0f), 2f, 2f), a => { a.pt = platform; a.cr = new[] { cog }; });
+            ply = Player(0f, 5f);
+        });
+        Engine.Run(0.5f);
+        Assert.False(platform.enabled);
+        ply.transform.position = Vector3.zero;
+        Engine.Run(1.5f);
+        Assert.True(platform.enabled);
+        Near(13f, platform.transform.position.x);
+        Assert.True(cog.enabled);
+        Assert.NotEqual(0f, cog.transform.eulerAngles.z);
+    }
+
+    [Fact]
+    public void LeverOpensTheLanternDoorOnceAndTheMechanismGoesAwayAfterItsSound()
+    {
+        SwitchActivator swa = null;
+        GameObject door = null, mechanism = null;
+        Engine.Build(() =>
+        {
+            swa = Lever(0f, 0f);
+            door = Obj("Door", 5f, 0f);
+            mechanism = Obj("DoorAndLanterns", 5f, 0f);
+            mechanism.AddComponent<AudioSource>().clip = new AudioClip { length = 3.5f };
+            Add<DoorAndLanterns>(mechanism, d => { d.door = door; d.switchMechanic = swa.gameObject; d.time = 2f; });
+            Player(0f, 0f);
+        });
+        Engine.Run(0.1f);
+        PressAction();
+        Engine.Run(3f);
+        Near(1.2f, door.transform.position.y, 0.01f);
+        Assert.True(mechanism != null);
+        PressAction();
+        PressAction();
+        Engine.Run(1f);
+        Assert.True(mechanism == null);
+        Near(1.2f, door.transform.position.y, 0.01f);
+    }
+
+    [Fact]
+    public void PlatformRisesOnItsLeverArmingItsSpikesAndTheResetZoneSendsItDown()
+    {
+        SwitchActivator swa = null;
+        UpPlatform up = null;
+        GameObject spikes = null, ply = null;
+        Engine.Build(() =>
+        {
+            swa = Lever(0f, 0f);
+            GameObject platform = Body(Obj("UpPlatform", 10f, 0f), 0f, true);
+            platform.AddComponent<BoxCollider2D>();
+            spikes = Obj("DeathTouch", 10f, 3f);
+            up = Add<UpPlatform>(platform, u => { u.swa = swa; u.speed = 2f; u.howHigh = 3f; });
+            Add<pzl1_activateDeathTouch>(platform, d => d.deathTouch = spikes);
+            Add<ResetPlatformUp>(Zone(Obj("ResetZone", -10f, 0f), 2f, 2f), r => r.platform = platform);
+            ply = Player(0f, 0f);
+        });
+        Engine.Run(0.1f);
+        PressAction();
+        Engine.Run(2f);
+        Assert.True(up.reachedTop);
+        Assert.True(spikes.activeSelf);
+        Near(3f, up.transform.position.y, 0.1f);
+
+        ply.transform.position = new Vector3(-10f, 0f, 0f);
+        Engine.Run(2f);
+        Assert.False(swa.activated);
+        Assert.False(spikes.activeSelf);
+        Near(0f, up.transform.position.y, 0.1f);
+    }
+
+    [Fact]
+    public void PassingTheFakeSwitchRaisesTheElevatorForGood()
+    {
+        WoodenElevatorUpdated weu = null;
+        Engine.Build(() =>
+        {
+            GameObject elevator = Obj("WoodenElevator", 10f, 0f);
+            elevator.AddComponent<AudioSource>();
+            Add<ConstantlyRotate>(Obj("Cog", 10f, 0f, elevator.transform));
+            weu = Add<WoodenElevatorUpdated>(elevator, w => { w.offset = new Vector3(0f, 5f, 0f); w.swa = Lever(20f, 0f); });
+            Add<pzl2_afterFakeSwitch>(Zone(Obj("AfterFakeSwitch", 0f, 0f), 2f, 2f), f => f.woodenElevetaor = elevator);
+            Player(0f, 0f);
+        });
+        Engine.Run(0.5f);
+        Near(5f, weu.transform.position.y, 0.001f);
+        Assert.False(weu.enabled);
+        Assert.Equal(1f, PlayerPrefs.GetFloat("PomeriMovingWall"));
+    }
+
+    [Fact]
+    public void ZonesTheyEnterSwitchOffTheRobotTalkAndTheJumpAndGlide()
+    {
+        GameObject robot = null, sc = null, ply = null;
+        Engine.Build(() =>
+        {
+            robot = Obj("RobotTalk");
+            sc = Obj("SC");
+            Add<pzl2_specialRobotCheckpoint>(Zone(Obj("RobotCheckpoint", 0f, 0f)), c => { c.robotTalk = robot; c.sc = sc; });
+            Add<DisableJumpAndGlide>(Zone(Obj("NoJump", 10f, 0f)));
+            ply = Player(0f, 0f);
+        });
+        PlayerBehaviour.canJump = PlayerBehaviour.canGlide = true;
+        Engine.Run(0.1f);
+        Assert.False(robot.activeSelf);
+        Assert.False(sc.activeSelf);
+        Assert.True(PlayerBehaviour.canJump);
+        ply.transform.position = new Vector3(10f, 0f, 0f);
+        Engine.Run(0.1f);
+        Assert.False(PlayerBehaviour.canJump);
+        Assert.False(PlayerBehaviour.canGlide);
+    }
+
+    [Fact]
+    public void SkipAreaFadesOutMovesThePlayerOnAndGoesAway()
+    {
+        GameObject ply = null, skip = null;
+        Image fade = null;
+        Engine.Build(() =>
+        {
+            fade = Scenes.Ui("BlackFade", null, 960f, 540f, 1920f, 1080f).AddComponent<Image>();
+            fade.color = new Color(1f, 1f, 1f, 0f);
+            skip = Zone(Obj("SkipArea", 0f, 0f));
+            Add<SkipArea>(skip, s => { s.canvasBlackFade = fade.gameObject; s.targetPosition = new Vector3(50f, 2f, 0f); });
+            ply = Player(0f, 0f);
+        });
+        Engine.Run(1.4f);
+        Assert.True(fade.color.a > 0.9f);
+        Near(0f, ply.transform.position.x);
+        Engine.Run(0.2f);
+        Near(50f, ply.transform.position.x);
+        Engine.Run(1.5f);
+        Assert.True(skip == null);
+        Assert.True(fade.color.a < 0.3f);
+    }
+
+    [Fact]
+    public void LeavingTheDoorwayOpensItsDoorsAndTheDoorIsRemoved()
+    {
+        GameObject doors = null, ply = null;
+        BoxCollider2D left = null, right = null;
+        Engine.Build(() =>
+        {
+            doors = Obj("Doors", 0f, 0f);
+            doors.AddComponent<Animator>();
+            left = doors.AddComponent<BoxCollider2D>();
+            right = doors.AddComponent<BoxCollider2D>();
+            Add<DestroyColliders>(Zone(Obj("Doorway", 0f, 0f, doors.transform), 2f, 2f), d => { d.leftDoor = left; d.rightDoor = right; });
+            ply = Player(0f, 0f);
+        });
+        Engine.Run(0.2f);
+        Assert.True(left.enabled);
+        ply.transform.position = new Vector3(5f, 0f, 0f);
+        Engine.Run(0.1f);
+        Assert.False(left.enabled || right.enabled);
+        Engine.Run(1.5f);
+        Assert.True(doors.GetComponent<Animator>().GetBool("closeDoor"));
+        Engine.Run(4f);
+        Assert.True(doors == null);
+    }
+}
