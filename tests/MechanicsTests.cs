@@ -478,4 +478,70 @@ public partial class MechanicsTests : TestWorld
         Engine.Run(4f);
         Assert.True(doors == null);
     }
+
+    // ---- colour puzzle ----
+
+    static readonly Color Red = new Color(1f, 0f, 0f, 1f), Blue = new Color(0f, 0f, 1f, 1f), Yellow = new Color(1f, 1f, 0f, 1f);
+
+    [Theory]
+    [InlineData("RBBYRY", true)]
+    [InlineData("BRYBYR", true)]
+    [InlineData("RBBYYR", true)]
+    [InlineData("RRBYRY", false)]
+    [InlineData("RBYYRY", false)]
+    public void SteppingOnTheColourSwitchesMixesTheBallsAndTheRightMixesOpenTheDoor(string steps, bool opens)
+    {
+        ColorBallsListener.finished = 0;
+        GameObject ply = null, door = null;
+        ColorBallBehaviour[] balls = new ColorBallBehaviour[6];
+        ColorPuzzleCompleted completed = null;
+        Engine.Build(() =>
+        {
+            GameObject listener = Obj("ColorBalls");
+            listener.AddComponent<ColorBallsListener>();
+            for (int i = 0; i < 6; i++)
+            {
+                int index = i + 1;
+                GameObject ball = Obj("Ball" + index, i, 10f);
+                ball.AddComponent<SpriteRenderer>();
+                balls[i] = Add<ColorBallBehaviour>(ball, b => b.index = index);
+            }
+            Add<ColorPuzzleChecker>(Obj("Purple", 0f, 0f, listener.transform), c => { c.purple = true; c.colorBallOne = balls[0]; c.colorBallTwo = balls[1]; });
+            Add<ColorPuzzleChecker>(Obj("Green", 0f, 0f, listener.transform), c => { c.green = true; c.colorBallOne = balls[2]; c.colorBallTwo = balls[3]; });
+            Add<ColorPuzzleChecker>(Obj("Orange", 0f, 0f, listener.transform), c => { c.orange = true; c.colorBallOne = balls[4]; c.colorBallTwo = balls[5]; });
+            foreach (var (x, color) in new[] { (-5f, Red), (0f, Blue), (5f, Yellow) })
+            {
+                PushGroundButton button = GroundButton(x, 0f);
+                button.overrideColor = color;
+                button.gameObject.AddComponent<ColorButtonSwitch>();
+            }
+            completed = Obj("Completed").AddComponent<ColorPuzzleCompleted>();
+            Obj("Light", 0f, 0f, completed.transform).AddComponent<SpriteRenderer>();
+            door = Obj("ColorDoor", 20f, 0f);
+            Add<ColorPuzzleDoor>(door, d => { d.cpc = completed; d.yOffset = 3f; });
+            ply = Player(0f, 5f);
+        });
+        Engine.Run(0.1f);
+        foreach (char step in steps)
+        {
+            ply.transform.position = new Vector3(step == 'R' ? -5f : step == 'B' ? 0f : 5f, 0.5f, 0f);
+            Engine.Run(0.2f);
+            ply.transform.position = new Vector3(0f, 5f, 0f);
+            Engine.Run(0.2f);
+        }
+        Engine.Run(3f);
+        Assert.Equal(opens, completed.completedPuzzle);
+        Near(opens ? 3f : 0f, door.transform.position.y);
+        if (opens)
+        {
+            Assert.Equal(steps[5] == 'R' ? Red : Yellow, balls[5].paintedColor);
+            Assert.Equal(Color.green, completed.GetComponentInChildren<SpriteRenderer>().color);
+        }
+        else
+        {
+            Assert.Equal(0, ColorBallsListener.times);
+            Assert.All(balls, b => Assert.Equal(Color.white, b.GetComponent<SpriteRenderer>().color));
+        }
+        Assert.Empty(Engine.exceptions);
+    }
 }
