@@ -544,4 +544,55 @@ public partial class MechanicsTests : TestWorld
         }
         Assert.Empty(Engine.exceptions);
     }
+
+    // ---- combo puzzle ----
+
+    [Theory]
+    [InlineData("ABC", true)]
+    [InlineData("ACB", false)]
+    [InlineData("ACABC", true)]
+    public void SwitchesPressedInTheDesiredOrderOpenTheDoorAndAWrongOrderResets(string steps, bool opens)
+    {
+        GameObject ply = null, door = null, box = null;
+        ComboPuzzleController controller = null;
+        Engine.Build(() =>
+        {
+            GameObject puzzle = Obj("ComboPuzzle");
+            puzzle.AddComponent<AudioSource>();
+            door = Obj("ComboDoor", 20f, 0f);
+            GameObject lamp = Obj("Lamp", 15f, 3f);
+            lamp.AddComponent<SpriteRenderer>();
+            box = Box(25f, 0f);
+            box.AddComponent<SpriteRenderer>();
+            box.AddComponent<PickableObject>();
+            controller = Add<ComboPuzzleController>(puzzle, c => { c.desiredCombo = "ABC"; c.lamp = lamp; c.door = door; c.boxDestroy = box; });
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject sw = Zone(Obj("Switch" + (char)('A' + i), i * 5f, 0f, puzzle.transform));
+                sw.AddComponent<SpriteRenderer>().color = Blue;
+                sw.AddComponent<AudioSource>();
+                Add<ComboPuzzleSwitches>(sw, c => { c.comboAdd = (char)('A' + i); c.puzzleController = puzzle; });
+            }
+            ply = Player(0f, 5f);
+        });
+        Engine.Run(0.1f);
+        foreach (char step in steps)
+        {
+            ply.transform.position = new Vector3((step - 'A') * 5f, 0f, 0f);
+            Engine.Run(0.2f);
+            ply.transform.position = new Vector3(0f, 5f, 0f);
+            Engine.Run(0.2f);
+        }
+        Engine.Run(5f);
+        Color lamp = controller.lamp.GetComponent<SpriteRenderer>().color;
+        Near(opens ? 1f : 0f, door.transform.position.y);
+        Assert.Equal(opens ? Color.green : Color.red, lamp);
+        Assert.Equal(opens, box == null);
+        if (!opens)
+        {
+            Assert.Equal("", ComboPuzzleController.comboString);
+            Assert.All(controller.GetComponentsInChildren<ComboPuzzleSwitches>(), c => Assert.False(c.lerpColor));
+        }
+        Assert.Empty(Engine.exceptions);
+    }
 }
