@@ -595,4 +595,79 @@ public partial class MechanicsTests : TestWorld
         }
         Assert.Empty(Engine.exceptions);
     }
+
+    // ---- lasers ----
+
+    static LaserController Turret(float x)
+    {
+        GameObject turret = Obj("Laser", x, 0f);
+        GameObject body = Obj("Body", x, 0f, turret.transform);
+        body.AddComponent<SpriteRenderer>();
+        GameObject beam = Obj("Beam", x, 0f, body.transform);
+        beam.AddComponent<SpriteRenderer>();
+        beam.transform.localScale = new Vector3(1f, 6f, 1f);
+        Obj("Ball", x, 0f, body.transform).AddComponent<SpriteRenderer>();
+        return Add<LaserController>(turret, l => l.duration = 0.5f);
+    }
+
+    [Fact]
+    public void TurretsFireInSequenceEachForItsDurationAndTheSequenceWraps()
+    {
+        LaserController[] lasers = null;
+        Engine.Build(() =>
+        {
+            lasers = new[] { Turret(0f), Turret(5f) };
+            Add<SequenceLasers>(Obj("Sequence"), s => { s.lasers = lasers; s.delayBetween = 1f; });
+        });
+        float Beam(int i) => lasers[i].transform.GetChild(0).GetChild(0).localScale.y;
+        Engine.Run(0.5f);
+        Assert.Equal(0f, Beam(0));
+        Engine.Run(0.8f);
+        Near(6f, Beam(0));
+        Assert.Equal(0f, Beam(1));
+        Near(77f / 255f, lasers[0].GetComponentInChildren<SpriteRenderer>().color.g, 0.01f);
+        Engine.Run(1f);
+        Assert.Equal(0f, Beam(0));
+        Near(6f, Beam(1));
+        Engine.Run(1f);
+        Near(6f, Beam(0));
+        Assert.Equal(0f, Beam(1));
+        Assert.Empty(Engine.exceptions);
+    }
+
+    [Fact]
+    public void BlockingTheBeamChangesItLightsTheFinalLaserAndOpensTheDoor()
+    {
+        SpriteRenderer beam = null, changed = null, final = null;
+        GameObject blocker = null, door = null;
+        Engine.Build(() =>
+        {
+            GameObject beamObject = Zone(Obj("LaserBeam", 0f, 0f), 1f, 6f);
+            beam = beamObject.AddComponent<SpriteRenderer>();
+            changed = Obj("ChangedBeam", 0f, 0f).AddComponent<SpriteRenderer>();
+            changed.enabled = false;
+            Add<ChangeLaserBeam>(beamObject, c => c.changeLaser = changed);
+            final = Obj("FinalLaser", 10f, 0f).AddComponent<SpriteRenderer>();
+            FinalLaserLit lit = Add<FinalLaserLit>(final.gameObject, f => f.finalLaser = changed);
+            door = Obj("LazerDoor", 15f, 0f);
+            Add<LazerDoor>(door, d => { d.fll = lit; d.yOffset = 4f; });
+            blocker = Box(5f, 0f);
+            blocker.tag = "LaserBlocker";
+        });
+        Engine.Run(0.5f);
+        blocker.transform.position = Vector3.zero;
+        Engine.Run(0.2f);
+        Assert.True(beam.enabled);
+        Engine.Run(3f);
+        Assert.False(beam.enabled);
+        Assert.True(changed.enabled);
+        Assert.True(final.color.r < 0.05f && final.color.g > 0.95f);
+        Near(4f, door.transform.position.y);
+
+        blocker.transform.position = new Vector3(5f, 0f, 0f);
+        Engine.Run(3f);
+        Assert.True(beam.enabled);
+        Assert.False(changed.enabled);
+        Near(0f, door.transform.position.y);
+    }
 }
