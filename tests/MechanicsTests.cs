@@ -670,4 +670,106 @@ public partial class MechanicsTests : TestWorld
         Assert.False(changed.enabled);
         Near(0f, door.transform.position.y);
     }
+
+    // ---- wind ----
+
+    static GameObject Tagged(GameObject go, string tag)
+    {
+        go.tag = tag;
+        return go;
+    }
+
+    static GameObject Child(Component parent, string name)
+    {
+        return parent.transform.Cast<Transform>().First(t => t.name == name).gameObject;
+    }
+
+    // A turbine blowing along +x, with the children it looks up by tag; the lever, when given, runs it.
+    static WindTurbine Turbine(float x, float y, SwitchActivator lever = null)
+    {
+        GameObject t = Zone(Obj("Turbine", x, y));
+        t.transform.localScale = new Vector3(6f, 2f, 1f);
+        Add<Rotate3D>(Tagged(Obj("Propeller", x, y, t.transform), "TurbinePropeller"), r => { r.axis = 'x'; r.speed = 300f; });
+        Tagged(Obj("Leaves", x, y, t.transform), "TurbineLeaves").AddComponent<ParticleSystem>();
+        Tagged(Obj("Wind", x, y, t.transform), "TurbineWind");
+        Obj("Blades", x, y, t.transform).AddComponent<DeathTouch>();
+        return Add<WindTurbine>(t, w => { w.lever = lever != null ? lever.gameObject : null; w.forceMultiplierPly = w.forceMulitplierBox = 10f; });
+    }
+
+    [Fact]
+    public void WindPushesThePlayerABoxAndTheBalloonOnlyWhileItsLeverRunsTheTurbine()
+    {
+        SwitchActivator swa = null;
+        WindTurbine[] turbines = new WindTurbine[3];
+        GameObject[] pushed = new GameObject[3];
+        Engine.Build(() =>
+        {
+            swa = Lever(-10f, 0f);
+            for (int i = 0; i < 3; i++) turbines[i] = Turbine(0f, i * 10f, swa);
+            pushed[0] = Player(1f, 0f, true);
+            pushed[1] = Box(1f, 10f);
+            pushed[1].AddComponent<SpriteRenderer>();
+            pushed[1].AddComponent<PickableObject>();
+            pushed[2] = Tagged(Body(Obj("Balloon", 1f, 20f)), "Balloon");
+            pushed[2].AddComponent<CircleCollider2D>();
+        });
+        Engine.Run(1f);
+        Assert.All(pushed, p => Near(1f, p.transform.position.x, 0.001f));
+        Assert.False(Child(turbines[0], "Wind").activeSelf);
+        Assert.Equal(0f, turbines[0].GetComponentInChildren<Rotate3D>().speed);
+
+        GameObject ply = pushed[0];
+        ply.transform.position = new Vector3(-10f, 0f, 0f);
+        Engine.Run(0.1f);
+        PressAction();
+        ply.transform.position = new Vector3(1f, 0f, 0f);
+        Engine.Run(1f);
+        Assert.True(swa.activated);
+        Assert.All(pushed, p => Assert.True(p.transform.position.x > 1.1f, p.name + " at " + p.transform.position.x));
+        Assert.True(Child(turbines[0], "Wind").activeSelf);
+        Assert.True(Child(turbines[0], "Blades").activeSelf);
+        Assert.NotEqual(Quaternion.identity, turbines[0].GetComponentInChildren<Rotate3D>().transform.rotation);
+        Assert.Empty(Engine.exceptions);
+    }
+
+    [Fact]
+    public void PlatformRisesWhileItsTurbineRunsAndFallsWhenTheZonesOrTheTimerTurnItOff()
+    {
+        WindTurbine turbine = null, timed = null;
+        GameObject platform = null, ply = null;
+        Engine.Build(() =>
+        {
+            turbine = Turbine(0f, 0f);
+            platform = Body(Obj("LiftablePlatform", 20f, 0f), 1f);
+            platform.AddComponent<BoxCollider2D>();
+            Add<LiftablePlatform>(platform, l => { l.propeller = turbine.gameObject; l.offset = 3f; l.speed = 2f; });
+            Obj("Ground", 20f, -1f).AddComponent<BoxCollider2D>().size = new Vector2(10f, 1f);
+            Add<Mobile_TurbineEnabler>(Zone(Obj("TurbineOn", -10f, 0f)), e => { e.enable = true; e.wt = new[] { turbine }; });
+            Add<Mobile_TurbineEnabler>(Zone(Obj("TurbineOff", -20f, 0f)), e => { e.disable = true; e.wt = new[] { turbine }; });
+            timed = Turbine(0f, 50f);
+            Add<TurbinesOnOff>(timed.gameObject, t => { t.turnOffDelay = 1f; t.turnOnDelay = 1f; });
+            ply = Player(-30f, 0f);
+        });
+        Engine.Run(1.5f);
+        Assert.False(turbine.enabled);
+        Assert.False(timed.enabled);
+        Near(0f, platform.transform.position.y);
+
+        ply.transform.position = new Vector3(-10f, 0f, 0f);
+        Engine.Run(1f);
+        Assert.True(timed.enabled);
+        Engine.Run(1.5f);
+        Assert.True(turbine.enabled);
+        Assert.Equal(300f, turbine.GetComponentInChildren<Rotate3D>().speed);
+        Near(3f, platform.transform.position.y, 0.1f);
+        Assert.False(timed.enabled);
+
+        ply.transform.position = new Vector3(-20f, 0f, 0f);
+        Engine.Run(1.5f);
+        Assert.False(turbine.enabled);
+        Near(0f, platform.transform.position.y);
+        Assert.False(Child(turbine, "Wind").activeSelf);
+        Assert.Equal(0f, Child(turbine, "Leaves").GetComponent<ParticleSystem>().startColor.a);
+        Assert.Empty(Engine.exceptions);
+    }
 }
