@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -53,5 +54,43 @@ public partial class MechanicsTests
         Near(22f, cam.transform.position.y, 0.5f);
         Assert.Contains("actIII_otherworld", Custom_SaveLoad.unlockedCheckpoints);
         Assert.Empty(Engine.exceptions);
+    }
+
+    [Fact]
+    public void PortalLiftsThePlayerIntoTheOtherworldAndItsEndLeadsBackToTheLevel()
+    {
+        Engine.LoadScene(4);
+        GameObject ply = null, door = null;
+        AudioSource music = null;
+        Engine.Build(() =>
+        {
+            Obj("Ground", 0f, -1f).AddComponent<BoxCollider2D>().size = new Vector2(20f, 1f);
+            ply = Player(0f, 5f, true);
+            door = Obj("PortalDoor", 0f, 2f);
+            door.AddComponent<Animator>();
+            door.SetActive(false);
+            Add<PortalToOtherworld>(Zone(Obj("Portal", 0f, 0f)), p => p.door = door);
+            music = Obj("PreOtherworldMusic").AddComponent<AudioSource>();
+            music.clip = new AudioClip { length = 100f };
+            Add<PreOtherworldMusic>(Zone(Obj("MusicZone", 0f, 5f)), m => { m.preOtherworldMusic = music; m.fadeIn = true; });
+        });
+        Engine.Run(0.5f);
+        Assert.True(music.isPlaying);
+        ply.transform.position = new Vector3(0f, 0.1f, 0f);
+        Engine.Run(0.5f);
+        Assert.True(door.activeSelf);
+        Assert.False(PlayerBehaviour.canPlyMove);
+        Assert.True(ply.GetComponent<Rigidbody2D>().isKinematic);
+        float y = ply.transform.position.y;
+        Engine.Run(8f);
+        Near(y + 4.5f, ply.transform.position.y, 0.1f);
+        Engine.Run(4f);
+        Assert.Equal(new[] { "ACT I - Level I", "LoadingScene", "ACT I - Otherworld" }, Engine.loadedScenes);
+
+        Engine.Build(() => { Zone(Obj("End", 0f, 0f)).AddComponent<Otherworld_Level1End>(); Player(0f, 0f); });
+        Engine.Run(4f);
+        Assert.Equal(1f, PlayerPrefs.GetFloat("ACTI_otherworldComplete"));
+        Assert.Equal(1f, PlayerPrefs.GetFloat("NePustajIskakanjeVise"));
+        Assert.Equal("ACT I - Level I", Engine.loadedScenes.Last());
     }
 }
