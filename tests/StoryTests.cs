@@ -1,0 +1,468 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The story's jobs run from their starts: the player entering a trigger, the action button as the touch UI raises it,
+// the levers; the dialogue is read on with the action button, as the player does.
+public class StoryTests : TestWorld
+{
+    Button_Action button;
+
+    // What every level holds for these jobs: the camera, the touch action button and the subtitles.
+    void Common()
+    {
+        Scenes.Camera();
+        GameObject action = new GameObject("Button_Action");
+        action.AddComponent<Image>();
+        button = action.AddComponent<Button_Action>();
+        CutsceneDialog dialog = new GameObject("Subtitles").AddComponent<CutsceneDialog>();
+        dialog.subsTextObj = new GameObject("Text").AddComponent<Text>();
+        dialog.backgroundObj = new GameObject("Background").AddComponent<Image>();
+        dialog.spaceObj = new GameObject("Space").AddComponent<Image>();
+    }
+
+    // The action button pressed for a frame.
+    void Press()
+    {
+        button.OnButtonPressed();
+        Engine.Step();
+    }
+
+    // Reads a talk to its end: the action button each time the prompt has shown.
+    void TalkThrough()
+    {
+        for (int i = 0; i < 40; i++)
+        {
+            Engine.Run(0.6f);
+            if (CutsceneDialog.doneTalking) break;
+            Press();
+        }
+        Engine.Run(0.7f);
+        Assert.True(CutsceneDialog.doneTalking);
+    }
+
+    // A plain player: no gravity, so it stays where a test puts it.
+    static GameObject Player(float x, float y)
+    {
+        GameObject ply = new GameObject("Player") { tag = "Player" };
+        ply.transform.position = new Vector3(x, y, 0f);
+        ply.AddComponent<Rigidbody2D>().gravityScale = 0f;
+        ply.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 1f);
+        ply.AddComponent<Animator>();
+        ply.AddComponent<AudioSource>();
+        return ply;
+    }
+
+    static GameObject Trigger(string name, float x, float y, float width = 1f, float height = 1f, Transform parent = null)
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null) go.transform.SetParent(parent);
+        go.transform.position = new Vector3(x, y, 0f);
+        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = new Vector2(width, height);
+        return go;
+    }
+
+    static void MoveTo(GameObject ply, float x, float y)
+    {
+        ply.transform.position = new Vector3(x, y, 0f);
+        Engine.Step(2);
+    }
+
+    static AudioSource Audio(string name) { return new GameObject(name).AddComponent<AudioSource>(); }
+
+    static T Silent<T>(GameObject go) where T : Component, new()
+    {
+        go.AddComponent<AudioSource>();
+        return go.AddComponent<T>();
+    }
+
+    static void NoErrors() { Assert.True(Engine.exceptions.Count == 0, string.Join("\n", Engine.log)); }
+
+    // The level's player, whose PlayerBehaviour the cutscenes reset and stop.
+    static GameObject LevelPlayer(float x, float y)
+    {
+        GameObject ply = Player(x, y);
+        ply.AddComponent<PlayerBehaviour>();
+        return ply;
+    }
+
+    // A GAF clip as its animation asset sets it up: named sequences, waiting for its cue.
+    static T Clip<T>(GameObject go, params (string name, uint start, uint end)[] sequences) where T : GAFInternal.Core.GAFClip, new()
+    {
+        T clip = go.AddComponent<T>();
+        clip.playAutomatically = false;
+        foreach (var s in sequences) clip.AddSequence(s.name, s.start, s.end);
+        return clip;
+    }
+
+    // A lever, used with the action button while the player stands at it.
+    static SwitchActivator Lever(string name, float x, float y)
+    {
+        GameObject go = Trigger(name, x, y);
+        SwitchActivator lever = go.AddComponent<SwitchActivator>();
+        lever.handle = new GameObject(name + "Handle").transform;
+        lever.handle.SetParent(go.transform);
+        lever.leverOn = lever.leverOff = go.AddComponent<AudioSource>();
+        return lever;
+    }
+
+    void Pull(GameObject ply, SwitchActivator lever)
+    {
+        MoveTo(ply, lever.transform.position.x, lever.transform.position.y);
+        Press();
+        Engine.Step();
+    }
+
+    // The level's backgrounds; the level starts at its first one (as SetCanvas sets it).
+    static GameObject[] Canvases(int count)
+    {
+        CanvasesController.currentCanvas = 0;
+        CanvasesController controller = new GameObject("Canvases").AddComponent<CanvasesController>();
+        controller.canvases = Enumerable.Range(0, count).Select(i => new GameObject("Canvas" + i)).ToArray();
+        foreach (GameObject canvas in controller.canvases) canvas.AddComponent<SpriteRenderer>();
+        return controller.canvases;
+    }
+
+    static ParticleSystem Particles(string name) { return new GameObject(name).AddComponent<ParticleSystem>(); }
+
+    static NewObjective Objective()
+    {
+        NewObjective banner = Silent<NewObjective>(new GameObject("NewObjective"));
+        banner.background = new GameObject("ObjectiveBackground").AddComponent<Image>();
+        banner.objectiveText = new GameObject("ObjectiveTitle").AddComponent<Text>();
+        banner.changeableObjectiveText = new GameObject("ObjectiveText").AddComponent<Text>();
+        return banner;
+    }
+
+    // ---- Openings and cutscenes ----
+
+    [Fact]
+    public void InterphaseIntroBringsTheLightThenTheTutorialAndTheTrapDoor()
+    {
+        Engine.LoadScene(3);
+        GameObject ply = null, hope = null, pause = null;
+        TutorialEventManager tutorial = null;
+        Engine.Build(() =>
+        {
+            Common();
+            ply = Player(-4f, -2.3f);
+            ply.AddComponent<Mobile_PlayerBehaviourInterphase>();
+            IntroBehaviour intro = new GameObject("Intro").AddComponent<IntroBehaviour>();
+            intro.bg = new GameObject("Bg").AddComponent<Image>();
+            intro.quote1 = new GameObject("Quote1").AddComponent<Image>();
+            intro.quote2 = new GameObject("Quote2").AddComponent<Image>();
+            GameObject thunder = new GameObject("Thunder");
+            thunder.AddComponent<SpriteRenderer>();
+            thunder.AddComponent<AudioSource>();
+            ThunderBehaviour strike = thunder.AddComponent<ThunderBehaviour>();
+            strike.ply = ply;
+            ply.AddComponent<SpriteRenderer>();
+            ply.AddComponent<FadeWall>().enabled = false;
+            strike.boy = new GameObject("Boy");
+            strike.boy.AddComponent<SpriteRenderer>();
+            pause = new GameObject("Pause");
+            tutorial = new GameObject("Tutorial").AddComponent<TutorialEventManager>();
+            tutorial.gameObject.AddComponent<Image>();
+            tutorial.pauseObj = pause;
+            hope = Trigger("HopeLight", 0f, 0f, 0.6f, 0.6f);
+            hope.AddComponent<LensFlare>();
+            hope.AddComponent<MoveUpDown>();
+            HopeLightBehaviour light = Silent<HopeLightBehaviour>(hope);
+            light.hopelightBody = new GameObject("Body");
+            light.hopelightBody.transform.SetParent(hope.transform);
+            light.tutorial = tutorial;
+            light.finalCollider = Engine.Prefab("FinalCollider", go =>
+            {
+                go.AddComponent<BoxCollider2D>().isTrigger = true;
+                go.AddComponent<FinalCollider>().trapDoor = Engine.Prefab("TrapDoor", door => door.AddComponent<Animator>());
+            });
+        });
+        Engine.Run(38f);
+        Assert.True(hope.GetComponent<LensFlare>().enabled);
+        Assert.True(ThunderBehaviour.changeBoyAndPly == false && ply.GetComponent<SpriteRenderer>().color.a > 0.9f);
+        TalkThrough();
+        Engine.Step(2);
+        Assert.False(pause.activeSelf);
+        Assert.False(Mobile_PlayerBehaviourInterphase.canPlyMove);
+        Engine.Run(0.2f);
+        Press();
+        Assert.False(tutorial.gameObject.activeSelf);
+        Assert.True(pause.activeSelf && Mobile_PlayerBehaviourInterphase.canPlyMove);
+
+        MoveTo(ply, 0.5f, -2.6f);
+        Engine.Run(1f);
+        GameObject finalCollider = GameObject.Find("FinalCollider(Clone)");
+        Assert.NotNull(finalCollider);
+        MoveTo(ply, -1.45f, -2.3f);
+        Assert.NotNull(GameObject.Find("TrapDoor(Clone)"));
+        Assert.False(PlayerBehaviourInterphaseI.canPlyMove);
+        Engine.Run(0.2f);
+        TalkThrough();
+        Assert.True(FinalCollider.hopeProceed && PlayerBehaviourInterphaseI.canPlyMove);
+        Assert.True(finalCollider == null);
+        Engine.Run(6f);
+        Assert.True(hope.transform.position.y < -5.5f && hope.GetComponent<AudioSource>().volume < 0.5f);
+        Assert.Equal(3f, PlayerPrefs.GetFloat("levelToLoad"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void ActIOpeningJumpsOutTalksBloomsTheFlowersAndGivesWings()
+    {
+        Engine.LoadScene(4);
+        GameObject ply = null, hope = null, act = null, intro = null, flower = null;
+        GAF.Core.GAFBakedMovieClip butterfly = null;
+        NaslovBehavior title = null;
+        TutorialEventManager shift = null;
+        Engine.Build(() =>
+        {
+            Common();
+            ply = LevelPlayer(0f, 0f);
+            hope = new GameObject("HopeLight");
+            hope.transform.position = new Vector3(0f, -1f, 7f);
+            hope.AddComponent<LensFlare>();
+            Silent<HopeLightAppear>(hope);
+            Act1Level1Behaviour opening = new GameObject("Act1Level1").AddComponent<Act1Level1Behaviour>();
+            act = opening.gameObject;
+            opening.trapDoor = Engine.Prefab("TrapDoor");
+            opening.player = ply;
+            opening.hopeLight = hope;
+            opening.introGround = new GameObject("IntroGround");
+            opening.introGround.AddComponent<EdgeCollider2D>();
+            opening.introMusic = Audio("IntroMusic");
+            opening.hopeVoice = hope.GetComponent<AudioSource>();
+            opening.pticice = Audio("Birds");
+            Trigger("NoMoreJumpOut", 10f, 0f).AddComponent<DisableIntroAnimation>().iskakanjeIzPodaAnimacija = true;
+            GameObject tutorials = Trigger("Tutorials", 15f, 0f);
+            ACTITutorials tips = tutorials.AddComponent<ACTITutorials>();
+            tips.showShift = true;
+            shift = new GameObject("ShiftTutorial").AddComponent<TutorialEventManager>();
+            shift.gameObject.AddComponent<Image>();
+            shift.pauseObj = new GameObject("Pause");
+            tips.shift = shift;
+            IntroTriggerBehaviour flowers = Trigger("IntroTrigger", 20f, 0f).AddComponent<IntroTriggerBehaviour>();
+            intro = flowers.gameObject;
+            flower = new GameObject("Flower");
+            flower.AddComponent<SpriteRenderer>().color = Color.black;
+            flower.AddComponent<AnimatedFlowersNew>();
+            flowers.flowers = new[] { flower };
+            GameObject swarm = new GameObject("Butterflies");
+            butterfly = Clip<GAF.Core.GAFBakedMovieClip>(new GameObject("Butterfly"), ("Fly", 1, 40));
+            butterfly.transform.SetParent(swarm.transform);
+            flowers.butterflies = new[] { swarm };
+            flowers.stabiljke = new GameObject[0];
+            flowers.cameraButterfly1 = Clip<GAF.Core.GAFBakedMovieClip>(new GameObject("CameraButterfly1"), ("Fly", 1, 40)).gameObject;
+            flowers.cameraButterfly2 = Clip<GAF.Core.GAFBakedMovieClip>(new GameObject("CameraButterfly2"), ("Fly", 1, 40)).gameObject;
+            title = new GameObject("Naslov").AddComponent<NaslovBehavior>();
+            title.gameObject.AddComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0f);
+            flowers.naslov = title;
+            flowers.hopeLight = hope;
+            flowers.cveceAudio = Audio("Flowers");
+            flowers.introMusic = opening.introMusic;
+            flowers.fadeCube = new GameObject("FadeCube");
+        });
+        Engine.Run(6.5f);
+        Assert.Equal(3, CutsceneDialog.sentences.Count);
+        TalkThrough();
+        Engine.Run(2f);
+        Assert.False(act.activeSelf);
+        Assert.True(hope.GetComponent<HopeLightAppear>().enabled && CameraFollowPlayer.followPlayerStatic);
+        Assert.True(PlayerBehaviour.canPlyMove);
+
+        ply.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+        MoveTo(ply, 10f, 0f);
+        Assert.Equal(1f, PlayerPrefs.GetFloat("NePustajIskakanjeVise"));
+        Assert.True(ply.GetComponent<PlayerBehaviour>().listenCheckpoints);
+        MoveTo(ply, 15f, 0f);
+        Assert.True(shift.showTutorial && !PlayerBehaviour.canPlyMove);
+        Engine.Run(0.2f);
+        Press();
+        Assert.True(!shift.gameObject.activeSelf && PlayerBehaviour.canPlyMove);
+
+        MoveTo(ply, 19.6f, 0f);
+        Assert.False(PlayerBehaviour.canPlyMove);
+        Engine.Run(18.5f);
+        Assert.Equal(1, PlayerPrefs.GetInt("FlowersBloomed"));
+        Assert.True(flower.GetComponent<SpriteRenderer>().color.r > 0.99f);
+        Assert.True(butterfly.isPlaying() && flowers(intro).cameraButterfly2.GetComponent<GAF.Core.GAFBakedMovieClip>().isPlaying());
+        Assert.True(title == null && HopeLightAppear.hopeLightShowUp);
+        Assert.Equal(3, CutsceneDialog.sentences.Count);
+        TalkThrough();
+        Engine.Run(11f);
+        TalkThrough();
+        Engine.Run(0.5f);
+        Assert.True(intro == null);
+        Assert.True(PlayerBehaviour.canPlyMove && CameraFollowPlayer.followPlayerStatic);
+        Assert.True(Vector2.Distance(ply.transform.position, new Vector2(23.25f, 21f)) < 0.6f);
+        NoErrors();
+    }
+
+    static IntroTriggerBehaviour flowers(GameObject intro) { return intro.GetComponent<IntroTriggerBehaviour>(); }
+
+    [Fact]
+    public void LevelStartsRecordTheLevelToLoadAndActIIIntroPlaysUntilSeen()
+    {
+        Engine.LoadScene(6);
+        ACT2Intro intro = null;
+        Engine.Build(() => intro = new GameObject("ACT2Intro").AddComponent<ACT2Intro>());
+        Engine.Step();
+        Assert.True(intro.gameObject.activeSelf);
+        Assert.Equal(6f, PlayerPrefs.GetFloat("levelToLoad"));
+        PlayerPrefs.SetFloat("NePustajIntroAnimacijuLevel2", 1);
+        Engine.LoadScene(6);
+        Engine.Build(() => intro = new GameObject("ACT2Intro").AddComponent<ACT2Intro>());
+        Engine.Step();
+        Assert.False(intro.gameObject.activeSelf);
+        Engine.LoadScene(8);
+        Engine.Build(() => new GameObject("Level3Start").AddComponent<Level3Start>());
+        Engine.Step();
+        Assert.Equal(8f, PlayerPrefs.GetFloat("levelToLoad"));
+    }
+
+    [Fact]
+    public void CaptureOfHopelightTalksThenTheLeverDropsTheCagesAndTheChaseGoesOn()
+    {
+        GameObject ply = null, friendCage = null, hopeCage = null;
+        SwitchActivator lever = null;
+        Engine.Build(() =>
+        {
+            Common();
+            ply = LevelPlayer(0f, 0f);
+            IntroToBoss_CaptureHopelight capture = Trigger("Capture", 3f, 0f).AddComponent<IntroToBoss_CaptureHopelight>();
+            capture.friendCage = friendCage = new GameObject("FriendCage");
+            capture.hopeCage = hopeCage = new GameObject("HopeCage");
+            capture.hopeLight = new GameObject("HopeLight");
+            capture.hopeLight.AddComponent<LensFlare>();
+            Silent<HopeLightAppear>(capture.hopeLight);
+            capture.swa = lever = Lever("Lever", 6f, 0f);
+            capture.preBossAudio = Audio("PreBoss");
+        });
+        Engine.Run(1f);
+        MoveTo(ply, 3f, 0f);
+        Assert.False(PlayerBehaviour.canPlyMove);
+        Pull(ply, lever);
+        Assert.False(lever.activated);
+        MoveTo(ply, 3f, 0f);
+        TalkThrough();
+        Engine.Run(1f);
+        Pull(ply, lever);
+        Assert.True(lever.activated);
+        Engine.Run(2f);
+        Assert.Equal(-5.7f, hopeCage.transform.position.y, 2);
+        Assert.True(PlayerBehaviour.canPlyMove && friendCage.transform.position.x > 0f);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ActIIFallSlowsThePlayerHopelightDiesAndTheNextLevelLoads()
+    {
+        Engine.LoadScene(6);
+        GameObject ply = null, trapDoor = null, hope = null;
+        GameObject[] canvases = null;
+        Engine.Build(() =>
+        {
+            Common();
+            ply = LevelPlayer(0f, 5f);
+            canvases = Canvases(2);
+            FallingFinalAnimations fall = Trigger("Fall", 0f, 0f).AddComponent<FallingFinalAnimations>();
+            fall.HopelightPowerParticles = Particles("Power1");
+            fall.HopelightPowerParticles2 = Particles("Power2");
+            fall.PlayerPowerUpParticles = Particles("PlayerPower");
+            fall.PlayerPowerUpParticles.transform.SetParent(ply.transform);
+            fall.hopelight = hope = new GameObject("HopeLight");
+            hope.AddComponent<LensFlare>();
+            hope.AddComponent<MoveUpDown>().speed = 2f;
+            fall.trapDoor = trapDoor = new GameObject("TrapDoor");
+            trapDoor.SetActive(false);
+            fall.startMusic = Audio("Start");
+            fall.loopingPads = Audio("Pads");
+            fall.finalMusic = Audio("Final");
+            fall.hopeBody = new GameObject("HopeBody");
+            fall.hopeBody.AddComponent<Animator>();
+        });
+        Engine.Run(1f);
+        ply.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, -3f);
+        MoveTo(ply, 0f, 0f);
+        Engine.Run(1.2f);
+        Assert.Equal(Vector2.zero, ply.GetComponent<Rigidbody2D>().velocity);
+        Assert.True(SetPlyFall.stop && ply.GetComponent<Animator>().GetBool("timeSlowed"));
+        Assert.True(canvases[1].activeSelf && CanvasesController.currentCanvas == 1);
+        Assert.Equal(7, CutsceneDialog.sentences.Count);
+        TalkThrough();
+        Assert.Null(ply.GetComponentInChildren<ParticleSystem>());
+        Engine.Run(5f);
+        Assert.True(trapDoor.activeSelf && ply.GetComponent<Animator>().GetBool("finalFallingAniimation"));
+        Assert.Equal(0f, hope.GetComponent<LensFlare>().brightness);
+        Engine.Run(6f);
+        Assert.Equal(-2.823206f, PlayerPrefs.GetFloat("checkpointX"));
+        Assert.Equal(new[] { "ACT II - Level I", "LoadingScene", "ACT III - Level I" }, Engine.loadedScenes);
+    }
+
+    [Fact]
+    public void ActIEndingTearsTheWingsHopelightTalksShowsTheObjectiveAndLoadsActII()
+    {
+        Engine.LoadScene(4);
+        GameObject ply = null, eyes = null, black = null;
+        EndingBehaviour ending = null;
+        NewObjective banner = null;
+        Engine.Build(() =>
+        {
+            Common();
+            ply = LevelPlayer(0f, 0f);
+            banner = Objective();
+            ending = Trigger("Ending", 3f, 0f).AddComponent<EndingBehaviour>();
+            ending.ply = ply;
+            ending.rightHand = new GameObject("RightHand");
+            ending.leftHand = new GameObject("LeftHand");
+            ending.eyes = eyes = new GameObject("Eyes");
+            foreach (GameObject part in new[] { ending.rightHand, ending.leftHand, eyes }) part.SetActive(false);
+            ending.featherParticles = Particles("Feathers1");
+            ending.featherParticles2 = Particles("Feathers2");
+            ending.portalParticles = Particles("Portal1");
+            ending.portalParticles2 = Particles("Portal2");
+            black = new GameObject("Black");
+            black.AddComponent<SpriteRenderer>().color = Color.black;
+            ending.blacksToFade = new[] { black };
+            ending.rainSong = Audio("Rain");
+            ending.bossShowsUp = Audio("Boss");
+            ending.wingTorn = Audio("WingTorn");
+            new GameObject("Ground").AddComponent<BoxCollider2D>().size = new Vector2(700f, 1f);
+            GameObject.Find("Ground").transform.position = new Vector3(0f, -1f, 0f);
+            EndTalkAct1 talk = Trigger("EndTalk", 300f, 0f).AddComponent<EndTalkAct1>();
+            talk.ply = ply;
+            talk.plyAnim = ply.GetComponent<Animator>();
+            talk.rainSong = ending.rainSong;
+            Trigger("EndActI", 320f, 0f).AddComponent<EndActI>();
+        });
+        Engine.Run(1f);
+        MoveTo(ply, 3f, 0f);
+        Assert.False(PlayerBehaviour.canPlyMove);
+        Engine.Run(9.5f);
+        Assert.Equal(200, ending.featherParticles.particleCount);
+        Engine.Run(12.5f);
+        Assert.True(EndingBehaviour.wingsTornOff && EndTalkAct1.wingsTornOff);
+        Assert.True(PlayerBehaviour.canPlyMove && !PlayerBehaviour.canGlide);
+        Assert.Equal(20f, ply.GetComponent<PlayerBehaviour>().moveSpeed);
+        Assert.True(black == null && !eyes.activeSelf);
+
+        MoveTo(ply, 300f, 0f);
+        Assert.True(!PlayerBehaviour.canPlyMove && ply.GetComponent<Rigidbody2D>().isKinematic);
+        Engine.Run(3.2f);
+        Assert.Equal(9, CutsceneDialog.sentences.Count);
+        TalkThrough();
+        Assert.True(PlayerBehaviour.canPlyMove && !PlayerBehaviour.canGlide);
+        Assert.Equal(80f, ply.GetComponent<PlayerBehaviour>().moveSpeed);
+        Assert.Equal("Find your wings!", banner.changeableObjectiveText.text);
+        Assert.True(banner.background.color.a > 0.3f);
+        Engine.Run(6f);
+        Assert.True(banner.background.color.a < 0.1f);
+
+        MoveTo(ply, 320f, 0f);
+        Engine.Run(3f);
+        Assert.Equal(new[] { "ACT I - Level I", "LoadingScene", "ACT II - Level I" }, Engine.loadedScenes);
+    }
+}
