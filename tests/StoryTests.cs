@@ -465,4 +465,110 @@ public class StoryTests : TestWorld
         Engine.Run(3f);
         Assert.Equal(new[] { "ACT I - Level I", "LoadingScene", "ACT II - Level I" }, Engine.loadedScenes);
     }
+
+    // ---- Hope pieces ----
+
+    static FreeHopePiece HopePiece(string name, float x)
+    {
+        FreeHopePiece piece = Trigger(name, x, 0f, 2f, 2f).AddComponent<FreeHopePiece>();
+        GameObject cage = new GameObject("Cage");
+        cage.transform.SetParent(piece.transform);
+        FreeHopeBreakCage breaker = cage.AddComponent<FreeHopeBreakCage>();
+        foreach (string part in new[] { "Front", "Base", "Back", "HopePiece" })
+        {
+            GameObject go = new GameObject(part);
+            go.transform.SetParent(cage.transform);
+            go.transform.position = new Vector3(x, 0f, 0f);
+        }
+        breaker.frontCage = cage.transform.GetChild(0).gameObject;
+        breaker.baseCage = cage.transform.GetChild(1).gameObject;
+        breaker.backCage = cage.transform.GetChild(2).gameObject;
+        breaker.hopePiece = cage.transform.GetChild(3).gameObject;
+        breaker.hopePiece.AddComponent<LensFlare>();
+        breaker.hopeHeart = breaker.hopePiece.AddComponent<SpriteRenderer>();
+        FreeHopeText text = new GameObject("PressText").AddComponent<FreeHopeText>();
+        text.transform.SetParent(piece.transform);
+        text.gameObject.AddComponent<SpriteRenderer>();
+        text.breakCage = breaker;
+        return piece;
+    }
+
+    [Fact]
+    public void FreeingAHopePieceCountsItBreaksTheCageAndHopelightThanksThePlayer()
+    {
+        GameObject ply = null, hope = null;
+        FreeHopePiece piece = null, other = null;
+        Engine.Build(() =>
+        {
+            Common();
+            ply = LevelPlayer(0f, 0f);
+            hope = new GameObject("HopeLight");
+            hope.AddComponent<LensFlare>();
+            Silent<HopeLightAppear>(hope);
+            piece = HopePiece("HopePiece1", 5f);
+            other = HopePiece("HopePiece2", 10f);
+        });
+        Engine.Run(1f);
+        Transform text = piece.transform.GetChild(1);
+        Assert.True(text.localScale.x < 0.01f);
+        Press();
+        Assert.Equal(0, PlayerPrefs.GetInt("HopePiecesTotal"));
+        MoveTo(ply, 5f, 0f);
+        Engine.Run(1f);
+        Assert.True(text.localScale.x > 0.9f);
+        Press();
+        Press();
+        Assert.Equal(1, PlayerPrefs.GetInt("HopePiecesTotal"));
+        Assert.Equal(1f, PlayerPrefs.GetFloat("HopePiece1"));
+        Assert.False(other.freeLight);
+        Engine.Run(1f);
+        Transform cage = piece.transform.GetChild(0);
+        Assert.True(cage.GetChild(0).position.y < -0.1f && cage.GetChild(3).position.y > 0.1f);
+        Assert.True(text.localScale.x < 0.5f);
+        Assert.True(HopeLightAppear.hopeLightShowUp && hope.GetComponent<LensFlare>().enabled);
+        Assert.Single(CutsceneDialog.sentences);
+        Assert.Contains(CutsceneDialog.sentences[0], new[] { "That was one of my kind, thank you!", "Thank you for helping, Elin!", "You truly are wonderful, thanks!", "Thanks for saving her!" });
+        TalkThrough();
+        Engine.Step();
+        Assert.False(HopeLightAppear.hopeLightShowUp);
+        Engine.Run(10f);
+        Assert.True(piece == null);
+        NoErrors();
+
+        Engine.LoadScene(4);
+        Engine.Build(() => piece = HopePiece("HopePiece1", 5f));
+        Engine.Step();
+        Assert.False(piece.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void LightChangeMovesToTheNextBackgroundAndLerpsTheSpritesBackAndForth()
+    {
+        GameObject ply = null, sprite = null;
+        GameObject[] canvases = null;
+        Engine.Build(() =>
+        {
+            Scenes.Camera();
+            ply = Player(0f, 0f);
+            canvases = Canvases(2);
+            LightChange change = Trigger("LightChange", 3f, 0f).AddComponent<LightChange>();
+            sprite = new GameObject("Tree");
+            sprite.AddComponent<SpriteRenderer>().color = Color.white;
+            change.spritesToColor = new[] { sprite };
+            change.colorsToColorTo = new[] { Color.red };
+            change.nextCanvasFix = new GameObject("NextFix");
+            change.prevCanvasFix = new GameObject("PrevFix");
+        });
+        Engine.Step();
+        MoveTo(ply, 3f, 0f);
+        Engine.Run(3f);
+        Assert.True(canvases[1].activeSelf && !canvases[0].activeSelf);
+        Assert.True(sprite.GetComponent<SpriteRenderer>().color.g < 0.05f);
+        MoveTo(ply, 0f, 0f);
+        MoveTo(ply, 3f, 0f);
+        Engine.Run(3f);
+        Assert.True(canvases[0].activeSelf && !canvases[1].activeSelf);
+        Assert.True(sprite.GetComponent<SpriteRenderer>().color.g > 0.3f);
+        NoErrors();
+    }
 }
