@@ -571,4 +571,56 @@ public class StoryTests : TestWorld
         Assert.True(sprite.GetComponent<SpriteRenderer>().color.g > 0.3f);
         NoErrors();
     }
+
+    // ---- Notes ----
+
+    [Theory]
+    [InlineData("English", "Mommy fought with daddy today.", false)]
+    [InlineData("French", "Maman s'est disputée avec papa aujourd'hui.", true)]
+    public void NoteOpensOnTheActionButtonInTheSavedLanguageAndCloses(string language, string opening, bool escape)
+    {
+        PlayerPrefs.SetString("Language", language);
+        GameObject ply = null, icon = null, paper = null;
+        Text text = null;
+        Engine.Build(() =>
+        {
+            Common();
+            ply = LevelPlayer(0f, 0f);
+            PaperInteract note = Trigger("Note", 3f, 0f).AddComponent<PaperInteract>();
+            note.interactIcon = icon = new GameObject("Icon");
+            note.paperGUI = paper = new GameObject("PaperGUI");
+            paper.AddComponent<Image>();
+            new GameObject("E").AddComponent<Image>().transform.SetParent(paper.transform);
+            note.paperGUIText = new GameObject("PaperText");
+            text = note.paperGUIText.AddComponent<Text>();
+            note.LevelFade = new GameObject("LevelFade").AddComponent<Image>();
+            note.ply = ply;
+            LocalisationForNotes words = note.gameObject.AddComponent<LocalisationForNotes>();
+            words.note1 = true;
+            words.textCanvas = text;
+            paper.SetActive(false);
+            note.paperGUIText.SetActive(false);
+        });
+        Engine.Step();
+        Assert.Equal(Vector3.zero, icon.transform.localScale);
+        MoveTo(ply, 3f, 0f);
+        Engine.Run(1f);
+        Assert.Equal(Vector3.one, icon.transform.localScale);
+        Press();
+        Engine.Step();
+        Assert.True(paper.activeSelf && text.gameObject.activeSelf);
+        Assert.StartsWith(opening, text.text);
+        Assert.True(!PlayerBehaviour.canPlyMove && ply.GetComponent<Rigidbody2D>().isKinematic);
+        Engine.Run(1.5f);
+        if (escape)
+        {
+            Input.PressKey(KeyCode.Escape);
+            Engine.Step();
+        }
+        else Press();
+        Assert.True(PlayerBehaviour.canPlyMove && !ply.GetComponent<Rigidbody2D>().isKinematic);
+        Engine.Run(1.5f);
+        Assert.False(paper.activeSelf || text.gameObject.activeSelf);
+        NoErrors();
+    }
 }
