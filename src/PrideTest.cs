@@ -106,34 +106,21 @@ public class PrideTest : MonoBehaviour
             rightText.SetActive(false);
         }
 
-        // These three checks run in sequence and each writes "failedTests", so only the last one
-        // decides the stored value each frame; with a counter of 2 and right switch active, it
-        // ends as 1, otherwise 0.
-        if (dialogueCounter == 0 && rightSwitch.activated)
+        // A "Yes" (right switch) to any of the three questions, answered at counters 1 to 3,
+        // stores a failure; nothing here writes 0, so failures the other tests stored are kept.
+        if (dialogueCounter == 3 && rightSwitch.activated)
         {
             PlayerPrefs.SetInt("failedTests", 1);
-        }
-        else
-        {
-            PlayerPrefs.SetInt("failedTests", 0);
         }
 
         if (dialogueCounter == 1 && rightSwitch.activated)
         {
             PlayerPrefs.SetInt("failedTests", 1);
         }
-        else
-        {
-            PlayerPrefs.SetInt("failedTests", 0);
-        }
 
         if (dialogueCounter == 2 && rightSwitch.activated)
         {
             PlayerPrefs.SetInt("failedTests", 1);
-        }
-        else
-        {
-            PlayerPrefs.SetInt("failedTests", 0);
         }
 
         // Runs once per finished dialogue, because startSpeaking is cleared right away.

@@ -33,9 +33,9 @@ public class StoryTests : TestWorld
     // Reads a talk to its end: the action button each time the prompt has shown.
     void TalkThrough()
     {
-        for (int i = 0; i < 40; i++)
+        for (int i = 0; i < 60; i++)
         {
-            Engine.Run(0.6f);
+            Engine.Run(0.7f);
             if (CutsceneDialog.doneTalking) break;
             Press();
         }
@@ -72,7 +72,12 @@ public class StoryTests : TestWorld
         Engine.Step(2);
     }
 
-    static AudioSource Audio(string name) { return new GameObject(name).AddComponent<AudioSource>(); }
+    static AudioSource Audio(string name)
+    {
+        AudioSource source = new GameObject(name).AddComponent<AudioSource>();
+        source.clip = new AudioClip { length = 60f };
+        return source;
+    }
 
     static T Silent<T>(GameObject go) where T : Component, new()
     {
@@ -621,6 +626,245 @@ public class StoryTests : TestWorld
         Assert.True(PlayerBehaviour.canPlyMove && !ply.GetComponent<Rigidbody2D>().isKinematic);
         Engine.Run(1.5f);
         Assert.False(paper.activeSelf || text.gameObject.activeSelf);
+        NoErrors();
+    }
+
+    // ---- The hotel ----
+
+    // A hotel character: its trigger, its voice and its talk prompt.
+    static T Speaker<T>(string name, float x) where T : Component, new()
+    {
+        GameObject go = Trigger(name, x, 0f, 2f, 2f);
+        T speaker = Silent<T>(go);
+        GameObject prompt = new GameObject(name + "Prompt");
+        prompt.transform.SetParent(go.transform);
+        prompt.AddComponent<AnimalsShowText>();
+        return speaker;
+    }
+
+    static GameObject Label(string name, string text)
+    {
+        GameObject go = new GameObject(name);
+        go.AddComponent<TextMesh>().text = text;
+        return go;
+    }
+
+    [Fact]
+    public void ReceptionistWelcomesFirstThenAnswersWithAShortLine()
+    {
+        GameObject ply = null;
+        ReceptionistBehavior robot = null;
+        Engine.Build(() =>
+        {
+            Common();
+            ply = LevelPlayer(0f, 0f);
+            robot = Speaker<ReceptionistBehavior>("Receptionist", 3f);
+            Clip<GAF.Core.GAFBakedMovieClip>(robot.gameObject, ("Idle", 1, 60), ("Wave", 61, 96)).playAutomatically = true;
+        });
+        Engine.Run(1f);
+        MoveTo(ply, 3f, 0f);
+        Engine.Run(1f);
+        Assert.True(robot.GetComponentInChildren<AnimalsShowText>().showText);
+        Press();
+        Assert.Equal("Welcome to the 'End of The Line Motel'.", CutsceneDialog.sentences[0]);
+        Assert.Equal(5, CutsceneDialog.sentences.Count);
+        Assert.False(robot.GetComponentInChildren<AnimalsShowText>().showText);
+        TalkThrough();
+        Press();
+        Assert.Single(CutsceneDialog.sentences);
+        Assert.Contains(CutsceneDialog.sentences[0], new[] { "Property owned by Pride Inc.", "SELF DESTRUCT MECHANISM INITIATED.", "You are now on hold. Please enjoy the eerie elevator music that comes." });
+        TalkThrough();
+        Assert.Contains(robot.GetComponent<GAF.Core.GAFBakedMovieClip>().currentSequence.name, new[] { "Idle", "Wave" });
+        NoErrors();
+    }
+
+    [Fact]
+    public void HotelRoomsFadeAndTheElevatorRidesOneFloorPerRoomVisit()
+    {
+        GameObject ply = null, elevator = null, doors = null, intoBlack = null, fromBlack = null, roomInto = null, roomFrom = null;
+        AudioSource pride = null, rain = null;
+        Engine.Build(() =>
+        {
+            Common();
+            ply = LevelPlayer(0f, 0f);
+            HotelElevator lift = Trigger("Elevator", 0f, 0f, 2f, 2f).AddComponent<HotelElevator>();
+            elevator = lift.gameObject;
+            elevator.AddComponent<AudioSource>();
+            Clip<GAF.Core.GAFMovieClip>(elevator, ("Idle", 1, 10), ("Moving", 11, 20), ("Stopping", 21, 30));
+            lift.canGoToNextFloor = true;
+            GameObject prompt = new GameObject("ElevatorPrompt");
+            prompt.AddComponent<AnimalsShowText>();
+            lift.text = new[] { prompt.transform };
+            lift.floors = new[] { 0f, 5f, 10f }.Select(y => { GameObject f = new GameObject("Floor"); f.transform.position = new Vector3(0f, y, 0f); return f; }).ToArray();
+            lift.elevatorDoors = doors = new GameObject("Doors");
+            RoomFade room = Trigger("RoomDoor", 20f, 0f).AddComponent<RoomFade>();
+            room.enterRoom = room.elevator = room.playPrideMusic = true;
+            intoBlack = new GameObject("IntoBlack");
+            fromBlack = new GameObject("FromBlack");
+            intoBlack.AddComponent<SpriteRenderer>();
+            fromBlack.AddComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0f);
+            room.roomIntoBlacks = new[] { intoBlack };
+            room.roomFromBlacks = new[] { fromBlack };
+            room.prideMusic = pride = Audio("Pride");
+            room.hotelMusic = Audio("Hotel");
+            RoomTransitioner transition = Trigger("Transition", 30f, 0f).AddComponent<RoomTransitioner>();
+            transition.roomTransitionInto = roomInto = new GameObject("RoomInto");
+            transition.roomTransitionFrom = roomFrom = new GameObject("RoomFrom");
+            roomInto.AddComponent<SpriteRenderer>();
+            roomFrom.AddComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0f);
+            transition.TransitionSpeed = 3f;
+            transition.rainSong = rain = Audio("Rain");
+        });
+        Engine.Run(0.5f);
+        MoveTo(ply, 0f, 0f);
+        Press();
+        Assert.True(doors.activeSelf);
+        Assert.Equal("Moving", elevator.GetComponent<GAF.Core.GAFMovieClip>().currentSequence.name);
+        Engine.Run(12f);
+        Assert.Equal(new Vector3(0f, 5f, 0f), elevator.transform.position);
+        Assert.False(doors.activeSelf || HotelElevator.nextFlorEnabled);
+        Assert.Equal("Stopping", elevator.GetComponent<GAF.Core.GAFMovieClip>().currentSequence.name);
+        MoveTo(ply, 0f, 5f);
+        Press();
+        Engine.Run(1f);
+        Assert.Equal(new Vector3(0f, 5f, 0f), elevator.transform.position);
+
+        MoveTo(ply, 20f, 0f);
+        MoveTo(ply, 25f, 0f);
+        Engine.Run(3.5f);
+        Assert.True(HotelElevator.nextFlorEnabled && pride.isPlaying);
+        Assert.True(intoBlack.GetComponent<SpriteRenderer>().color.a < 0.01f && fromBlack.GetComponent<SpriteRenderer>().color.a > 0.99f);
+        MoveTo(ply, 0f, 5f);
+        Press();
+        Engine.Run(12f);
+        Assert.Equal(new Vector3(0f, 10f, 0f), elevator.transform.position);
+
+        MoveTo(ply, 30f, 0f);
+        Engine.Run(3f);
+        Assert.True(roomInto.GetComponent<SpriteRenderer>().color.a < 0.01f && roomFrom.GetComponent<SpriteRenderer>().color.a > 0.99f);
+        Assert.True(rain.volume < 0.1f);
+        NoErrors();
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void SlothFailsThePlayerWhoStaysAfterItsTalk(bool stay)
+    {
+        GameObject ply = null;
+        Engine.Build(() =>
+        {
+            Common();
+            ply = LevelPlayer(0f, 0f);
+            Speaker<SlothTest>("Sloth", 3f);
+        });
+        Engine.Run(1f);
+        MoveTo(ply, 3f, 0f);
+        Press();
+        Assert.Equal(4, CutsceneDialog.sentences.Count);
+        TalkThrough();
+        if (!stay)
+        {
+            MoveTo(ply, 10f, 0f);
+            Assert.StartsWith("Why are you so stubborn?", CutsceneDialog.sentences[0]);
+            TalkThrough();
+        }
+        Engine.Run(30f);
+        Assert.Equal(stay ? 1 : 0, PlayerPrefs.GetInt("failedTests"));
+        if (stay) Assert.Equal("See, being lazy always pays off.", CutsceneDialog.sentences[0]);
+        NoErrors();
+    }
+
+    [Theory]
+    [InlineData(false, true, 1)]
+    [InlineData(false, false, 0)]
+    [InlineData(true, true, 1)]
+    [InlineData(true, false, 0)]
+    public void WeaselAndWormStoreAFailureForTheWrongLever(bool worm, bool wrongLever, int failed)
+    {
+        GameObject ply = null, wrongText = null;
+        SwitchActivator wrong = null, right = null;
+        Engine.Build(() =>
+        {
+            Common();
+            ply = LevelPlayer(0f, 0f);
+            wrong = Lever("WrongLever", 6f, 0f);
+            right = Lever("RightLever", 9f, 0f);
+            wrongText = new GameObject("WrongText");
+            if (worm)
+            {
+                WormTest test = Speaker<WormTest>("Worm", 3f);
+                test.foodSwitch = wrong;
+                test.dontFoodSwitch = right;
+                test.feedHimText = wrongText;
+                test.dontFeedHimText = new GameObject("RightText");
+            }
+            else
+            {
+                WeaselTest test = Speaker<WeaselTest>("Weasel", 3f);
+                test.agreeSwitch = wrong;
+                test.disagreeSwitch = right;
+                test.agreeText = wrongText;
+                test.disagreeText = new GameObject("RightText");
+            }
+        });
+        Engine.Run(1f);
+        Pull(ply, wrong);
+        Assert.False(wrong.activated);
+        MoveTo(ply, 3f, 0f);
+        Press();
+        TalkThrough();
+        Assert.True(wrongText.activeSelf && wrong.canUseSwitch && right.canUseSwitch);
+        Pull(ply, wrongLever ? wrong : right);
+        Engine.Step();
+        Assert.Equal(failed, PlayerPrefs.GetInt("failedTests"));
+        Assert.False(wrongText.activeSelf);
+        TalkThrough();
+        NoErrors();
+    }
+
+    [Theory]
+    [InlineData(0, "NNN", false)]
+    [InlineData(1, "NNN", true)]
+    [InlineData(0, "YNN", true)]
+    [InlineData(0, "NNY", true)]
+    public void PrideChoosesItsFinalSpeechByTheStoredFailures(int storedBefore, string answers, bool failed)
+    {
+        PlayerPrefs.SetInt("failedTests", storedBefore);
+        GameObject ply = null;
+        PrideTest pride = null;
+        SwitchActivator no = null, yes = null;
+        Engine.Build(() =>
+        {
+            Common();
+            ply = LevelPlayer(0f, 0f);
+            pride = Speaker<PrideTest>("Pride", 3f);
+            pride.leftSwitch = no = Lever("NoLever", 6f, 0f);
+            pride.rightSwitch = yes = Lever("YesLever", 9f, 0f);
+            pride.leftText = Label("NoText", "");
+            pride.rightText = Label("YesText", "");
+            Trigger("EndHotel", 20f, 0f).AddComponent<EndHotel>().pt = pride;
+        });
+        Engine.Run(1f);
+        MoveTo(ply, 3f, 0f);
+        Press();
+        Assert.Equal(5, CutsceneDialog.sentences.Count);
+        TalkThrough();
+        foreach (char answer in answers)
+        {
+            Assert.True(pride.rightText.activeSelf && yes.canUseSwitch);
+            Assert.Equal("Yes", pride.rightText.GetComponent<TextMesh>().text);
+            Pull(ply, answer == 'Y' ? yes : no);
+            Engine.Run(0.2f);
+            if (!pride.finalTextOnlyOnce) TalkThrough();
+        }
+        Assert.Equal(failed ? 1 : 0, PlayerPrefs.GetInt("failedTests"));
+        Assert.Equal("Alright.", CutsceneDialog.sentences[0]);
+        Assert.Equal(failed ? "Ha-ha-ha-ha..." : "Congratulations, Elin. You've outsmarted even me.", CutsceneDialog.sentences[1]);
+        Assert.Equal(failed ? 25 : 14, CutsceneDialog.sentences.Count);
+        TalkThrough();
+        MoveTo(ply, 20f, 0f);
+        Assert.False(pride.enabled);
         NoErrors();
     }
 }
