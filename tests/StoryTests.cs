@@ -4,14 +4,15 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+// A level's common parts for the story's jobs, shared with BossTests.
 // The story's jobs run from their starts: the player entering a trigger, the action button as the touch UI raises it,
 // the levers; the dialogue is read on with the action button, as the player does.
-public class StoryTests : TestWorld
+public abstract class StoryWorld : TestWorld
 {
-    Button_Action button;
+    protected Button_Action button;
 
     // What every level holds for these jobs: the camera, the touch action button and the subtitles.
-    void Common()
+    protected void Common()
     {
         Scenes.Camera();
         GameObject action = new GameObject("Button_Action");
@@ -24,14 +25,14 @@ public class StoryTests : TestWorld
     }
 
     // The action button pressed for a frame.
-    void Press()
+    protected void Press()
     {
         button.OnButtonPressed();
         Engine.Step();
     }
 
     // Reads a talk to its end: the action button each time the prompt has shown.
-    void TalkThrough()
+    protected void TalkThrough()
     {
         for (int i = 0; i < 60; i++)
         {
@@ -44,7 +45,7 @@ public class StoryTests : TestWorld
     }
 
     // A plain player: no gravity, so it stays where a test puts it.
-    static GameObject Player(float x, float y)
+    protected static GameObject Player(float x, float y)
     {
         GameObject ply = new GameObject("Player") { tag = "Player" };
         ply.transform.position = new Vector3(x, y, 0f);
@@ -55,7 +56,7 @@ public class StoryTests : TestWorld
         return ply;
     }
 
-    static GameObject Trigger(string name, float x, float y, float width = 1f, float height = 1f, Transform parent = null)
+    protected static GameObject Trigger(string name, float x, float y, float width = 1f, float height = 1f, Transform parent = null)
     {
         GameObject go = new GameObject(name);
         if (parent != null) go.transform.SetParent(parent);
@@ -66,29 +67,29 @@ public class StoryTests : TestWorld
         return go;
     }
 
-    static void MoveTo(GameObject ply, float x, float y)
+    protected static void MoveTo(GameObject ply, float x, float y)
     {
         ply.transform.position = new Vector3(x, y, 0f);
         Engine.Step(2);
     }
 
-    static AudioSource Audio(string name)
+    protected static AudioSource Audio(string name)
     {
         AudioSource source = new GameObject(name).AddComponent<AudioSource>();
         source.clip = new AudioClip { length = 60f };
         return source;
     }
 
-    static T Silent<T>(GameObject go) where T : Component, new()
+    protected static T Silent<T>(GameObject go) where T : Component, new()
     {
         go.AddComponent<AudioSource>();
         return go.AddComponent<T>();
     }
 
-    static void NoErrors() { Assert.True(Engine.exceptions.Count == 0, string.Join("\n", Engine.log)); }
+    protected static void NoErrors() { Assert.True(Engine.exceptions.Count == 0, string.Join("\n", Engine.log)); }
 
     // The level's player, whose PlayerBehaviour the cutscenes reset and stop.
-    static GameObject LevelPlayer(float x, float y)
+    protected static GameObject LevelPlayer(float x, float y)
     {
         GameObject ply = Player(x, y);
         ply.AddComponent<PlayerBehaviour>();
@@ -96,7 +97,7 @@ public class StoryTests : TestWorld
     }
 
     // A GAF clip as its animation asset sets it up: named sequences, waiting for its cue.
-    static T Clip<T>(GameObject go, params (string name, uint start, uint end)[] sequences) where T : GAFInternal.Core.GAFClip, new()
+    protected static T Clip<T>(GameObject go, params (string name, uint start, uint end)[] sequences) where T : GAFInternal.Core.GAFClip, new()
     {
         T clip = go.AddComponent<T>();
         clip.playAutomatically = false;
@@ -105,7 +106,7 @@ public class StoryTests : TestWorld
     }
 
     // A lever, used with the action button while the player stands at it.
-    static SwitchActivator Lever(string name, float x, float y)
+    protected static SwitchActivator Lever(string name, float x, float y)
     {
         GameObject go = Trigger(name, x, y);
         SwitchActivator lever = go.AddComponent<SwitchActivator>();
@@ -115,7 +116,7 @@ public class StoryTests : TestWorld
         return lever;
     }
 
-    void Pull(GameObject ply, SwitchActivator lever)
+    protected void Pull(GameObject ply, SwitchActivator lever)
     {
         MoveTo(ply, lever.transform.position.x, lever.transform.position.y);
         Press();
@@ -123,7 +124,7 @@ public class StoryTests : TestWorld
     }
 
     // The level's backgrounds; the level starts at its first one (as SetCanvas sets it).
-    static GameObject[] Canvases(int count)
+    protected static GameObject[] Canvases(int count)
     {
         CanvasesController.currentCanvas = 0;
         CanvasesController controller = new GameObject("Canvases").AddComponent<CanvasesController>();
@@ -132,9 +133,9 @@ public class StoryTests : TestWorld
         return controller.canvases;
     }
 
-    static ParticleSystem Particles(string name) { return new GameObject(name).AddComponent<ParticleSystem>(); }
+    protected static ParticleSystem Particles(string name) { return new GameObject(name).AddComponent<ParticleSystem>(); }
 
-    static NewObjective Objective()
+    protected static NewObjective Objective()
     {
         NewObjective banner = Silent<NewObjective>(new GameObject("NewObjective"));
         banner.background = new GameObject("ObjectiveBackground").AddComponent<Image>();
@@ -142,7 +143,10 @@ public class StoryTests : TestWorld
         banner.changeableObjectiveText = new GameObject("ObjectiveText").AddComponent<Text>();
         return banner;
     }
+}
 
+public class StoryTests : StoryWorld
+{
     // ---- Openings and cutscenes ----
 
     [Fact]
