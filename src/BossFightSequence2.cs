@@ -285,6 +285,8 @@ public class BossFightSequence2 : MonoBehaviour {
 
 	int ChooseIndex()
 	{
+		// The slots SpawnArms will use: the second part's at health 1.
+		BossFightPlayerChecker[] pc = BossHealth.health != 1 ? this.pc : pc2;
 		// Gives 0 to 2, covering all three slots.
 		int startFrom = Random.Range (0, 3);
 		if (pc [startFrom].free) {

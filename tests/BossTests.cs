@@ -7,6 +7,13 @@ using Xunit;
 // The boss fight, the endings and the credits, run from their starts as in StoryTests.
 public class BossTests : StoryWorld
 {
+    // The fight's static flags as a freshly started game has them (they outlive a scene).
+    public BossTests()
+    {
+        BossFightSequence2.continueFight = false;
+        BossFightPortalBehaviour.shouldStartEarthquake = false;
+    }
+
     // The boss's clip as its animation asset sets it up.
     static GAFMovieClip BossClip(GameObject go)
     {
@@ -137,6 +144,166 @@ public class BossTests : StoryWorld
         Assert.Equal(0f, sequence.GetComponent<EarthquakeScript>().shake);
         Assert.False(fight.earthquakeParticles.isPlaying);
         Assert.True(fight.sequence1Placeholders.GetComponentsInChildren<BossFightPlayerChecker>().All(slot => slot.free || slot.transform.childCount > 0));
+        NoErrors();
+    }
+
+    [Fact]
+    public void PhaseTwoFollowsTheLeverAndStalagmitesThroughTheHandheldPortalKillTheBoss()
+    {
+        GameObject ply = null, platform1 = null, platform2 = null, portal1 = null, portal2 = null, bossPortal = null, ending = null, fire5 = null;
+        GameObject handheld = null, portalLight = null, sequence1 = null;
+        BossFightSequence2 fight = null;
+        MotherfuckingBossBehaviour boss = null;
+        SwitchActivator lever = null;
+        EdgeCollider2D portalCanFall = null;
+        Engine.Build(() =>
+        {
+            Common();
+            ply = LevelPlayer(-10f, 0f);
+            GameObject gib = Engine.Prefab("BoxGib");
+            foreach (string name in new[] { "BoxGib1", "BoxGib2", "BoxGib3", "BoxGib4" }) Resources.Add(name, gib);
+            GameObject bossObject = new GameObject("Boss");
+            bossObject.transform.position = new Vector3(2f, -4f, 0f);
+            bossObject.AddComponent<Rigidbody2D>().isKinematic = true;
+            bossObject.AddComponent<BoxCollider2D>().isTrigger = true;
+            bossObject.GetComponent<BoxCollider2D>().size = new Vector2(8f, 1f);
+            GAFMovieClip clip = BossClip(bossObject);
+            clip.setSequence("Idle", true);
+            clip.setAnimationWrapMode(GAFInternal.Core.GAFWrapMode.Loop);
+            boss = bossObject.AddComponent<MotherfuckingBossBehaviour>();
+            boss.bossMusic = Audio("BossMusic");
+            boss.endingPlatform = ending = new GameObject("EndingPlatform");
+            ending.transform.localScale = Vector3.zero;
+            sequence1 = new GameObject("Sequence1");
+            boss.sequence1 = WithQuake<BossFightSequence1>(sequence1);
+            boss.sequence1.enabled = false;
+            GameObject sequence = new GameObject("Sequence2");
+            fight = boss.sequence2 = WithQuake<BossFightSequence2>(sequence);
+            fight.boss = clip;
+            fight.swa = lever = Lever("Lever", -30f, 1f);
+            fight.transitionPlatform1 = platform1 = new GameObject("Platform1");
+            fight.transitionPlatform2 = platform2 = new GameObject("Platform2");
+            platform2.SetActive(false);
+            GameObject arms = PortalPrefab(), rock = StalagmitePrefab();
+            fight.sequence2Placeholders = Slots("ArmSlotA", 3, 0f, 8f, arms, rock);
+            fight.sequence2Placeholders2 = Slots("ArmSlotB", 3, 0f, 30f, arms, rock);
+            fight.sequence2Stalagmites = Slots("RockSlotA", 5, 0f, 0f, arms, rock);
+            fight.sequence2Stalagmites2 = Slots("RockSlotB", 5, 0f, 20f, arms, rock);
+            fight.earthquakeParticles = Particles("Quake");
+            fight.portal = new GameObject("ExitPortal");
+            fight.portal1 = portal1 = Trigger("BossPortal1", 20f, 0f);
+            fight.portal2 = portal2 = new GameObject("BossPortal2");
+            BossPortalBehavior enter = portal1.AddComponent<BossPortalBehavior>();
+            enter.otherPortal = portal2;
+            enter.bf = fight;
+            GameObject transition = new GameObject("TransitionPlatform");
+            transition.AddComponent<BoxCollider2D>().size = new Vector2(4f, 1f);
+            transition.transform.position = new Vector3(-30f, 0f, 0f);
+            BossFightTransitionPlatform sink = transition.AddComponent<BossFightTransitionPlatform>();
+            sink.swa = lever;
+            sink.portalCanFall = portalCanFall = transition.AddComponent<EdgeCollider2D>();
+            BossFightStartSequence2 go = Trigger("StartSequence2", 10f, 0f).AddComponent<BossFightStartSequence2>();
+            go.cam1 = new GameObject("Cam1").AddComponent<BossFightSpecialCamera>();
+
+            handheld = new GameObject("PortalHandheld") { tag = "PortalHandheld" };
+            handheld.transform.position = new Vector3(2f, 2.5f, 0f);
+            handheld.AddComponent<Rigidbody2D>().gravityScale = 0f;
+            handheld.AddComponent<BoxCollider2D>();
+            handheld.AddComponent<SpriteRenderer>();
+            PickableObject pickable = Silent<PickableObject>(handheld);
+            pickable.dontRespawn = true;
+            handheld.AddComponent<PortalHandheld>();
+            GameObject inner = Trigger("RucniPortal", 2f, 2.5f, 8f, 0.5f, handheld.transform);
+            inner.tag = "PortalHandheld";
+            Silent<RucniPortal>(inner);
+            portalLight = new GameObject("PortalLight");
+            portalLight.AddComponent<SpriteRenderer>();
+            portalLight.AddComponent<BoxCollider2D>().isTrigger = true;
+            PortalActivator shown = portalLight.AddComponent<PortalActivator>();
+            shown.rucniPortal = handheld;
+            shown.particle = new GameObject("PortalParticles");
+
+            BossHealth health = new GameObject("BossHealth").AddComponent<BossHealth>();
+            health.boss = clip;
+            health.fire1 = new GameObject("Fire1");
+            health.fire2 = new GameObject("Fire2");
+            health.fire3 = new GameObject("Fire3");
+            health.fire4 = new GameObject("Fire4");
+            health.fire5 = fire5 = new GameObject("Fire5");
+            health.ughs = new[] { Audio("Ugh1"), Audio("Ugh2") };
+            health.sequence1 = sequence1;
+            health.portalHandheld = pickable;
+        });
+        Engine.Run(1f);
+        Assert.Equal(5, BossHealth.health);
+        Assert.False(portalLight.GetComponent<SpriteRenderer>().enabled);
+
+        Pull(ply, lever);
+        Assert.True(lever.activated && platform2.activeSelf && !fight.portal.activeSelf && !PlayerBehaviour.canPlyMove);
+        MoveTo(ply, -10f, 0f);
+        Engine.Run(1f);
+        Assert.True(portalCanFall == null || !portalCanFall.enabled);
+        Engine.Run(8f);
+        Assert.True(platform1 == null && fight.portal.activeSelf && PlayerBehaviour.canPlyMove);
+        Assert.Equal(15f, platform2.transform.position.x, 3);
+
+        MoveTo(ply, 10f, 0f);
+        Assert.True(BossFightSequence2.continueFight);
+        handheld.GetComponent<PortalHandheld>().pickedUp = true;
+        Engine.Step(2);
+        Assert.True(portalLight.GetComponent<SpriteRenderer>().enabled);
+        MoveTo(ply, 20f, 0f);
+        Engine.Run(0.5f);
+        Assert.False(portal1.activeSelf || portal2.activeSelf);
+
+        bool armed = false;
+        for (int i = 0; i < 15000 && BossHealth.health > 0; i++)
+        {
+            Engine.Step();
+            armed |= fight.sequence2Placeholders.GetComponentsInChildren<BossFightPortalBehaviour>().Length > 0;
+            if (BossHealth.health == 1 && handheld.transform.position.y < 10f) handheld.transform.position = new Vector3(2f, 17f, 0f);
+            Assert.False(BossHealth.health > 1 && fight.sequence2Placeholders2.GetComponentsInChildren<BossFightPortalBehaviour>().Any(p => !p.special));
+        }
+        Assert.True(armed);
+        Assert.Equal(0, BossHealth.health);
+        Engine.Run(2f);
+        Assert.False(boss.gameObject.activeSelf);
+        Assert.False(fight.enabled || fire5.activeSelf || sequence1.activeSelf);
+        Assert.Equal(new Vector3(0.18f, 0.09f, 9.22f), ending.transform.localScale);
+        Assert.True(handheld == null);
+        NoErrors();
+    }
+
+    [Fact]
+    public void AtHealthOneArmsComeOnlyThroughFreeSlotsOfTheSecondPart()
+    {
+        BossFightSequence2 fight = null;
+        Engine.Build(() =>
+        {
+            Common();
+            fight = WithQuake<BossFightSequence2>(new GameObject("Sequence2"));
+            fight.boss = BossClip(new GameObject("Boss"));
+            fight.swa = Lever("Lever", -30f, 0f);
+            GameObject arms = PortalPrefab(), rock = StalagmitePrefab();
+            fight.sequence2Placeholders = Slots("ArmSlotA", 3, 0f, 8f, arms, rock);
+            fight.sequence2Placeholders2 = Slots("ArmSlotB", 3, 0f, 30f, arms, rock);
+            fight.sequence2Stalagmites = Slots("RockSlotA", 5, 0f, 0f, arms, rock);
+            fight.sequence2Stalagmites2 = Slots("RockSlotB", 5, 0f, 20f, arms, rock);
+            fight.earthquakeParticles = Particles("Quake");
+        });
+        Engine.Step();
+        BossHealth.health = 1;
+        BossFightPlayerChecker[] slots = fight.sequence2Placeholders2.GetComponentsInChildren<BossFightPlayerChecker>();
+        slots[0].free = slots[1].free = false;
+        BossFightSequence2.continueFight = true;
+        int spawned = 0;
+        for (int i = 0; i < 550; i++)
+        {
+            Engine.Step();
+            Assert.True(slots[0].transform.childCount == 0 && slots[1].transform.childCount == 0);
+            if (slots[2].transform.childCount > 0 && !slots[2].free) spawned++;
+        }
+        Assert.True(spawned > 0);
         NoErrors();
     }
 }
