@@ -306,4 +306,217 @@ public class BossTests : StoryWorld
         Assert.True(spawned > 0);
         NoErrors();
     }
+
+    // ---- Endings and credits ----
+
+    [Fact]
+    public void FallIsSetThenSlowedToAStopForItsDurationAndGoesOn()
+    {
+        SetPlyFall.stop = false;
+        GameObject ply = null;
+        GameObject[] canvases = null;
+        Engine.Build(() =>
+        {
+            Common();
+            canvases = Canvases(2);
+            ply = Player(-5f, 0f);
+            ply.GetComponent<Rigidbody2D>().gravityScale = 1f;
+            Trigger("SetPlyFall", 0f, 0f, 2f, 2f).AddComponent<SetPlyFall>();
+            TimeSlowDown slow = Trigger("TimeSlowDown", 0f, -10f, 4f, 2f).AddComponent<TimeSlowDown>();
+            slow.fixedDuration = 2f;
+            slow.animation = Clip<GAFMovieClip>(new GameObject("SlowClip"), ("Slow", 1, 30));
+        });
+        Engine.Step();
+        MoveTo(ply, 0f, 0f);
+        Engine.Run(0.5f);
+        Assert.Equal(new Vector2(0f, -3.2f), ply.GetComponent<Rigidbody2D>().velocity);
+        Assert.True(ply.GetComponent<Animator>().GetBool("epicFall"));
+        Engine.Run(2.6f);
+        Assert.True(SetPlyFall.stop && ply.GetComponent<Animator>().GetBool("timeSlowed") && canvases[1].activeSelf);
+        Engine.Run(1f);
+        Assert.Equal(Vector2.zero, ply.GetComponent<Rigidbody2D>().velocity);
+        Assert.True(ply.transform.position.y > -11f);
+        Engine.Run(1.5f);
+        Assert.False(SetPlyFall.stop || ply.GetComponent<Animator>().GetBool("timeSlowed"));
+        Assert.Equal(new Vector2(0f, -3.2f), ply.GetComponent<Rigidbody2D>().velocity);
+        Assert.Equal(0, CanvasesController.currentCanvas);
+        NoErrors();
+    }
+
+    // The credits at the end of the level: scrolled up to 3200, then the bonus when every hope piece was freed.
+    static RollCredits Credits()
+    {
+        RollCredits credits = new GameObject("Credits").AddComponent<RollCredits>();
+        credits.transform.position = new Vector3(0f, 3100f, 0f);
+        credits.IfAllHopePiecesCollected = new GameObject("Bonus");
+        credits.IfAllHopePiecesCollected.SetActive(false);
+        credits.levelFade = new GameObject("LevelFade");
+        credits.levelFade.AddComponent<SpriteRenderer>().color = Color.black;
+        credits.ply = new GameObject("CreditsElin");
+        credits.friend = new GameObject("CreditsFriend");
+        credits.text = new GameObject("CreditsText");
+        return credits;
+    }
+
+    [Theory]
+    [InlineData(4, false)]
+    [InlineData(5, true)]
+    public void GoodEndingRollsTheCreditsWithTheBonusForFiveHopePiecesThenTheMainMenu(int pieces, bool bonus)
+    {
+        PlayerPrefs.SetInt("HopePiecesTotal", pieces);
+        GameObject ply = null, fade = null;
+        RollCredits credits = null;
+        AudioSource song = null;
+        Engine.Build(() =>
+        {
+            Common();
+            ply = LevelPlayer(0f, 0f);
+            credits = Credits();
+            SetEnding ending = Trigger("SetEnding", 3f, 0f).AddComponent<SetEnding>();
+            ending.goodEnding = true;
+            ending.ply = ply;
+            ending.goodEndingSong = song = Audio("GoodEnding");
+            ending.credits = credits.gameObject;
+            ending.levelFade = fade = new GameObject("Fade");
+            fade.AddComponent<SpriteRenderer>().color = new Color(0f, 0f, 0f, 0f);
+        });
+        Engine.Run(0.5f);
+        MoveTo(ply, 3f, 0f);
+        Assert.True(song.isPlaying && !PlayerBehaviour.canPlyMove && !ply.GetComponent<PlayerBehaviour>().enabled);
+        Assert.Equal(RigidbodyType2D.Static, ply.GetComponent<Rigidbody2D>().bodyType);
+        Engine.Run(7.2f);
+        Assert.True(credits.scroll && Camera.main.orthographicSize < 4.5f);
+        Assert.Equal(1f, fade.GetComponent<SpriteRenderer>().color.a);
+        Engine.Run(5.3f);
+        Assert.False(credits.scroll);
+        Assert.True(credits.transform.position.y >= 3200f);
+        Assert.Equal(bonus, credits.IfAllHopePiecesCollected.activeSelf);
+        Assert.Equal(bonus, !credits.text.activeSelf && !credits.ply.activeSelf);
+        Engine.Run(6.5f);
+        Assert.Equal("MainMenu", Engine.loadedScenes.Last());
+    }
+
+    [Fact]
+    public void FoulDeathBlacksOutShowsTheFriendThenRollsTheCredits()
+    {
+        GameObject ply = null, fade = null;
+        RollCredits credits = null;
+        AudioSource endSong = null;
+        Engine.Build(() =>
+        {
+            Common();
+            ply = LevelPlayer(0f, 0f);
+            credits = Credits();
+            FoulDeath death = Trigger("FoulDeath", 3f, 0f).AddComponent<FoulDeath>();
+            death.levelFade = fade = new GameObject("Fade");
+            fade.AddComponent<SpriteRenderer>().color = new Color(0f, 0f, 0f, 0f);
+            death.credits = credits.gameObject;
+            death.prideSong = Audio("Pride");
+            death.endSong = endSong = Audio("End");
+        });
+        Engine.Run(0.5f);
+        MoveTo(ply, 3f, 0f);
+        Engine.Run(1f);
+        Assert.True(fade.GetComponent<SpriteRenderer>().color.a > 0.99f && !CameraFollowPlayer.followPlayerStatic);
+        Engine.Run(7f);
+        Assert.Equal(new Vector3(416.44f, -109.26f, -10f), Camera.main.transform.position);
+        Assert.Equal(4.12f, Camera.main.orthographicSize);
+        Assert.True(fade.GetComponent<SpriteRenderer>().color.a < 0.01f);
+        Engine.Run(4f);
+        Assert.True(credits.scroll && endSong.isPlaying);
+        NoErrors();
+    }
+
+    [Fact]
+    public void EndingControllerFreezesThePlayerRaisesTheBossAndShattersTheGround()
+    {
+        GameObject ply = null, left = null, right = null, thorn = null;
+        GAFMovieClip boss = null;
+        EdgeCollider2D ground = null;
+        GameObject[] arms = null;
+        Engine.Build(() =>
+        {
+            Common();
+            ply = LevelPlayer(0f, 0f);
+            EndingController ending = Trigger("EndingController", 3f, 0f).AddComponent<EndingController>();
+            ending.boss = boss = Clip<GAFMovieClip>(new GameObject("EndBoss"), ("Intro", 1, 30), ("Special Attack", 31, 60));
+            boss.setAnimationWrapMode(GAFInternal.Core.GAFWrapMode.Once);
+            ending.shatteringCollider = ground = new GameObject("Ground").AddComponent<EdgeCollider2D>();
+            ending.shatteringGroundLeft = left = new GameObject("GroundLeft");
+            ending.shatteringGroundRight = right = new GameObject("GroundRight");
+            ending.cam = Camera.main.gameObject;
+            Camera.main.gameObject.AddComponent<CameraFollowPlayer>().enabled = false;
+            ending.bossArms = arms = new[] { new GameObject("Arm1"), new GameObject("Arm2") };
+            foreach (GameObject arm in arms) arm.SetActive(false);
+            ending.startMusic = Audio("Start");
+            EndingEffectsController effects = new GameObject("Effects").AddComponent<EndingEffectsController>();
+            effects.thorns = new[] { thorn = new GameObject("Thorn") };
+        });
+        Engine.Step();
+        Assert.Equal(Vector3.zero, thorn.transform.localScale);
+        ply.GetComponent<Rigidbody2D>().velocity = new Vector2(2f, 0f);
+        MoveTo(ply, 3f, 0f);
+        Assert.False(PlayerBehaviour.canPlyMove);
+        Engine.Run(1.5f);
+        Assert.Equal("Special Attack", boss.currentSequence.name);
+        Engine.Run(2.3f);
+        Assert.True(arms.All(a => a.activeSelf));
+        Engine.Run(1.5f);
+        Assert.True(!ground.enabled && ply.GetComponent<Rigidbody2D>().gravityScale == 1f);
+        Assert.Equal(10f, Camera.main.GetComponent<CameraFollowPlayer>().followSpeed);
+        Engine.Run(6f);
+        Assert.True(left.transform.localPosition.x < -3f && right.transform.localPosition.x > 3f);
+        NoErrors();
+    }
+
+    [Fact]
+    public void EndOfDemoFadesOutToTheMainMenu()
+    {
+        GameObject ply = null, pause = null;
+        EndOfDemo demo = null;
+        Engine.Build(() =>
+        {
+            Common();
+            ply = LevelPlayer(0f, 0f);
+            demo = Trigger("EndOfDemo", 3f, 0f).AddComponent<EndOfDemo>();
+            demo.demoBlackImage = new GameObject("DemoBlack").AddComponent<Image>();
+            demo.demoBlackImage.color = new Color(1f, 1f, 1f, 0f);
+            demo.demoText = new GameObject("DemoText").AddComponent<Text>();
+            demo.soullessText = new GameObject("SoullessText").AddComponent<Text>();
+            demo.demoText.color = demo.soullessText.color = new Color(1f, 1f, 1f, 0f);
+            demo.pauseObject = pause = new GameObject("Pause");
+        });
+        Engine.Step();
+        MoveTo(ply, 3f, 0f);
+        Assert.False(pause.activeSelf);
+        Engine.Run(4f);
+        Assert.True(demo.demoBlackImage.color.a > 0.99f && demo.demoText.color.a > 0.9f);
+        Engine.Run(7f);
+        Assert.Equal("MainMenu", Engine.loadedScenes.Last());
+    }
+
+    [Fact]
+    public void DemoTransporterSavesItsCheckpointAndLoadsActILevelI()
+    {
+        GameObject ply = null;
+        DemoTransporterToEnd transporter = null;
+        Engine.Build(() =>
+        {
+            Common();
+            ply = LevelPlayer(0f, 0f);
+            transporter = Trigger("DemoTransporter", 3f, 0f).AddComponent<DemoTransporterToEnd>();
+            transporter.demo1 = new GameObject("Demo1").AddComponent<Text>();
+            transporter.demo2 = new GameObject("Demo2").AddComponent<Text>();
+            transporter.checkpointTo = new GameObject("CheckpointTo");
+            transporter.checkpointTo.transform.position = new Vector3(120f, 4f, 0f);
+        });
+        Engine.Step();
+        Assert.False(transporter.demo1.enabled);
+        MoveTo(ply, 3f, 0f);
+        Assert.True(transporter.demo1.enabled && transporter.demo2.enabled);
+        Engine.Run(4.5f);
+        Assert.Equal(120f, PlayerPrefs.GetFloat("checkpointX"));
+        Assert.Equal(4f, PlayerPrefs.GetFloat("checkpointY"));
+        Assert.Equal("ACT I - Level I", Engine.loadedScenes.Last());
+    }
 }
