@@ -3,8 +3,8 @@ using System.Collections;
 
 /// <summary>
 /// The blast held by a claymore or a bomb (its child, or the claymore itself in the claymore puzzle).
-/// Explode leaves the parent at once, so a bomb sees no child left, kills the player within reach as a
-/// chaotic death, as DeathTouch does, and is gone once its effect has played.
+/// Explode kills the player within reach as a chaotic death, as DeathTouch does, and the blast is gone
+/// once its effect has played, so a bomb then sees no child left.
 /// </summary>
 public class ClaymoreBlast : MonoBehaviour {
 
@@ -17,7 +17,6 @@ public class ClaymoreBlast : MonoBehaviour {
 		if (exploded)
 			return;
 		exploded = true;
-		transform.SetParent(null);
 		if (GetComponent<ParticleSystem>() != null)
 			GetComponent<ParticleSystem>().Play();
 		if (GetComponent<AudioSource>() != null)

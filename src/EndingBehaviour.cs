@@ -266,6 +266,7 @@ public class EndingBehaviour : MonoBehaviour
 	{
 		yield return new WaitForSeconds(2f);
 
+		fadeEverything = false;
 		foreach (var item in blacksToFade)
         {
 			Destroy(item.gameObject);

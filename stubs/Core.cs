@@ -649,6 +649,7 @@ namespace UnityEngine
             Input.Reset();
             if (persistentDataPath != null) Application.persistentDataPath = persistentDataPath;
             Application.quitRequested = false;
+            Random.seed = 0;
             RenderingState.Reset();
             TestFairyUnity.TestFairy.Reset();
             PlayerPrefs.Load();

@@ -40,9 +40,8 @@ public class HazardBlastTests : TestWorld
         Engine.Step(2);
         Assert.True(PlayerBehaviour.dead);
         Assert.True(PlayerBehaviour.chaoticDeath);
-        Assert.Equal(0, mine.transform.childCount);
         Engine.Run(1.1f);
-        Assert.Null(GameObject.Find("Blast"));
+        Assert.Equal(0, mine.transform.childCount);
     }
 
     [Fact]
@@ -71,6 +70,7 @@ public class HazardBlastTests : TestWorld
         });
         Engine.Run(1f);
         Assert.True(PlayerBehaviour.dead);
+        Engine.Run(1f);
         Assert.Equal(0, bomb.transform.childCount);
         Engine.Run(1.6f);
         Assert.True(bomb == null);

@@ -208,10 +208,10 @@ public class StoryTests : StoryWorld
         Assert.NotNull(finalCollider);
         MoveTo(ply, -1.45f, -2.3f);
         Assert.NotNull(GameObject.Find("TrapDoor(Clone)"));
-        Assert.False(PlayerBehaviourInterphaseI.canPlyMove);
+        Assert.False(Mobile_PlayerBehaviourInterphase.canPlyMove);
         Engine.Run(0.2f);
         TalkThrough();
-        Assert.True(FinalCollider.hopeProceed && PlayerBehaviourInterphaseI.canPlyMove);
+        Assert.True(FinalCollider.hopeProceed && Mobile_PlayerBehaviourInterphase.canPlyMove);
         Assert.True(finalCollider == null);
         Engine.Run(6f);
         Assert.True(hope.transform.position.y < -5.5f && hope.GetComponent<AudioSource>().volume < 0.5f);
@@ -473,6 +473,7 @@ public class StoryTests : StoryWorld
         MoveTo(ply, 320f, 0f);
         Engine.Run(3f);
         Assert.Equal(new[] { "ACT I - Level I", "LoadingScene", "ACT II - Level I" }, Engine.loadedScenes);
+        Assert.Empty(Engine.exceptions);
     }
 
     // ---- Hope pieces ----
