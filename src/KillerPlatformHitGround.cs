@@ -5,11 +5,12 @@ public class KillerPlatformHitGround : MonoBehaviour {
 	PlatformTweener pt;
 
 	/// <summary>
-	/// pt is cached for later use.
+	/// The sound plays each time the tweener reports that the platform has gone down.
 	/// </summary>
 	void Start()
 	{
 		pt = GetComponent<PlatformTweener> ();
+		pt.GoneDown += PlayAudio;
 	}
 
 	void PlayAudio()
