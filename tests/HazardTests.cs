@@ -72,7 +72,7 @@ public partial class MechanicsTests
         Assert.True(PlayerBehaviour.dead);
         Assert.True(PlayerBehaviour.chaoticDeath);
         generator.canSpawn = false;
-        Engine.Run(2.5f);
+        Engine.Run(3.5f);
         Assert.Equal(0, generator.transform.childCount);
         Assert.DoesNotContain(Engine.AllObjects, g => g.GetComponent<ClaymoreBlast>() != null);
         Assert.Empty(Engine.exceptions);

@@ -132,7 +132,11 @@ public partial class MechanicsTests
             decor = Obj("Decor", 5f, 0f, puzzle.transform);
             claymores[1] = Obj("Claymore2", 7f, 0f, puzzle.transform);
             claymores[2] = Obj("Claymore3", 9f, 0f, puzzle.transform);
-            foreach (GameObject c in claymores) c.AddComponent<ClaymoreBlast>();
+            foreach (GameObject c in claymores)
+            {
+                c.AddComponent<ClaymoreBlast>();
+                c.AddComponent<AudioSource>().clip = new AudioClip();
+            }
             Player(9.5f, 0f);
             Box(0f, 3f, 1f);
         });
@@ -142,7 +146,7 @@ public partial class MechanicsTests
         {
             Engine.Step();
             for (int i = 0; i < 3; i++)
-                if (blown[i] == 0 && claymores[i] != null && claymores[i].transform.parent == null) blown[i] = frame;
+                if (blown[i] == 0 && claymores[i] != null && claymores[i].GetComponent<AudioSource>().isPlaying) blown[i] = frame;
             if (died == 0 && PlayerBehaviour.dead) died = frame;
         }
         Assert.True(blown[0] > 0 && blown[0] < blown[1] && blown[1] < blown[2], string.Join(",", blown));
