@@ -231,12 +231,13 @@ namespace UnityEngine
             return own;
         }
 
-        // Solid for this body: not a trigger, and not a collider of the body itself or of a body above or below it.
+        // Solid for this body: not a trigger, and not a collider of the body itself or of a body below it (a body parented
+        // to a platform's body still stands on it).
         static bool Solid(int i, Rigidbody2D rb)
         {
             Rigidbody2D other = cols[i].stepBody;
             if (cols[i].isTrigger || ReferenceEquals(other, rb)) return false;
-            return other is null || !Below(other.transform, rb.transform) && !Below(rb.transform, other.transform);
+            return other is null || !Below(other.transform, rb.transform);
         }
 
         static void FinishStep(Rigidbody2D rb) { rb.pendingForce = Vector2.zero; rb.hasMoveTarget = false; }
