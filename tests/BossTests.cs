@@ -8,11 +8,6 @@ using Xunit;
 public class BossTests : StoryWorld
 {
     // The fight's static flags as a freshly started game has them (they outlive a scene).
-    public BossTests()
-    {
-        BossFightSequence2.continueFight = false;
-        BossFightPortalBehaviour.shouldStartEarthquake = false;
-    }
 
     // The boss's clip as its animation asset sets it up.
     static GAFMovieClip BossClip(GameObject go)

@@ -11,7 +11,6 @@ using Xunit;
 public class CheckpointTests : TestWorld
 {
     // A new run starts with no checkpoints unlocked in memory.
-    public CheckpointTests() { Custom_SaveLoad.unlockedCheckpoints = new List<string>(); }
 
     static void RunUntilLoaded(string scene)
     {

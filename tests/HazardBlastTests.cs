@@ -27,10 +27,6 @@ public class HazardBlastTests : TestWorld
         return mine;
     }
 
-    public HazardBlastTests()
-    {
-        PlayerBehaviour.dead = PlayerBehaviour.chaoticDeath = false;
-    }
 
     [Fact]
     public void AClaymoreKillsThePlayerWhoStepsOnIt()

@@ -13,9 +13,7 @@ public partial class MechanicsTests : TestWorld
 
     public MechanicsTests()
     {
-        PlayerBehaviour.dead = PlayerBehaviour.chaoticDeath = PlayerBehaviour.pickedUpObject = false;
         PlayerBehaviour.canPlyMove = true;
-        Mobile_AxisController.xAxis = 0f;
     }
 
     static GameObject Obj(string name, float x = 0f, float y = 0f, Transform parent = null)

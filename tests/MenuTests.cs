@@ -12,11 +12,6 @@ public class MenuTests : TestWorld
     // Static state survives Engine.Reset; put it back as a fresh start of the game sees it.
     public MenuTests()
     {
-        OptionsMenuActivate.optionsActive = false;
-        PauseGame.paused = PauseGame.unpause = false;
-        Options_discardApply.isOver = false;
-        typeof(OptionsMenuOneControl).GetField("PressedAccept", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        Custom_SaveLoad.unlockedCheckpoints = new List<string>();
         Display.displays = new[] { new Display() };
     }
 

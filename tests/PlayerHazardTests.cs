@@ -12,13 +12,6 @@ public class PlayerHazardTests : TestWorld
     static readonly float Standing = Floor + PlayerWorld.FeetBelowPivot;
 
     // The shared statics these jobs read, as a fresh game would have them.
-    public PlayerHazardTests()
-    {
-        PlayerBehaviour.pickedObject = null;
-        PlayerBehaviour.pickedUpObject = LedgeChecker.grabbedLedge = WindTurbine.insideTurbine = false;
-        PickableObject.currentlyChangingGravity = ChangeGravityUpDown.dontRotatePly = false;
-        Mobile_AxisController.xAxis = 0f;
-    }
 
     // A level scene built by build (rebuilt on a reload), loaded.
     static void Level(Action build)

@@ -3,24 +3,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Shared set-up for the camera, background, sound and scenery tests: the scripts' statics back at their start,
-// a minimal player on a ground, trigger zones, a main camera, the parallax canvases and looping sound sources.
+// Shared set-up for the camera, background, sound and scenery tests: a minimal player on a ground, trigger zones, a main camera, the parallax canvases and looping sound sources.
 public abstract class SceneryWorld : TestWorld
 {
-    protected SceneryWorld()
-    {
-        ChangeCameraSettings.offsetY = ChangeCameraSettings.oSize = ChangeCameraSettings.zSpeed = 0f;
-        ChangeCameraSettings.xAxisStatic = ChangeCameraSettings.yAxisStatic = 0f;
-        CameraFollowPlayer.followPlayerStatic = CameraFollowCrow.followCrow = Otherworld_Camera.cameraMove = false;
-        Otherworld_Camera.yPosition = 0f;
-        CanvasesController.currentCanvas = 0;
-        CanvasesController.staticCanvases = null;
-        FadeWall.silentRain = FadeWall.shouldFade = false;
-        PlayerBehaviour.dead = PlayerBehaviour.canPlyMove = false;
-        ThunderBehaviour.strike = ThunderBehaviour.changeBoyAndPly = false;
-        Custom_SaveLoad.unlockedCheckpoints = new List<string>();
-    }
-
     // The player as the scripts see it: named and tagged "Player", a body and a box, standing on a ground at y 0.
     // Asked for, it carries PlayerBehaviour, switched off and only read; then it floats there with no ground, as
     // collision messages reach a switched-off script and its own would need its Start.

@@ -126,7 +126,6 @@ public abstract class StoryWorld : TestWorld
     // The level's backgrounds; the level starts at its first one (as SetCanvas sets it).
     protected static GameObject[] Canvases(int count)
     {
-        CanvasesController.currentCanvas = 0;
         CanvasesController controller = new GameObject("Canvases").AddComponent<CanvasesController>();
         controller.canvases = Enumerable.Range(0, count).Select(i => new GameObject("Canvas" + i)).ToArray();
         foreach (GameObject canvas in controller.canvases) canvas.AddComponent<SpriteRenderer>();
