@@ -97,8 +97,6 @@ namespace UnityEngine
         }
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         internal void Attach(Component c)
         {
             c.owner = this;
@@ -203,7 +201,6 @@ namespace UnityEngine
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
         public override string name { get { return owner is null ? base.name : owner.name; } set { if (owner is null) base.name = value; else owner.name = value; } }
 
-        public bool CompareTag(string t) { return owner.tag == t; }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
@@ -246,7 +243,7 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopAllCoroutines()
+        internal void StopAllCoroutines()
         {
             foreach (Coroutine c in coroutines) c.done = true;
             coroutines.Clear();
@@ -500,7 +497,6 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
         public static bool anyKeyDown { get { return down.Count > 0 || mouseDown.Any(b => b); } }
         public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
-        public static bool GetMouseButton(int button) { return mouseHeld[button]; }
         public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
         public static Touch[] touches { get { return touchList.ToArray(); } }
         public static int touchCount { get { return touchList.Length; } }
@@ -938,12 +934,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 
     // The project's layers, as its tag and layer settings name them.
     public struct LayerMask
