@@ -386,9 +386,7 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         internal bool done;
-        public bool isDone { get { return done; } }
         public float progress { get { return done ? 1f : 0.9f; } }
-        public bool allowSceneActivation = true;
     }
 
     public sealed class Coroutine : YieldInstruction
