@@ -36,14 +36,14 @@ public class Mobile_AxisController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Runs each time the input enables this object; it needs the touch with
-	/// Mobile_AxisInput.touchID to exist now, or GetTouch throws.
+	/// Runs each time the input enables this object; it follows the touch whose fingerId is
+	/// Mobile_AxisInput.touchID, wherever that touch is in the list.
 	/// </summary>
 	void OnEnable () {
 		rt = GetComponent<RectTransform>();
 		axisTouchID = Mobile_AxisInput.touchID;
-		startX = Input.GetTouch(axisTouchID).position.x;
-		startY = Input.GetTouch(axisTouchID).position.y;
+		startX = AxisTouch().position.x;
+		startY = AxisTouch().position.y;
 		// The limits are inset 20 pixels horizontally. Example: width 200 at startX 300 gives a
 		// range of 220 to 380.
 		maximumLeft = startX - rt.rect.width/2 + 20;
@@ -55,9 +55,9 @@ public class Mobile_AxisController : MonoBehaviour {
 	}
 
 	IEnumerator Controls() {
-		Touch axisTouch = Input.GetTouch(axisTouchID);
+		Touch axisTouch = AxisTouch();
 		while (axisTouch.phase != TouchPhase.Ended) {
-			axisTouch = Input.GetTouch(axisTouchID);
+			axisTouch = AxisTouch();
 			if (axisTouch.phase == TouchPhase.Moved) {
 				finalPos = axisTouch.position;
 				if (finalPos.x >= maximumRight) {
@@ -79,6 +79,10 @@ public class Mobile_AxisController : MonoBehaviour {
 			// A wait of 0 seconds still yields, so the touch is checked again on the next frame.
 			yield return new WaitForSeconds(0f);
 		}
+	}
+
+	Touch AxisTouch() {
+		return System.Array.Find(Input.touches, t => t.fingerId == axisTouchID);
 	}
 
 	float ReturnYAxis(float value) {

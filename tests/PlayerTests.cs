@@ -69,6 +69,27 @@ public class PlayerTests : TestWorld
         Assert.Empty(Engine.exceptions);
     }
 
+    // The jump thumb goes down first, so the stick thumb is second in the list, and first once the jump thumb lifts.
+    [Fact]
+    public void TheStickFollowsItsThumbAfterTheJumpThumbLifts()
+    {
+        Level(() => { PlayerWorld.Ground(0, Floor, 40); PlayerWorld.Player(new Vector3(0, Standing, 0)); });
+        Input.SetTouches(PlayerWorld.Touch(0, 1440, 540, TouchPhase.Began));
+        Jump();
+        Engine.Step();
+        Input.SetTouches(PlayerWorld.Touch(0, 1440, 540, TouchPhase.Stationary), PlayerWorld.Touch(1, 300, 200, TouchPhase.Began));
+        PlayerWorld.Control<Mobile_AxisInput>().PressedHalfTheScreen();
+        Engine.Step();
+        Input.SetTouches(PlayerWorld.Touch(0, 1440, 540, TouchPhase.Ended), PlayerWorld.Touch(1, 500, 200, TouchPhase.Moved));
+        JumpOut();
+        Engine.Step();
+        Assert.Equal(1f, Mobile_AxisController.xAxis);
+        Input.SetTouches(PlayerWorld.Touch(1, 300, 200, TouchPhase.Moved));
+        Engine.Run(0.5f);
+        Assert.Equal(0f, Mobile_AxisController.xAxis);
+        Assert.Empty(Engine.exceptions);
+    }
+
     [Fact]
     public void GlidesWhileTheJumpIsHeldInTheAirAndLandsWithItsColliderBack()
     {
