@@ -15,6 +15,7 @@ public class Otherworld_Level1Start : MonoBehaviour
     bool showGradient;
 
     public GameObject ply;
+    public GameObject killer;
 
     /// <summary>
     /// Starts true, so Update releases the player on the first grounded frame even if StartTalking
@@ -75,6 +76,7 @@ public class Otherworld_Level1Start : MonoBehaviour
             PlayerBehaviour.notMovingButAnimating = false;
             Otherworld_MainKiller.moveKiller = true;
             Otherworld_Camera.cameraMove = true;
+            killer.SetActive(true);
         }
     }
 

@@ -39,7 +39,7 @@ public partial class MechanicsTests
             gradient = Obj("Gradient").AddComponent<SpriteRenderer>();
             gradient.color = new Color(0f, 0f, 0f, 0f);
             gradient.gameObject.SetActive(false);
-            Add<Otherworld_Level1Start>(Obj("Level1Start"), s => { s.ply = owPlayer; s.gradient = gradient; });
+            Add<Otherworld_Level1Start>(Obj("Level1Start"), s => { s.ply = owPlayer; s.gradient = gradient; s.killer = owKiller; });
             Add<Otherworld_ChangeCamera>(Zone(Obj("ChangeCamera", 6f, 0.5f)), c => c.yPos = 4f);
         });
         Engine.Run(0.3f);
@@ -47,6 +47,7 @@ public partial class MechanicsTests
         Assert.True(PlayerBehaviour.notMovingButAnimating);
         Assert.False(Otherworld_Camera.cameraMove || Otherworld_MainKiller.moveKiller);
         Assert.False(gradient.gameObject.activeSelf);
+        Assert.False(owKiller.activeSelf);
         Assert.Equal(5f, PlayerPrefs.GetFloat("levelToLoad"));
         Assert.Equal(1f, PlayerPrefs.GetFloat("startedOtherworld1"));
         Assert.Contains("actI_otherworld", Custom_SaveLoad.unlockedCheckpoints);
@@ -57,9 +58,12 @@ public partial class MechanicsTests
         Assert.True(Otherworld_Camera.cameraMove && Otherworld_MainKiller.moveKiller);
         Assert.True(gradient.gameObject.activeSelf);
         Assert.True(gradient.color.a > 0.5f);
+        Assert.True(owKiller.activeSelf);
+        float x = owKiller.transform.position.x;
 
         owPlayer.transform.position = new Vector3(6f, 0.5f, 0f);
         Engine.Run(2f);
+        Near(x + 5f, owKiller.transform.position.x, 0.1f);
         Assert.Equal(4f, Otherworld_Camera.yPosition);
         Near(6f, owCamera.transform.position.x, 0.1f);
         Near(4f, owCamera.transform.position.y, 0.1f);
