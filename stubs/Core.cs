@@ -522,7 +522,14 @@ namespace UnityEngine
 
         public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
-        public static void SetTouches(params Touch[] list) { touchList = list; }
+        // Host: the touches on the screen from this frame on. As on a touch screen, a touch that begins presses mouse
+        // button 0 for that frame, and the button is released once no touch is left down.
+        public static void SetTouches(params Touch[] list)
+        {
+            touchList = list;
+            if (list.Any(t => t.phase == TouchPhase.Began)) SetMouseButton(0, true);
+            else if (list.All(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)) SetMouseButton(0, false);
+        }
 
         internal static void EndFrame()
         {

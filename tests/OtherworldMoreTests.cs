@@ -103,11 +103,11 @@ public partial class MechanicsTests
     }
 
     // Once the intro has been seen, the start object bows out, the camera follows at once and the killer waits beside
-    // the player (behind him in ACT I, ahead of him in ACT II) for the first key.
+    // the player (behind him in ACT I, ahead of him in ACT II) for the first press, here a touch.
     [Theory]
     [InlineData(5, -3.5f, false)]
     [InlineData(7, 3.9f, true)]
-    public void SeenIntroLeavesTheKillerBesideThePlayerUntilTheFirstKey(int scene, float killerOffset, bool checkpointSaved)
+    public void SeenIntroLeavesTheKillerBesideThePlayerUntilTheFirstTouch(int scene, float killerOffset, bool checkpointSaved)
     {
         PlayerPrefs.SetFloat(scene == 5 ? "NePustajIntroAnimacijuOtherworldLevel1" : "NePustajIntroAnimacijuOtherworldLevel2", 1f);
         Otherworld(scene, 0.5f);
@@ -126,7 +126,7 @@ public partial class MechanicsTests
         Near(killerOffset, owKiller.transform.position.x);
         Assert.Equal(owCamera.transform.position.y, owKiller.transform.position.y);
 
-        Input.PressKey(KeyCode.Return);
+        Input.SetTouches(PlayerWorld.Touch(0, 1440, 540, TouchPhase.Began));
         Engine.Run(1f);
         Assert.True(Otherworld_MainKiller.moveKiller);
         Near(killerOffset + 2.5f, owKiller.transform.position.x, 0.06f);
