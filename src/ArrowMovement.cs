@@ -9,7 +9,7 @@ public class ArrowMovement : MonoBehaviour {
     Rigidbody2D rb;
     float angle;
 
-    void OnEnable()
+    void Start()
     {
         rb = GetComponent<Rigidbody2D>();
         // The impulse is speed times 50 along local left, so a speed of 2 gives an impulse of 100.

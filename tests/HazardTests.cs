@@ -17,12 +17,12 @@ public partial class MechanicsTests
             {
                 Body(a).GetComponent<Rigidbody2D>().mass = 50f;
                 a.AddComponent<SpriteRenderer>();
-                Add<ArrowMovement>(a, m => { m.speed = 4f; m.lifespan = 10f; });
+                Add<ArrowMovement>(a, m => { m.speed = 2f; m.lifespan = 8f; });
                 GameObject tip = Zone(Obj("Tip", 0f, 0f, a.transform), 0.5f, 0.2f);
                 tip.AddComponent<ArrowCollision>();
                 tip.AddComponent<AudioSource>();
             });
-            generator = Add<ArrowGenerator>(Obj("ArrowGenerator", 0f, 0f), g => { g.arrow = arrow; g.delay = 0.5f; g.moveSpeed = 4f; g.arrowLifespan = 10f; g.arrowGravityScale = 0f; });
+            generator = Add<ArrowGenerator>(Obj("ArrowGenerator", 0f, 0f), g => { g.arrow = arrow; g.delay = 0.5f; g.moveSpeed = 6f; g.arrowLifespan = 1f; g.arrowGravityScale = 0f; });
             generator.gameObject.AddComponent<AudioSource>();
             Add<Mobile_ClaymoreEnabler>(Zone(Obj("ArrowsOn", -6f, 0f)), e => { e.enable = true; e.ag = new[] { generator }; });
             ply = Player(-6f, 5f, true);
@@ -32,7 +32,13 @@ public partial class MechanicsTests
         ply.transform.position = new Vector3(-6f, 0f, 0f);
         Engine.Run(0.1f);
         Assert.True(generator.canSpawn);
-        Engine.Run(2.5f);
+        while (generator.transform.childCount == 0) Engine.Step();
+        Rigidbody2D first = generator.transform.GetChild(0).GetComponent<Rigidbody2D>();
+        Engine.Step();
+        Near(-6f, first.velocity.x, 0.1f);
+        Engine.Run(1.7f);
+        Assert.True(first == null);
+        Engine.Run(0.8f);
         Assert.True(generator.transform.childCount > 0);
         Assert.True(PlayerBehaviour.dead);
         Assert.False(PlayerBehaviour.chaoticDeath);
