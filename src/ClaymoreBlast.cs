@@ -4,7 +4,7 @@ using System.Collections;
 /// <summary>
 /// The blast held by a claymore or a bomb (its child, or the claymore itself in the claymore puzzle).
 /// Explode kills the player within reach as a chaotic death, as DeathTouch does, and the blast is gone
-/// once its effect has played, so a bomb then sees no child left.
+/// once its effect has played, so a bomb then sees no child left and a claymore, spent, no longer listens.
 /// </summary>
 public class ClaymoreBlast : MonoBehaviour {
 
@@ -34,6 +34,8 @@ public class ClaymoreBlast : MonoBehaviour {
 	IEnumerator RemoveBlast()
 	{
 		yield return new WaitForSeconds(effectTime);
+		if (GetComponentInParent<Claymore>() != null)
+			Destroy(GetComponentInParent<Claymore>());
 		Destroy(gameObject);
 	}
 }

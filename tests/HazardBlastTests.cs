@@ -31,13 +31,19 @@ public class HazardBlastTests : TestWorld
     [Fact]
     public void AClaymoreKillsThePlayerWhoStepsOnIt()
     {
-        GameObject mine = null;
-        Engine.Build(() => { mine = Mine<Claymore>(Vector3.zero); Player(new Vector3(0.5f, 0, 0)); });
+        GameObject mine = null, player = null;
+        Engine.Build(() => { mine = Mine<Claymore>(Vector3.zero); player = Player(new Vector3(0.5f, 0, 0)); });
         Engine.Step(2);
         Assert.True(PlayerBehaviour.dead);
         Assert.True(PlayerBehaviour.chaoticDeath);
         Engine.Run(1.1f);
         Assert.Equal(0, mine.transform.childCount);
+        // The spent claymore is quiet when stepped on again.
+        player.transform.position = new Vector3(30, 0, 0);
+        Engine.Step(2);
+        player.transform.position = Vector3.zero;
+        Engine.Step(2);
+        Assert.Empty(Engine.exceptions);
     }
 
     [Fact]
