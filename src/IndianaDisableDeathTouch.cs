@@ -21,6 +21,7 @@ public class IndianaDisableDeathTouch : MonoBehaviour {
         if (col.gameObject.GetComponent<DeathTouch>() != null)
         {
             col.gameObject.GetComponent<DeathTouch>().enabled = false;
+            col.gameObject.GetComponent<DeathTouch>().disabled = true;
 
             if (col.gameObject.GetComponent<AudioSource>() != null){
                 // Expects a rock that has an AudioSource to also carry IndianaRocksSound; without

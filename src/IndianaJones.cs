@@ -153,5 +153,6 @@ public class IndianaJones : MonoBehaviour {
     {
         yield return new WaitForSeconds(6);
         IndianaRock.GetComponent<DeathTouch>().enabled = false;       
+        IndianaRock.GetComponent<DeathTouch>().disabled = true;
     }
 }

@@ -216,7 +216,7 @@ public partial class MechanicsTests
         Assert.False(quake.earthquakeAudio.isPlaying);
         Assert.True(indianaRock.GetComponent<DeathTouch>().enabled);
         Engine.Run(6f);
-        Assert.False(indianaRock.GetComponent<DeathTouch>().enabled);
+        Assert.True(indianaRock.GetComponent<DeathTouch>().disabled);
         Assert.Equal(cam, quakeCamera.transform.position);
 
         Assert.Equal(0f, PlayerPrefs.GetFloat("RocksFallenAlready"));
@@ -289,13 +289,18 @@ public partial class MechanicsTests
         });
         rock.GetComponent<AudioSource>().Play();
         Engine.Run(0.7f);
-        Assert.False(rock.GetComponent<DeathTouch>().enabled);
         Assert.True(rock.GetComponent<IndianaRocksSound>().dontPlayAgain);
         Assert.True(rock.GetComponent<AudioSource>().volume < 1f);
         Engine.Run(1f);
         Near(-3.5f, rock.transform.position.y);
         Assert.False(rock.GetComponent<AudioSource>().enabled);
         Assert.False(rock.GetComponent<AudioSource>().isPlaying);
+        GameObject ply = null;
+        Engine.Build(() => ply = Player(3f, -3.5f, true));
+        Engine.Step();
+        ply.transform.position = new Vector3(0.9f, -3.5f, 0f);
+        Engine.Run(0.2f);
+        Assert.False(PlayerBehaviour.dead);
         Assert.Empty(Engine.exceptions);
     }
 
