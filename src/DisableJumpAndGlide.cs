@@ -5,10 +5,13 @@ public class DisableJumpAndGlide : MonoBehaviour {
 	private bool startedEnd;
 
 	void Update () {
-		
+		if (startedEnd) {
+			PlayerBehaviour.canJump = false;
+			PlayerBehaviour.canGlide = false;
+		}
 	}
 	/// <summary>
-	/// Any Player entry turns off jumping and gliding globally; nothing here turns them back on.
+	/// Any Player entry turns off jumping and gliding globally, and Update keeps them off; nothing here turns them back on.
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D col){
 		if (col.gameObject.tag == "Player") {

@@ -415,18 +415,20 @@ public partial class MechanicsTests : TestWorld
         {
             robot = Obj("RobotTalk");
             sc = Obj("SC");
-            Add<pzl2_specialRobotCheckpoint>(Zone(Obj("RobotCheckpoint", 0f, 0f)), c => { c.robotTalk = robot; c.sc = sc; });
-            Add<DisableJumpAndGlide>(Zone(Obj("NoJump", 10f, 0f)));
-            ply = Player(0f, 0f);
+            Add<pzl2_specialRobotCheckpoint>(Zone(Obj("RobotCheckpoint", 0f, 1f)), c => { c.robotTalk = robot; c.sc = sc; });
+            PlayerWorld.Ground(0f, 0f, 40f);
+            ply = PlayerWorld.Player(new Vector3(0f, PlayerWorld.FeetBelowPivot, 0f));
+            Add<DisableJumpAndGlide>(Zone(Obj("NoJump", 10f, 1f)));
         });
-        PlayerBehaviour.canJump = PlayerBehaviour.canGlide = true;
         Engine.Run(0.1f);
         Assert.False(robot.activeSelf);
         Assert.False(sc.activeSelf);
         Assert.True(PlayerBehaviour.canJump);
-        ply.transform.position = new Vector3(10f, 0f, 0f);
+        ply.transform.position = new Vector3(10f, PlayerWorld.FeetBelowPivot, 0f);
         Engine.Run(0.1f);
-        Assert.False(PlayerBehaviour.canJump);
+        PlayerWorld.Control<Mobile_JumpInput>().PressedHalfTheScreen();
+        Engine.Run(0.5f);
+        Near(PlayerWorld.FeetBelowPivot, ply.transform.position.y, 0.01f);
         Assert.False(PlayerBehaviour.canGlide);
     }
 
