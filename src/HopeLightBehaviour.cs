@@ -54,8 +54,7 @@ public class HopeLightBehaviour : MonoBehaviour
         lens = GetComponent<LensFlare>();
         lens.enabled = false;
 
-        // The three move flags are checked together, so only the first stage is ever entered here,
-        // from OnTriggerStay2D.
+        // The first move starts from OnTriggerStay2D and ends when the sink sets moveSecondTime.
         moveFirstTime = moveSecondTime = moveThirdTime = false;
 
         transform.position = new Vector3(.5f, -2.6f, transform.position.z);
@@ -123,6 +122,7 @@ public class HopeLightBehaviour : MonoBehaviour
         // Both move stages share the velocity reference, so SmoothDamp carries over the speed from
         // the last stage.
         if (FinalCollider.hopeProceed && CutsceneDialog.doneTalking) {
+            moveSecondTime = true;
             transform.position = Vector3.SmoothDamp(transform.position, new Vector3(-0.85f, -15f, 0), ref velocity, Time.deltaTime * 65);
         }
     }

@@ -213,7 +213,7 @@ public class StoryTests : StoryWorld
         Assert.True(FinalCollider.hopeProceed && Mobile_PlayerBehaviourInterphase.canPlyMove);
         Assert.True(finalCollider == null);
         Engine.Run(6f);
-        Assert.True(hope.transform.position.y < -5.5f && hope.GetComponent<AudioSource>().volume < 0.5f);
+        Assert.True(hope == null);
         Assert.Equal(3f, PlayerPrefs.GetFloat("levelToLoad"));
         NoErrors();
     }
