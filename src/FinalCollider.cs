@@ -57,8 +57,9 @@ public class FinalCollider : MonoBehaviour {
 			GetComponent<BoxCollider2D>().size = new Vector2(1.8f, GetComponent<BoxCollider2D>().size.y);
 			if(!instantiateDoorOnce)
 			{
-				// The trap door spawns at a fixed world position, not relative to this collider.
-				Instantiate(trapDoor, new Vector3(2.3f, -0.26f,0), Quaternion.identity);
+				// The trap door spawns at a fixed world position, not relative to this collider; trapDoor
+				// then holds the spawned door, which Update speeds up.
+				trapDoor = Instantiate(trapDoor, new Vector3(2.3f, -0.26f,0), Quaternion.identity);
 				StartCoroutine(ShowSubtitles());
 				instantiateDoorOnce = true;
 			}

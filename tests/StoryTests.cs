@@ -206,12 +206,12 @@ public class StoryTests : StoryWorld
         GameObject finalCollider = GameObject.Find("FinalCollider(Clone)");
         Assert.NotNull(finalCollider);
         MoveTo(ply, -1.45f, -2.3f);
-        Assert.NotNull(GameObject.Find("TrapDoor(Clone)"));
+        GameObject door = GameObject.Find("TrapDoor(Clone)");
         Assert.False(Mobile_PlayerBehaviourInterphase.canPlyMove);
         Engine.Run(0.2f);
         TalkThrough();
         Assert.True(FinalCollider.hopeProceed && Mobile_PlayerBehaviourInterphase.canPlyMove);
-        Assert.True(finalCollider == null);
+        Assert.True(finalCollider == null && door.GetComponent<Animator>().speed == 2f);
         Engine.Run(6f);
         Assert.True(hope == null);
         Assert.Equal(3f, PlayerPrefs.GetFloat("levelToLoad"));
