@@ -18,11 +18,13 @@ public class CustomLerp : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Adds a fresh CustomLerp to the target, so repeated calls stack competing lerps on the same
-	/// sprite.
+	/// Adds a CustomLerp to the target, or turns the one already there to the new colour, so the
+	/// sprite ends at the last colour asked for.
 	/// </summary>
 	public void LerpColor(GameObject target, Color32 targetColor, float animSpeed) {
-		CustomLerp cl = target.AddComponent<CustomLerp> ();
+		CustomLerp cl = target.GetComponent<CustomLerp> ();
+		if (cl == null)
+			cl = target.AddComponent<CustomLerp> ();
 		cl.targetSprite = target.GetComponent<SpriteRenderer> ();
 		cl.color = targetColor;
 		cl.speed = animSpeed;

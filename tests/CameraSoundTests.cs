@@ -312,8 +312,8 @@ public class CameraSoundTests : SceneryWorld
         Assert.Equal(new[] { true, false, false }, canvases.Select(c => c.activeSelf));
         Assert.Equal(0, CanvasesController.currentCanvas);
         Near(1f, canvases[0].GetComponent<SpriteRenderer>().color.a);
-        // Back toward the colours read at Start; the first CustomLerp still pulls toward red (see CustomLerp).
-        Assert.InRange(tree.color.g, 0.3f, 1f);
+        // Back to the colour read at Start.
+        Near(1f, tree.color.g);
         Assert.True(prevFix.activeSelf && !nextFix.activeSelf);
     }
 

@@ -577,7 +577,7 @@ public class StoryTests : StoryWorld
         MoveTo(ply, 3f, 0f);
         Engine.Run(3f);
         Assert.True(canvases[0].activeSelf && !canvases[1].activeSelf);
-        Assert.True(sprite.GetComponent<SpriteRenderer>().color.g > 0.3f);
+        Assert.True(sprite.GetComponent<SpriteRenderer>().color.g > 0.95f);
         NoErrors();
     }
 
