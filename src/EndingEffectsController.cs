@@ -27,9 +27,17 @@ public class EndingEffectsController : MonoBehaviour {
 
     void OnTriggerEnter2D(Collider2D col)
     {
+        if (col.tag == "Player")
+            NextThorn();
     }
 
+    // Grows the thorn at counter back to its stored scale; the tween's end calls this again for the next one.
     void NextThorn()
     {
+        if (counter < thorns.Length)
+        {
+            iTween.ScaleTo(thorns[counter], iTween.Hash("scale", thornScales[counter], "time", 0.5f, "oncomplete", "NextThorn", "oncompletetarget", gameObject));
+            counter++;
+        }
     }
 }

@@ -425,7 +425,7 @@ public class BossTests : StoryWorld
     [Fact]
     public void EndingControllerFreezesThePlayerRaisesTheBossAndShattersTheGround()
     {
-        GameObject ply = null, left = null, right = null, thorn = null;
+        GameObject ply = null, left = null, right = null, thorn = null, thorn2 = null;
         GAFMovieClip boss = null;
         EdgeCollider2D ground = null;
         GameObject[] arms = null;
@@ -444,15 +444,19 @@ public class BossTests : StoryWorld
             ending.bossArms = arms = new[] { new GameObject("Arm1"), new GameObject("Arm2") };
             foreach (GameObject arm in arms) arm.SetActive(false);
             ending.startMusic = Audio("Start");
-            EndingEffectsController effects = new GameObject("Effects").AddComponent<EndingEffectsController>();
-            effects.thorns = new[] { thorn = new GameObject("Thorn") };
+            EndingEffectsController effects = Trigger("Effects", 3f, 0f).AddComponent<EndingEffectsController>();
+            effects.thorns = new[] { thorn = new GameObject("Thorn"), thorn2 = new GameObject("Thorn2") };
+            thorn2.transform.localScale = new Vector3(2f, 2f, 1f);
         });
         Engine.Step();
         Assert.Equal(Vector3.zero, thorn.transform.localScale);
         ply.GetComponent<Rigidbody2D>().velocity = new Vector2(2f, 0f);
         MoveTo(ply, 3f, 0f);
         Assert.False(PlayerBehaviour.canPlyMove);
-        Engine.Run(1.5f);
+        Engine.Run(0.5f);
+        Assert.True(thorn.transform.localScale == Vector3.one && thorn2.transform.localScale.x < 1f);
+        Engine.Run(1f);
+        Assert.Equal(new Vector3(2f, 2f, 1f), thorn2.transform.localScale);
         Assert.Equal("Special Attack", boss.currentSequence.name);
         Engine.Run(2.3f);
         Assert.True(arms.All(a => a.activeSelf));
