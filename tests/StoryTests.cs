@@ -206,14 +206,14 @@ public class StoryTests : StoryWorld
         GameObject finalCollider = GameObject.Find("FinalCollider(Clone)");
         Assert.NotNull(finalCollider);
         MoveTo(ply, -1.45f, -2.3f);
-        Assert.NotNull(GameObject.Find("TrapDoor(Clone)"));
+        GameObject door = GameObject.Find("TrapDoor(Clone)");
         Assert.False(Mobile_PlayerBehaviourInterphase.canPlyMove);
         Engine.Run(0.2f);
         TalkThrough();
         Assert.True(FinalCollider.hopeProceed && Mobile_PlayerBehaviourInterphase.canPlyMove);
-        Assert.True(finalCollider == null);
+        Assert.True(finalCollider == null && door.GetComponent<Animator>().speed == 2f);
         Engine.Run(6f);
-        Assert.True(hope.transform.position.y < -5.5f && hope.GetComponent<AudioSource>().volume < 0.5f);
+        Assert.True(hope == null);
         Assert.Equal(3f, PlayerPrefs.GetFloat("levelToLoad"));
         NoErrors();
     }
@@ -577,7 +577,7 @@ public class StoryTests : StoryWorld
         MoveTo(ply, 3f, 0f);
         Engine.Run(3f);
         Assert.True(canvases[0].activeSelf && !canvases[1].activeSelf);
-        Assert.True(sprite.GetComponent<SpriteRenderer>().color.g > 0.3f);
+        Assert.True(sprite.GetComponent<SpriteRenderer>().color.g > 0.95f);
         NoErrors();
     }
 
