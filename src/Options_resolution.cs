@@ -18,7 +18,7 @@ public class Options_resolution : MonoBehaviour {
 		text = GetComponent<UnityEngine.UI.Text>();
 		text.text = Screen.currentResolution.width + "x" + Screen.currentResolution.height;
 		// Start runs after OnEnable, so resolutions is already filled here.
-		currentIndex = resolutions.Length-1;
+		currentIndex = System.Array.FindIndex(resolutions, r => r.width == Screen.currentResolution.width && r.height == Screen.currentResolution.height);
 
 		OptionsMenuOneControl.PressedAccept += new OptionsMenuOneControl.PressedAcceptEventHandler(SetCurrentResolution);
 	}
@@ -30,9 +30,8 @@ public class Options_resolution : MonoBehaviour {
 		// keep the same length.
 		resolutions = Screen.resolutions;
 		text.text = Screen.currentResolution.width + "x" + Screen.currentResolution.height;
-		// The last entry starts selected, while the label shows the current resolution, which may
-		// differ.
-		currentIndex = resolutions.Length-1;
+		// The entry of the current resolution, which the label shows, starts selected.
+		currentIndex = System.Array.FindIndex(resolutions, r => r.width == Screen.currentResolution.width && r.height == Screen.currentResolution.height);
 	}
 
 	void OnDestroy()

@@ -138,6 +138,20 @@ public class MenuTests : TestWorld
         Assert.Empty(Engine.exceptions);
     }
 
+    [Fact]
+    public void ASecondAcceptKeepsTheAcceptedResolution()
+    {
+        Menu();
+        for (int i = 0; i < 2; i++)
+        {
+            Options();
+            Arrow(i == 0 ? "resolution" : "language", false);
+            Assert.True(Host.Click("Accept"));
+            Engine.Run(0.3f);
+        }
+        Assert.Equal((1280, 720), (Screen.width, Screen.height));
+    }
+
     [Theory]
     [InlineData(10, 0)]
     [InlineData(0, 10)]
