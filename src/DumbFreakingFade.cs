@@ -12,7 +12,7 @@ public class DumbFreakingFade : MonoBehaviour {
 	public ButtonControls[] bc;
 	public MainMenuControls mmc;
 
-	void Start () 
+	void OnEnable () 
 	{
 		yes.enabled = true;
 		no.enabled = false;

@@ -67,7 +67,13 @@ public class MenuTests : TestWorld
         Assert.Equal(starts ? new[] { "MainMenu", "LoadingScene", "ACT I - Interphase" } : new[] { "MainMenu" }, Engine.loadedScenes);
         Assert.Equal("French", PlayerPrefs.GetString("Language"));
         Assert.Equal(!starts, PlayerPrefs.HasKey("levelToLoad") && PlayerPrefs.HasKey("poceo"));
-        if (!starts) Assert.True(!confirm.activeSelf && Obj("New Game").GetComponent<ButtonControls>().enabled);
+        if (!starts)
+        {
+            Assert.True(!confirm.activeSelf && Obj("New Game").GetComponent<ButtonControls>().enabled);
+            Assert.True(Host.Click("New Game"));
+            Engine.Step(2);
+            Assert.True(confirm.GetComponent<DumbFreakingFade>().yes.enabled && !Obj("Load Checkpoint").GetComponent<ButtonControls>().enabled);
+        }
         Assert.Empty(Engine.exceptions);
     }
 
