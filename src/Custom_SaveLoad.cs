@@ -61,8 +61,9 @@ public class Custom_SaveLoad : MonoBehaviour {
 		writer.Write(JsonUtility.ToJson(playerData));
 		writer.Close();
 
-		// The file is emptied and then removed; the list in memory is not cleared.
+		// The file is emptied and then removed, and the list in memory is cleared.
 		File.Delete(Application.persistentDataPath + datapath);
+		unlockedCheckpoints.Clear();
 	}
 
 	// Update is called once per frame

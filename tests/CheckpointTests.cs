@@ -289,7 +289,7 @@ public class CheckpointTests : TestWorld
     }
 
     [Fact]
-    public void DeleteInTheMenuErasesTheSave()
+    public void DeleteInTheMenuErasesTheSaveForTheRestOfTheRun()
     {
         File.WriteAllText(Path.Combine(dataPath, "save.dat"), "{\"unlockedCheckpoints\":[\"actI_cp1\"]}");
         OpenPicker("ACT I");
@@ -298,9 +298,6 @@ public class CheckpointTests : TestWorld
         Engine.Step();
         Assert.False(File.Exists(Path.Combine(dataPath, "save.dat")));
 
-        Engine.Reset(dataPath);
-        Custom_SaveLoad.unlockedCheckpoints = new List<string>();
-        Scenes.Register();
         OpenPicker("ACT I");
         Assert.True(ShowsLocked("actI_cp1"));
         Assert.Empty(Engine.exceptions);
