@@ -138,6 +138,8 @@ public class LoadDoorBehaviour : MonoBehaviour {
 	private void SureToLoadOtherworld() {
 		if (otherworld) {
 			CheckpointsGeneralOtherworld.ClearCheckPointsOtherworld();
+			string language = PlayerPrefs.GetString ("Language", "English");
+			int volume = PlayerPrefs.GetInt ("AudioVolume", 10);
 			if(otherworldBuildIndex == 4) {
 				SetBoolsOtherworldI();
 			}
@@ -147,6 +149,8 @@ public class LoadDoorBehaviour : MonoBehaviour {
 			if(otherworldBuildIndex == 8) {
 				SetBoolsOtherworldIII();
 			}
+			PlayerPrefs.SetString ("Language", language);
+			PlayerPrefs.SetInt ("AudioVolume", volume);
 			LevelLoader.Load(otherworldBuildIndex);
 		} 
 	}
@@ -173,8 +177,8 @@ public class LoadDoorBehaviour : MonoBehaviour {
 
 	//##################################### Other World Scripts #####################################
 	private void SetBoolsOtherworldI () {
-		// This wipes every saved pref, volume included, and then rebuilds the state as if acts
-		// before this otherworld were finished.
+		// This wipes every saved pref (SureToLoadOtherworld puts the language and volume back) and
+		// then rebuilds the state as if acts before this otherworld were finished.
 		PlayerPrefs.DeleteAll ();
 		PlayerBehaviour.canGlide = true;
 		if(PlayerPrefs.GetFloat("NePustajIskakanjeVise") != 1) 

@@ -213,6 +213,8 @@ public class CheckpointTests : TestWorld
     [InlineData(true)]
     public void OtherworldDoorOpensOnceItsIntroWasSeenAndLoadsTheOtherworld(bool seen)
     {
+        PlayerPrefs.SetString("Language", "French");
+        PlayerPrefs.SetInt("AudioVolume", 4);
         if (seen) PlayerPrefs.SetFloat("NePustajIntroAnimacijuOtherworldLevel2", 1f);
         Engine.LoadScene(10);
         GameObject question = null;
@@ -245,6 +247,7 @@ public class CheckpointTests : TestWorld
         Assert.True(Host.Click("Yes"));
         RunUntilLoaded("ACT II - Otherworld");
         Assert.Equal(1f, PlayerPrefs.GetFloat("ACTI_otherworldComplete"));
+        Assert.Equal(("French", 4), (PlayerPrefs.GetString("Language"), PlayerPrefs.GetInt("AudioVolume")));
         Assert.Empty(Engine.exceptions);
     }
 
