@@ -21,10 +21,10 @@ public class SetAudioVolumeFromOptions : MonoBehaviour {
 	}
 	
 	IEnumerator CheckForAudioChange () {
-		while(true)
+		while(enabled)
 		{
-			// Polls the stored setting every frame, so a change in the menu takes effect without a
-			// restart.
+			// Polls the stored setting every frame while enabled, so a change in the menu takes effect
+			// without a restart.
 			if(PlayerPrefs.GetInt("AudioVolume",10) == 0)
 				audio.volume = 0;
 			else

@@ -361,6 +361,8 @@ public class CameraSoundTests : SceneryWorld
             changer.songToStop = old;
             changer.nextSong = next;
             changer.fadeOutTime = changer.fadeInTime = 1f;
+            old.gameObject.AddComponent<SetAudioVolumeFromOptions>();
+            next.gameObject.AddComponent<SetAudioVolumeFromOptions>();
         });
         Engine.Run(0.2f);
         MovePlayer(player, 6f);
