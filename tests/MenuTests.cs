@@ -67,7 +67,13 @@ public class MenuTests : TestWorld
         Assert.Equal(starts ? new[] { "MainMenu", "LoadingScene", "ACT I - Interphase" } : new[] { "MainMenu" }, Engine.loadedScenes);
         Assert.Equal("French", PlayerPrefs.GetString("Language"));
         Assert.Equal(!starts, PlayerPrefs.HasKey("levelToLoad") && PlayerPrefs.HasKey("poceo"));
-        if (!starts) Assert.True(!confirm.activeSelf && Obj("New Game").GetComponent<ButtonControls>().enabled);
+        if (!starts)
+        {
+            Assert.True(!confirm.activeSelf && Obj("New Game").GetComponent<ButtonControls>().enabled);
+            Assert.True(Host.Click("New Game"));
+            Engine.Step(2);
+            Assert.True(confirm.GetComponent<DumbFreakingFade>().yes.enabled && !Obj("Load Checkpoint").GetComponent<ButtonControls>().enabled);
+        }
         Assert.Empty(Engine.exceptions);
     }
 
@@ -136,6 +142,20 @@ public class MenuTests : TestWorld
         Options();
         Assert.Equal("窗口化", Value("fullscreen"));
         Assert.Empty(Engine.exceptions);
+    }
+
+    [Fact]
+    public void ASecondAcceptKeepsTheAcceptedResolution()
+    {
+        Menu();
+        for (int i = 0; i < 2; i++)
+        {
+            Options();
+            Arrow(i == 0 ? "resolution" : "language", false);
+            Assert.True(Host.Click("Accept"));
+            Engine.Run(0.3f);
+        }
+        Assert.Equal((1280, 720), (Screen.width, Screen.height));
     }
 
     [Theory]
