@@ -7,6 +7,8 @@ public class CameraFollowPlayer : MonoBehaviour {
 
 	// Tacne karakteristike igraca
 	public bool followPlayer;
+	// Set by a SetCameraFollow zone the player stands in; cleared each physics step.
+	[System.NonSerialized] public bool heldByZone;
 	public GameObject Player;
 	public float followSpeed;
 	public static bool followPlayerStatic;
@@ -44,7 +46,9 @@ public class CameraFollowPlayer : MonoBehaviour {
     // Update is called once per frame
     void Update () {
         // Below either minimum, the camera stops following and the player is held inside its view.
-        if (Player.transform.position.x < ChangeCameraSettings.xAxisStatic ||
+        if (heldByZone) {
+			// A SetCameraFollow zone the player stands in has set followPlayer.
+		} else if (Player.transform.position.x < ChangeCameraSettings.xAxisStatic ||
 			Player.transform.position.y < ChangeCameraSettings.yAxisStatic) {
 			followPlayer = false;
 		} else {
@@ -71,6 +75,7 @@ public class CameraFollowPlayer : MonoBehaviour {
 	}
 
 	void FixedUpdate () {
+		heldByZone = false;
 		if (!this.followPlayer || !CameraFollowPlayer.followPlayerStatic) {
             this.eCol.enabled = true;
 			return;

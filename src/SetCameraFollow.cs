@@ -15,11 +15,12 @@ public class SetCameraFollow : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Set every frame the player stays inside, so it overrides CameraFollowPlayer while here.
+    /// Set every frame the player stays inside; heldByZone keeps CameraFollowPlayer from setting it back while here.
     /// </summary>
     void OnTriggerStay2D(Collider2D col) {
 		if (col.gameObject.tag == "Player") {
             cam.GetComponent<CameraFollowPlayer>().followPlayer = follow;
+            cam.GetComponent<CameraFollowPlayer>().heldByZone = true;
 		}
 	}
 

@@ -109,7 +109,7 @@ public class CameraSoundTests : SceneryWorld
     }
 
     [Fact]
-    public void SetCameraFollowZoneSetsTheCamerasFollowWhileThePlayerStays()
+    public void SetCameraFollowZoneHoldsTheCameraWhileThePlayerStays()
     {
         GameObject player = null;
         CameraFollowPlayer follow = null;
@@ -117,15 +117,15 @@ public class CameraSoundTests : SceneryWorld
         {
             player = Player(2f);
             follow = FollowCamera(player, 2f, 2f);
-            follow.enabled = false;
-            SetCameraFollow zone = Zone<SetCameraFollow>(6f);
-            zone.cam = follow.GetComponent<Camera>();
+            Zone<SetCameraFollow>(7f, 4f).cam = follow.GetComponent<Camera>();
         });
         Engine.Run(0.2f);
-        Assert.True(follow.followPlayer);
-        MovePlayer(player, 6f);
-        Engine.Run(0.2f);
-        Assert.False(follow.followPlayer);
+        MovePlayer(player, 7f);
+        Engine.Run(1f);
+        Assert.InRange(follow.transform.position.x, 2f, 4f);
+        MovePlayer(player, 12f);
+        Engine.Run(1f);
+        Near(12f, follow.transform.position.x);
     }
 
     [Fact]
