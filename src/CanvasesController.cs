@@ -9,6 +9,7 @@ public class CanvasesController : MonoBehaviour {
 	public static int currentCanvas;
 	public static GameObject[] staticCanvases = null;
 	private static GameObject thisObject;
+	private static Vector3[] baseScales;
 
 	private Vector3 someVelocity = Vector3.zero;
 
@@ -18,6 +19,8 @@ public class CanvasesController : MonoBehaviour {
 		// may live in a scene.
 		thisObject = gameObject;
 		staticCanvases = canvases;
+		// Each background's own scale, the one it has at camera size 3, which every rescale is measured against.
+		baseScales = System.Array.ConvertAll (canvases, c => c.transform.localScale);
 
 		// Only the first background starts active.
 		for (int i = 1; i < staticCanvases.Length; i++) {
@@ -34,8 +37,8 @@ public class CanvasesController : MonoBehaviour {
 
 	//Funkcija za skaliranje trenutnog canvasa.
 	public static void ScaleCurrentCanvas(float newCameraSize, float zoomSpeed) {
-		// Scales relative to the current scale, not a base scale, so repeated calls compound.
-		Vector3 oldScale = staticCanvases [currentCanvas].transform.localScale;
+		// Scales against the canvas's base scale, so repeated calls do not compound.
+		Vector3 oldScale = baseScales [currentCanvas];
 		Vector3 finalScale;
 
 		// Sizes of at least 3 scale against 3; smaller ones against 2.06. E.g. size 6 doubles the
@@ -49,7 +52,7 @@ public class CanvasesController : MonoBehaviour {
 	}
 
 	public static void ScaleCurrentCanvas(float newCameraSize, float zoomSpeed, iTween.EaseType easingtype) {
-		Vector3 oldScale = staticCanvases [currentCanvas].transform.localScale;
+		Vector3 oldScale = baseScales [currentCanvas];
 		Vector3 finalScale;
 
 		if (newCameraSize >= 3f)
@@ -79,9 +82,9 @@ public class CanvasesController : MonoBehaviour {
 
 	//Funkcija za skaliranje canvasa kada se aktivira.
 	public static void HardScaleCanvas(int index) {
-        Vector3 oldScale = staticCanvases[index].transform.localScale;
+        Vector3 oldScale = baseScales[index];
 
-        // Scale is multiplied by size/3, so size 3 keeps it and 4.5 grows it by 1.5.
+        // The base scale is multiplied by size/3, so size 3 gives it and 4.5 grows it by 1.5.
         staticCanvases[index].transform.localScale = ((Vector3)(oldScale * (Camera.main.orthographicSize / 3f)));
     }
 

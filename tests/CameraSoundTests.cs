@@ -37,6 +37,10 @@ public class CameraSoundTests : SceneryWorld
             zone.zoomSpeed = 1f;
             zone.changeBoundariesX = true;
             zone.xAxis = 5f;
+            ChangeCameraSettings back = Zone<ChangeCameraSettings>(14f);
+            back.changeSize = true;
+            back.size = 3f;
+            back.zoomSpeed = 1f;
         });
         Transform cam = follow.transform;
         Engine.Run(0.5f);
@@ -63,6 +67,11 @@ public class CameraSoundTests : SceneryWorld
         Assert.Equal(held, cam.position.x);
         Near(held - 8f, player.transform.position.x);
         Assert.True(follow.GetComponent<EdgeCollider2D>().enabled);
+
+        // Zoomed back to 3, the background is back at its own scale.
+        MovePlayer(player, 14f);
+        Engine.Run(3f);
+        Near(1f, canvas.transform.localScale.x);
         Assert.Empty(Engine.exceptions);
     }
 
@@ -272,6 +281,11 @@ public class CameraSoundTests : SceneryWorld
         Assert.Equal(new[] { false, false, true }, canvases.Select(c => c.activeSelf));
         Assert.Equal(2, CanvasesController.currentCanvas);
         Near(1.5f, canvases[2].transform.localScale.x);
+        MovePlayer(player, 2f);
+        Engine.Step(2);
+        MovePlayer(player, 6f);
+        Engine.Step(2);
+        Near(1.5f, canvases[2].transform.localScale.x);
         Assert.Empty(Engine.exceptions);
     }
 
@@ -340,8 +354,8 @@ public class CameraSoundTests : SceneryWorld
             Engine.Run(3f);
             Assert.Equal(1, CanvasesController.currentCanvas);
             Assert.Equal(new[] { false, true, false }, canvases.Select(c => c.activeSelf));
-            // Shown at 4.5 / 3 of its scale, then scaled again to the camera: the calls compound.
-            Near(2.25f, canvases[1].transform.localScale.x);
+            // Shown at 4.5 / 3 of its scale, then scaled again to the camera: the same 1.5.
+            Near(1.5f, canvases[1].transform.localScale.x);
         }
     }
 

@@ -148,6 +148,7 @@ public class SceneryTests : SceneryWorld
         Near(12f, crow.transform.position.x);
         Near(2.06f, cam.orthographicSize);
         NearV(where2.position, cam.transform.position);
+        Near(1f, CanvasesController.staticCanvases[0].transform.localScale.x);
         Assert.True(FadeWall.shouldFade);
         Assert.False(CameraFollowCrow.followCrow);
     }
