@@ -9,13 +9,13 @@ public class VignetteBeat : MonoBehaviour {
 	private static bool beatUp;
 	private static bool beatDown;
 	private static int counter;
-	private static int maxTimes;
+	private static int maxTimes = 30;
 
 	private VignetteAndChromaticAberration vignette;
 	private float targetVignetting;
 	private float startVignetting;
-	private static float beatSpeedIn;
-	private static float beatSpeedOut;
+	private static float beatSpeedIn = 5f;
+	private static float beatSpeedOut = 5f;
 
 	// Use this for initialization
 	void Start () {
@@ -28,6 +28,12 @@ public class VignetteBeat : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		// Each half of the beat lasts maxTimes frames: beatDown toward three times the start, then beatUp back.
+		if (++counter >= maxTimes) {
+			counter = 0;
+			beatUp = beatDown;
+			beatDown = !beatUp;
+		}
 		if (beatDown) {
 			vignette.intensity = Mathf.Lerp (vignette.intensity, startVignetting * 3, Time.deltaTime * beatSpeedIn);
 		} else {

@@ -232,7 +232,7 @@ public class CameraSoundTests : SceneryWorld
     }
 
     [Fact]
-    public void VignettingEasesToTheZonesTargetAndTheUnsetBeatLeavesIt()
+    public void VignettingEasesToTheZonesTarget()
     {
         GameObject player = null;
         UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration vignette = null;
@@ -241,7 +241,6 @@ public class CameraSoundTests : SceneryWorld
             player = Player(2f);
             Camera cam = MainCamera(2f, 2f);
             vignette = cam.gameObject.AddComponent<UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration>();
-            cam.gameObject.AddComponent<VignetteBeat>();
             ChangeVignetting zone = Zone<ChangeVignetting>(6f);
             zone.mainCam = cam.gameObject;
             zone.targetIntensity = 0.3f;
@@ -254,6 +253,30 @@ public class CameraSoundTests : SceneryWorld
         MovePlayer(player, 2f);
         Engine.Run(3f);
         Assert.InRange(vignette.intensity, 0.29f, 0.3f);
+    }
+
+    [Fact]
+    public void VignetteBeatsToThreeTimesItsStartAndBack()
+    {
+        UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration vignette = null;
+        Engine.Build(() =>
+        {
+            Camera cam = MainCamera(2f, 2f);
+            vignette = cam.gameObject.AddComponent<UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration>();
+            cam.gameObject.AddComponent<VignetteBeat>();
+        });
+        for (int beat = 0; beat < 2; beat++)
+        {
+            float low = 1f, high = 0f;
+            for (int i = 0; i < 60; i++)
+            {
+                Engine.Step();
+                low = Mathf.Min(low, vignette.intensity);
+                high = Mathf.Max(high, vignette.intensity);
+            }
+            Assert.InRange(low, 0.036f, 0.04f);
+            Assert.InRange(high, 0.1f, 0.108f);
+        }
     }
 
     // ---- backgrounds ----
