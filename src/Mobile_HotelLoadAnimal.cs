@@ -38,8 +38,10 @@ public class Mobile_HotelLoadAnimal : MonoBehaviour {
 			}
 			if(load)
 			{
-				
-				
+				// The counterpart of unload: each assigned animal still there is switched on.
+				foreach (GameObject animal in new GameObject[] { receptionist, ogry, anger, worm, weasel, pride })
+					if (animal != null)
+						animal.SetActive(true);
 			}
 			
 			

@@ -824,8 +824,10 @@ public class SceneryTests : SceneryWorld
         Assert.Equal("YOUR_TESTFAIRY_APP_TOKEN", TestFairyUnity.TestFairy.appToken);
     }
 
-    [Fact]
-    public void HotelZoneUnloadsTheAnimalsWhenThePlayerEnters()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void HotelZoneUnloadsOrLoadsTheAnimalsWhenThePlayerEnters(bool load)
     {
         GameObject player = null;
         GameObject[] animals = null;
@@ -833,8 +835,10 @@ public class SceneryTests : SceneryWorld
         {
             player = Player(2f);
             Mobile_HotelLoadAnimal zone = Zone<Mobile_HotelLoadAnimal>(6f);
-            zone.unload = true;
+            zone.unload = !load;
+            zone.load = load;
             animals = new[] { "Receptionist", "Ogry", "Anger", "Worm", "Weasel" }.Select(n => new GameObject(n)).ToArray();
+            foreach (GameObject animal in animals) animal.SetActive(!load);
             zone.receptionist = animals[0];
             zone.ogry = animals[1];
             zone.anger = animals[2];
@@ -842,10 +846,10 @@ public class SceneryTests : SceneryWorld
             zone.weasel = animals[4];
         });
         Engine.Run(0.2f);
-        Assert.All(animals, a => Assert.True(a != null));
+        Assert.All(animals, a => Assert.True(a != null && a.activeSelf != load));
         MovePlayer(player, 6f);
         Engine.Step(2);
-        Assert.All(animals, a => Assert.True(a == null));
+        Assert.All(animals, a => Assert.True(load ? a.activeSelf : a == null));
         Assert.Empty(Engine.exceptions);
     }
 
