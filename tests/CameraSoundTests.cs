@@ -37,6 +37,10 @@ public class CameraSoundTests : SceneryWorld
             zone.zoomSpeed = 1f;
             zone.changeBoundariesX = true;
             zone.xAxis = 5f;
+            ChangeCameraSettings back = Zone<ChangeCameraSettings>(14f);
+            back.changeSize = true;
+            back.size = 3f;
+            back.zoomSpeed = 1f;
         });
         Transform cam = follow.transform;
         Engine.Run(0.5f);
@@ -63,6 +67,11 @@ public class CameraSoundTests : SceneryWorld
         Assert.Equal(held, cam.position.x);
         Near(held - 8f, player.transform.position.x);
         Assert.True(follow.GetComponent<EdgeCollider2D>().enabled);
+
+        // Zoomed back to 3, the background is back at its own scale.
+        MovePlayer(player, 14f);
+        Engine.Run(3f);
+        Near(1f, canvas.transform.localScale.x);
         Assert.Empty(Engine.exceptions);
     }
 
@@ -109,7 +118,7 @@ public class CameraSoundTests : SceneryWorld
     }
 
     [Fact]
-    public void SetCameraFollowZoneSetsTheCamerasFollowWhileThePlayerStays()
+    public void SetCameraFollowZoneHoldsTheCameraWhileThePlayerStays()
     {
         GameObject player = null;
         CameraFollowPlayer follow = null;
@@ -117,15 +126,15 @@ public class CameraSoundTests : SceneryWorld
         {
             player = Player(2f);
             follow = FollowCamera(player, 2f, 2f);
-            follow.enabled = false;
-            SetCameraFollow zone = Zone<SetCameraFollow>(6f);
-            zone.cam = follow.GetComponent<Camera>();
+            Zone<SetCameraFollow>(7f, 4f).cam = follow.GetComponent<Camera>();
         });
         Engine.Run(0.2f);
-        Assert.True(follow.followPlayer);
-        MovePlayer(player, 6f);
-        Engine.Run(0.2f);
-        Assert.False(follow.followPlayer);
+        MovePlayer(player, 7f);
+        Engine.Run(1f);
+        Assert.InRange(follow.transform.position.x, 2f, 4f);
+        MovePlayer(player, 12f);
+        Engine.Run(1f);
+        Near(12f, follow.transform.position.x);
     }
 
     [Fact]
@@ -223,7 +232,7 @@ public class CameraSoundTests : SceneryWorld
     }
 
     [Fact]
-    public void VignettingEasesToTheZonesTargetAndTheUnsetBeatLeavesIt()
+    public void VignettingEasesToTheZonesTarget()
     {
         GameObject player = null;
         UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration vignette = null;
@@ -232,7 +241,6 @@ public class CameraSoundTests : SceneryWorld
             player = Player(2f);
             Camera cam = MainCamera(2f, 2f);
             vignette = cam.gameObject.AddComponent<UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration>();
-            cam.gameObject.AddComponent<VignetteBeat>();
             ChangeVignetting zone = Zone<ChangeVignetting>(6f);
             zone.mainCam = cam.gameObject;
             zone.targetIntensity = 0.3f;
@@ -245,6 +253,30 @@ public class CameraSoundTests : SceneryWorld
         MovePlayer(player, 2f);
         Engine.Run(3f);
         Assert.InRange(vignette.intensity, 0.29f, 0.3f);
+    }
+
+    [Fact]
+    public void VignetteBeatsToThreeTimesItsStartAndBack()
+    {
+        UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration vignette = null;
+        Engine.Build(() =>
+        {
+            Camera cam = MainCamera(2f, 2f);
+            vignette = cam.gameObject.AddComponent<UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration>();
+            cam.gameObject.AddComponent<VignetteBeat>();
+        });
+        for (int beat = 0; beat < 2; beat++)
+        {
+            float low = 1f, high = 0f;
+            for (int i = 0; i < 60; i++)
+            {
+                Engine.Step();
+                low = Mathf.Min(low, vignette.intensity);
+                high = Mathf.Max(high, vignette.intensity);
+            }
+            Assert.InRange(low, 0.036f, 0.04f);
+            Assert.InRange(high, 0.1f, 0.108f);
+        }
     }
 
     // ---- backgrounds ----
@@ -271,6 +303,11 @@ public class CameraSoundTests : SceneryWorld
         Engine.Step(2);
         Assert.Equal(new[] { false, false, true }, canvases.Select(c => c.activeSelf));
         Assert.Equal(2, CanvasesController.currentCanvas);
+        Near(1.5f, canvases[2].transform.localScale.x);
+        MovePlayer(player, 2f);
+        Engine.Step(2);
+        MovePlayer(player, 6f);
+        Engine.Step(2);
         Near(1.5f, canvases[2].transform.localScale.x);
         Assert.Empty(Engine.exceptions);
     }
@@ -340,8 +377,8 @@ public class CameraSoundTests : SceneryWorld
             Engine.Run(3f);
             Assert.Equal(1, CanvasesController.currentCanvas);
             Assert.Equal(new[] { false, true, false }, canvases.Select(c => c.activeSelf));
-            // Shown at 4.5 / 3 of its scale, then scaled again to the camera: the calls compound.
-            Near(2.25f, canvases[1].transform.localScale.x);
+            // Shown at 4.5 / 3 of its scale, then scaled again to the camera: the same 1.5.
+            Near(1.5f, canvases[1].transform.localScale.x);
         }
     }
 
