@@ -1,7 +1,7 @@
 // The start: the host's part. It gives the engine stand-in the build list, builds the logo, quote, main menu and
 // loading scenes as their scene files would (scene files are not written), and runs the frame loop on commands read
 // from standard input: a key name presses that key for one frame, "click LABEL" clicks the menu entry showing that
-// label, "wait SECONDS" runs frames. It prints each scene load and the menu's labels.
+// label (or named so), "wait SECONDS" runs frames. It prints each scene load and the menu's labels.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -318,21 +318,25 @@ public static class Host
     public static void PointAt(Vector3 position)
     {
         Input.mousePosition = position;
-        foreach (MonoBehaviour b in Engine.AllObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).ToArray())
-        {
-            if (!(b is IPointerEnterHandler) || !(b.transform is RectTransform rect)) continue;
-            bool inside = Contains(rect, position);
-            if (inside && entered.Add(b)) ((IPointerEnterHandler)b).OnPointerEnter(new PointerEventData());
-            if (!inside && entered.Remove(b) && b is IPointerExitHandler exit) exit.OnPointerExit(new PointerEventData());
-        }
+        MonoBehaviour[] handlers = Engine.AllObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>())
+            .Where(b => b is IPointerEnterHandler && b.transform is RectTransform).ToArray();
+        // All exits first, then the enters, so that an exit from the entry left does not undo the one entered.
+        foreach (MonoBehaviour b in handlers)
+            if (!Contains((RectTransform)b.transform, position) && entered.Remove(b) && b is IPointerExitHandler exit) exit.OnPointerExit(new PointerEventData());
+        foreach (MonoBehaviour b in handlers)
+            if (Contains((RectTransform)b.transform, position) && entered.Add(b)) ((IPointerEnterHandler)b).OnPointerEnter(new PointerEventData());
         entered.RemoveWhere(b => b == null);
     }
 
+    // Whether the point is in the rectangle as it stands, turned or not: its place along the bottom edge (corner 0 to 3)
+    // and the left edge (corner 0 to 1), from 0 up to but not including 1.
     static bool Contains(RectTransform rect, Vector3 p)
     {
         Vector3[] c = new Vector3[4];
         rect.GetWorldCorners(c);
-        return p.x >= c[0].x && p.x < c[2].x && p.y >= c[0].y && p.y < c[2].y;
+        Vector3 d = p - c[0], right = c[3] - c[0], up = c[1] - c[0];
+        float u = Vector3.Dot(d, right) / Vector3.Dot(right, right), v = Vector3.Dot(d, up) / Vector3.Dot(up, up);
+        return u >= 0 && u < 1 && v >= 0 && v < 1;
     }
 
     // The active menu entry showing this label (or named so).
@@ -348,7 +352,8 @@ public static class Host
         return null;
     }
 
-    // Points at the entry for a frame, then clicks it.
+    // Points at the entry for a frame, presses it for a frame and lets go for a frame. A touch button (UI_ButtonClick) also gets OnButtonPressed and
+    // OnButtonOut, as the scene's pointer down and up events on it call them.
     public static bool Click(string label)
     {
         GameObject target = Find(label);
@@ -357,7 +362,10 @@ public static class Host
         Engine.Step();
         Input.SetMouseButton(0, true);
         Engine.Step();
+        foreach (UI_ButtonClick button in target.GetComponents<UI_ButtonClick>()) if (button.isActiveAndEnabled) button.OnButtonPressed();
         Input.SetMouseButton(0, false);
+        foreach (UI_ButtonClick button in target.GetComponents<UI_ButtonClick>()) if (button.isActiveAndEnabled) button.OnButtonOut();
+        Engine.Step();
         return true;
     }
 

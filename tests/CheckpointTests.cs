@@ -65,10 +65,10 @@ public class CheckpointTests : TestWorld
         return JsonUtility.FromJson<PlayerData>(File.ReadAllText(Path.Combine(dataPath, "save.dat"))).unlockedCheckpoints;
     }
 
-    // As the button's pointer-down trigger in the scene does.
+    // Clicks a button of the picker, then lets its pictures slide.
     static void Press(string button)
     {
-        Host.Find(button).GetComponent<UI_ButtonClick>().OnButtonPressed();
+        Assert.True(Host.Click(button));
         Engine.Run(0.3f);
     }
 
@@ -80,11 +80,10 @@ public class CheckpointTests : TestWorld
         Press(act);
     }
 
-    // Clicks the picture, and a frame later "yes" in the question it opens.
+    // Clicks the picture, then "yes" in the question it opens.
     static void Pick(string checkpoint)
     {
         Assert.True(Host.Click(checkpoint));
-        Engine.Step();
         Assert.True(Host.Click("Yes"));
     }
 
@@ -192,7 +191,7 @@ public class CheckpointTests : TestWorld
     }
 
     [Fact]
-    public void LockedCheckpointCannotBePickedAndNoClosesTheQuestion()
+    public void LockedCheckpointCannotBePickedNoClosesTheQuestionAndYesAfterNoLoads()
     {
         OpenPicker("ACT I");
         GameObject question = Engine.AllObjects.First(g => g.name == "AreYouSure");
@@ -205,6 +204,12 @@ public class CheckpointTests : TestWorld
         Engine.Run(1.5f);
         Assert.False(question.activeSelf);
         Assert.Equal(new[] { "MainMenu" }, Engine.loadedScenes);
+        // No by its button; when the question opens again, Yes is taken.
+        Assert.True(Host.Click("actI_cp0"));
+        Assert.True(Host.Click("No"));
+        Assert.False(question.activeSelf);
+        Pick("actI_cp0");
+        RunUntilLoaded("ACT I - Level I");
         Assert.Empty(Engine.exceptions);
     }
 

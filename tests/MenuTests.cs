@@ -103,7 +103,8 @@ public class MenuTests : TestWorld
         Menu();
         Options();
         Host.PointAt(Obj("Accept").transform.position);
-        Engine.Step();
+        // Left, the cog turns 10 degrees a second: a quarter turn and more before the second click.
+        Engine.Run(10f);
         Assert.False(Obj("New Game").activeInHierarchy);
         Assert.True(Host.Click("Options"));
         Engine.Step(2);
