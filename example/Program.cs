@@ -1,7 +1,7 @@
 // The start: the host's part. It gives the engine stand-in the build list, builds the logo, quote, main menu and
 // loading scenes as their scene files would (scene files are not written), and runs the frame loop on commands read
 // from standard input: a key name presses that key for one frame, "click LABEL" clicks the menu entry showing that
-// label (or named so), "wait SECONDS" runs frames. It prints each scene load and the menu's labels.
+// label (or named so), "wait SECONDS" runs frames. It prints each scene load and the texts on screen.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -173,7 +173,9 @@ public static class Scenes
 
     static void Arrow(Transform value, float x, string property, bool left)
     {
-        GameObject arrow = Ui(left ? "Left" : "Right", value, x, value.position.y, 40, 40);
+        // Named by its row, "Resolution Left" to "Language Right", so that a user can click each one.
+        string row = char.ToUpper(property[0]) + property.Substring(1);
+        GameObject arrow = Ui(row + (left ? " Left" : " Right"), value, x, value.position.y, 40, 40);
         arrow.AddComponent<Image>();
         OptionsMenu_arrows arrows = arrow.AddComponent<OptionsMenu_arrows>();
         arrows.left = left;
@@ -369,10 +371,11 @@ public static class Host
         return true;
     }
 
+    // The texts on screen, the options' values among them, top to bottom and left to right.
     public static IEnumerable<string> Labels()
     {
-        return Engine.AllObjects.Where(g => g.activeInHierarchy && g.GetComponent<MainMenuUILanguageChanger>() != null)
-            .Select(g => g.GetComponent<Text>().text).Where(t => t != "");
+        return Engine.AllObjects.Select(g => g.GetComponent<Text>()).Where(t => t != null && t.isActiveAndEnabled && t.text != "")
+            .OrderBy(t => -t.transform.position.y).ThenBy(t => t.transform.position.x).Select(t => t.text);
     }
 }
 
@@ -394,7 +397,7 @@ public static class Program
                 labels = "";
             }
             string now = string.Join(" | ", Host.Labels());
-            if (now != labels && now != "") Console.WriteLine("labels: " + now);
+            if (now != labels && now != "") Console.WriteLine("texts: " + now);
             labels = now;
         };
         report();

@@ -23,19 +23,10 @@ public class MenuTests : TestWorld
 
     static GameObject Obj(string name) { return Engine.AllObjects.FirstOrDefault(g => g.name == name); }
 
-    // Points at the object for a frame, then clicks, as Host.Click does for a label.
-    static void Press(GameObject target)
-    {
-        Host.PointAt(target.transform.position);
-        Engine.Step();
-        Input.SetMouseButton(0, true);
-        Engine.Step();
-        Input.SetMouseButton(0, false);
-    }
-
+    // Clicks the row's arrow by its name, "Resolution Left" and so on.
     static void Arrow(string row, bool left)
     {
-        Press(Obj(row).transform.Cast<Transform>().First(t => t.name == (left ? "Left" : "Right")).gameObject);
+        Assert.True(Host.Click(char.ToUpper(row[0]) + row.Substring(1) + (left ? " Left" : " Right")));
     }
 
     static string Value(string row) { return Obj(row).GetComponent<Text>().text; }
@@ -123,8 +114,9 @@ public class MenuTests : TestWorld
         Arrow("display", true);
         Arrow("audio", true);
         Arrow("language", false);
-        Assert.Equal(new[] { "1600x900", "Windowed", "Display 1", "No", "Simplified Chinese" },
-            new[] { "resolution", "fullscreen", "display", "audio", "language" }.Select(Value));
+        // The start prints the texts on screen, the rows' values among them.
+        string[] values = { "1600x900", "Windowed", "Display 1", "No", "Simplified Chinese" };
+        Assert.Equal(values, Host.Labels().Intersect(values));
         Assert.Equal((1920, 1080, true), (Screen.width, Screen.height, Screen.fullScreen));
         Assert.True(Host.Click("Accept"));
         Engine.Run(0.3f);
@@ -279,7 +271,7 @@ public class MenuTests : TestWorld
     {
         PlayerPrefs.SetString("Language", "German");
         Menu();
-        Assert.Equal(new[] { "Neues Spiel", "Checkpoint laden", "Beenden", "Optionen" }, Host.Labels());
+        Assert.Equal(new[] { "Neues Spiel", "Checkpoint laden", "Optionen", "Beenden" }, Host.Labels());
     }
 
     [Theory]
