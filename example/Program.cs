@@ -227,7 +227,9 @@ public static class Scenes
     static GameObject CheckpointPicker(GameObject mainMenu)
     {
         GameObject picker = new GameObject("LoadCheckpointObjects");
-        CheckpointController cc = picker.AddComponent<CheckpointController>();
+        // The controller sits on an object of its own that stays active, so that its Start has run (and the title's
+        // unlock cheat can reach the acts) before the picker is first opened.
+        CheckpointController cc = new GameObject("CheckpointController").AddComponent<CheckpointController>();
         cc.background = Ui("Background", picker.transform, 960, 540, 1920, 1080);
         cc.background.AddComponent<Image>();
         cc.background.SetActive(false);

@@ -309,34 +309,6 @@ public class MenuTests : TestWorld
         Assert.Equal(german, shown.Split("\n\n")[0]);
     }
 
-    // A checkpoint picker with one checkpoint per act, as UnlockAllCheckpoints walks it.
-    static void Checkpoints()
-    {
-        GameObject Act(string name, string checkpoint)
-        {
-            GameObject act = new GameObject(name);
-            Scenes.Ui(checkpoint, act.transform, 960, 540, 400, 300).AddComponent<CheckpointPositionHolder>();
-            act.SetActive(false);
-            return act;
-        }
-        GameObject Positions()
-        {
-            GameObject positions = new GameObject("Positions");
-            new GameObject("Position").transform.SetParent(positions.transform);
-            return positions;
-        }
-        Engine.Build(() =>
-        {
-            CheckpointController picker = new GameObject("CheckpointController").AddComponent<CheckpointController>();
-            picker.act1 = Act("ACT_1", "actI_cp1");
-            picker.act2 = Act("ACT_2", "actII_cp1");
-            picker.act3 = Act("ACT_3", "actIII_cp1");
-            picker.act1checkpoints = Positions();
-            picker.act2checkpoints = Positions();
-            picker.act3checkpoints = Positions();
-        });
-    }
-
     // The title's first click starts a timer of one tick a second; at the 15th tick 13 or 14 clicks unlock everything.
     [Theory]
     [InlineData(12, 0f, false)]
@@ -347,15 +319,14 @@ public class MenuTests : TestWorld
     public void TheTitleCheatUnlocksEveryCheckpointAfterItsPresses(int presses, float pauseBeforeLast, bool unlocked)
     {
         Menu();
-        Checkpoints();
-        Engine.Step();
         for (int i = 0; i < presses; i++)
         {
             if (i == presses - 1) Engine.Run(pauseBeforeLast);
             Assert.True(Host.Click("SoullessTitle"));
         }
         Engine.Run(18f);
-        Assert.Equal(unlocked ? new[] { "actI_cp1", "actII_cp1", "actIII_cp1" } : new string[0], Custom_SaveLoad.unlockedCheckpoints);
+        // All 14 of the menu's checkpoint picker, which is still closed.
+        Assert.Equal(unlocked ? 14 : 0, Custom_SaveLoad.unlockedCheckpoints.Count);
         Assert.Empty(Engine.exceptions);
     }
 }
