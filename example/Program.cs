@@ -1,7 +1,7 @@
 // The start: the host's part. It gives the engine stand-in the build list, builds the logo, quote, main menu and
 // loading scenes as their scene files would (scene files are not written), and runs the frame loop on commands read
 // from standard input: a key name presses that key for one frame, "click LABEL" clicks the menu entry showing that
-// label, "wait SECONDS" runs frames. It prints each scene load and the menu's labels.
+// label (or named so), "wait SECONDS" runs frames. It prints each scene load and the texts on screen.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -173,7 +173,9 @@ public static class Scenes
 
     static void Arrow(Transform value, float x, string property, bool left)
     {
-        GameObject arrow = Ui(left ? "Left" : "Right", value, x, value.position.y, 40, 40);
+        // Named by its row, "Resolution Left" to "Language Right", so that a user can click each one.
+        string row = char.ToUpper(property[0]) + property.Substring(1);
+        GameObject arrow = Ui(row + (left ? " Left" : " Right"), value, x, value.position.y, 40, 40);
         arrow.AddComponent<Image>();
         OptionsMenu_arrows arrows = arrow.AddComponent<OptionsMenu_arrows>();
         arrows.left = left;
@@ -225,7 +227,9 @@ public static class Scenes
     static GameObject CheckpointPicker(GameObject mainMenu)
     {
         GameObject picker = new GameObject("LoadCheckpointObjects");
-        CheckpointController cc = picker.AddComponent<CheckpointController>();
+        // The controller sits on an object of its own that stays active, so that its Start has run (and the title's
+        // unlock cheat can reach the acts) before the picker is first opened.
+        CheckpointController cc = new GameObject("CheckpointController").AddComponent<CheckpointController>();
         cc.background = Ui("Background", picker.transform, 960, 540, 1920, 1080);
         cc.background.AddComponent<Image>();
         cc.background.SetActive(false);
@@ -318,21 +322,25 @@ public static class Host
     public static void PointAt(Vector3 position)
     {
         Input.mousePosition = position;
-        foreach (MonoBehaviour b in Engine.AllObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).ToArray())
-        {
-            if (!(b is IPointerEnterHandler) || !(b.transform is RectTransform rect)) continue;
-            bool inside = Contains(rect, position);
-            if (inside && entered.Add(b)) ((IPointerEnterHandler)b).OnPointerEnter(new PointerEventData());
-            if (!inside && entered.Remove(b) && b is IPointerExitHandler exit) exit.OnPointerExit(new PointerEventData());
-        }
+        MonoBehaviour[] handlers = Engine.AllObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>())
+            .Where(b => b is IPointerEnterHandler && b.transform is RectTransform).ToArray();
+        // All exits first, then the enters, so that an exit from the entry left does not undo the one entered.
+        foreach (MonoBehaviour b in handlers)
+            if (!Contains((RectTransform)b.transform, position) && entered.Remove(b) && b is IPointerExitHandler exit) exit.OnPointerExit(new PointerEventData());
+        foreach (MonoBehaviour b in handlers)
+            if (Contains((RectTransform)b.transform, position) && entered.Add(b)) ((IPointerEnterHandler)b).OnPointerEnter(new PointerEventData());
         entered.RemoveWhere(b => b == null);
     }
 
+    // Whether the point is in the rectangle as it stands, turned or not: its place along the bottom edge (corner 0 to 3)
+    // and the left edge (corner 0 to 1), from 0 up to but not including 1.
     static bool Contains(RectTransform rect, Vector3 p)
     {
         Vector3[] c = new Vector3[4];
         rect.GetWorldCorners(c);
-        return p.x >= c[0].x && p.x < c[2].x && p.y >= c[0].y && p.y < c[2].y;
+        Vector3 d = p - c[0], right = c[3] - c[0], up = c[1] - c[0];
+        float u = Vector3.Dot(d, right) / Vector3.Dot(right, right), v = Vector3.Dot(d, up) / Vector3.Dot(up, up);
+        return u >= 0 && u < 1 && v >= 0 && v < 1;
     }
 
     // The active menu entry showing this label (or named so).
@@ -348,7 +356,8 @@ public static class Host
         return null;
     }
 
-    // Points at the entry for a frame, then clicks it.
+    // Points at the entry for a frame, presses it for a frame and lets go for a frame. A touch button (UI_ButtonClick) also gets OnButtonPressed and
+    // OnButtonOut, as the scene's pointer down and up events on it call them.
     public static bool Click(string label)
     {
         GameObject target = Find(label);
@@ -357,14 +366,18 @@ public static class Host
         Engine.Step();
         Input.SetMouseButton(0, true);
         Engine.Step();
+        foreach (UI_ButtonClick button in target.GetComponents<UI_ButtonClick>()) if (button.isActiveAndEnabled) button.OnButtonPressed();
         Input.SetMouseButton(0, false);
+        foreach (UI_ButtonClick button in target.GetComponents<UI_ButtonClick>()) if (button.isActiveAndEnabled) button.OnButtonOut();
+        Engine.Step();
         return true;
     }
 
+    // The texts on screen, the options' values among them, top to bottom and left to right.
     public static IEnumerable<string> Labels()
     {
-        return Engine.AllObjects.Where(g => g.activeInHierarchy && g.GetComponent<MainMenuUILanguageChanger>() != null)
-            .Select(g => g.GetComponent<Text>().text).Where(t => t != "");
+        return Engine.AllObjects.Select(g => g.GetComponent<Text>()).Where(t => t != null && t.isActiveAndEnabled && t.text != "")
+            .OrderBy(t => -t.transform.position.y).ThenBy(t => t.transform.position.x).Select(t => t.text);
     }
 }
 
@@ -386,7 +399,7 @@ public static class Program
                 labels = "";
             }
             string now = string.Join(" | ", Host.Labels());
-            if (now != labels && now != "") Console.WriteLine("labels: " + now);
+            if (now != labels && now != "") Console.WriteLine("texts: " + now);
             labels = now;
         };
         report();

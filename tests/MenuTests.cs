@@ -23,19 +23,10 @@ public class MenuTests : TestWorld
 
     static GameObject Obj(string name) { return Engine.AllObjects.FirstOrDefault(g => g.name == name); }
 
-    // Points at the object for a frame, then clicks, as Host.Click does for a label.
-    static void Press(GameObject target)
-    {
-        Host.PointAt(target.transform.position);
-        Engine.Step();
-        Input.SetMouseButton(0, true);
-        Engine.Step();
-        Input.SetMouseButton(0, false);
-    }
-
+    // Clicks the row's arrow by its name, "Resolution Left" and so on.
     static void Arrow(string row, bool left)
     {
-        Press(Obj(row).transform.Cast<Transform>().First(t => t.name == (left ? "Left" : "Right")).gameObject);
+        Assert.True(Host.Click(char.ToUpper(row[0]) + row.Substring(1) + (left ? " Left" : " Right")));
     }
 
     static string Value(string row) { return Obj(row).GetComponent<Text>().text; }
@@ -109,7 +100,8 @@ public class MenuTests : TestWorld
         Menu();
         Options();
         Host.PointAt(Obj("Accept").transform.position);
-        Engine.Step();
+        // Left, the cog turns 10 degrees a second: a quarter turn and more before the second click.
+        Engine.Run(10f);
         Assert.False(Obj("New Game").activeInHierarchy);
         Assert.True(Host.Click("Options"));
         Engine.Step(2);
@@ -128,8 +120,9 @@ public class MenuTests : TestWorld
         Arrow("display", true);
         Arrow("audio", true);
         Arrow("language", false);
-        Assert.Equal(new[] { "1600x900", "Windowed", "Display 1", "No", "Simplified Chinese" },
-            new[] { "resolution", "fullscreen", "display", "audio", "language" }.Select(Value));
+        // The start prints the texts on screen, the rows' values among them.
+        string[] values = { "1600x900", "Windowed", "Display 1", "No", "Simplified Chinese" };
+        Assert.Equal(values, Host.Labels().Intersect(values));
         Assert.Equal((1920, 1080, true), (Screen.width, Screen.height, Screen.fullScreen));
         Assert.True(Host.Click("Accept"));
         Engine.Run(0.3f);
@@ -298,7 +291,7 @@ public class MenuTests : TestWorld
     {
         PlayerPrefs.SetString("Language", "German");
         Menu();
-        Assert.Equal(new[] { "Neues Spiel", "Checkpoint laden", "Beenden", "Optionen" }, Host.Labels());
+        Assert.Equal(new[] { "Neues Spiel", "Checkpoint laden", "Optionen", "Beenden" }, Host.Labels());
     }
 
     [Theory]
@@ -336,34 +329,6 @@ public class MenuTests : TestWorld
         Assert.Equal(german, shown.Split("\n\n")[0]);
     }
 
-    // A checkpoint picker with one checkpoint per act, as UnlockAllCheckpoints walks it.
-    static void Checkpoints()
-    {
-        GameObject Act(string name, string checkpoint)
-        {
-            GameObject act = new GameObject(name);
-            Scenes.Ui(checkpoint, act.transform, 960, 540, 400, 300).AddComponent<CheckpointPositionHolder>();
-            act.SetActive(false);
-            return act;
-        }
-        GameObject Positions()
-        {
-            GameObject positions = new GameObject("Positions");
-            new GameObject("Position").transform.SetParent(positions.transform);
-            return positions;
-        }
-        Engine.Build(() =>
-        {
-            CheckpointController picker = new GameObject("CheckpointController").AddComponent<CheckpointController>();
-            picker.act1 = Act("ACT_1", "actI_cp1");
-            picker.act2 = Act("ACT_2", "actII_cp1");
-            picker.act3 = Act("ACT_3", "actIII_cp1");
-            picker.act1checkpoints = Positions();
-            picker.act2checkpoints = Positions();
-            picker.act3checkpoints = Positions();
-        });
-    }
-
     // The title's first click starts a timer of one tick a second; at the 15th tick 13 or 14 clicks unlock everything.
     [Theory]
     [InlineData(12, 0f, false)]
@@ -374,15 +339,14 @@ public class MenuTests : TestWorld
     public void TheTitleCheatUnlocksEveryCheckpointAfterItsPresses(int presses, float pauseBeforeLast, bool unlocked)
     {
         Menu();
-        Checkpoints();
-        Engine.Step();
         for (int i = 0; i < presses; i++)
         {
             if (i == presses - 1) Engine.Run(pauseBeforeLast);
             Assert.True(Host.Click("SoullessTitle"));
         }
         Engine.Run(18f);
-        Assert.Equal(unlocked ? new[] { "actI_cp1", "actII_cp1", "actIII_cp1" } : new string[0], Custom_SaveLoad.unlockedCheckpoints);
+        // All 14 of the menu's checkpoint picker, which is still closed.
+        Assert.Equal(unlocked ? 14 : 0, Custom_SaveLoad.unlockedCheckpoints.Count);
         Assert.Empty(Engine.exceptions);
     }
 }
