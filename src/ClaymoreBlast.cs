@@ -34,8 +34,9 @@ public class ClaymoreBlast : MonoBehaviour {
 	IEnumerator RemoveBlast()
 	{
 		yield return new WaitForSeconds(effectTime);
-		if (GetComponentInParent<Claymore>() != null)
-			Destroy(GetComponentInParent<Claymore>());
+		Claymore claymore = GetComponentInParent<Claymore>();
+		if (claymore != null)
+			Destroy(claymore);
 		Destroy(gameObject);
 	}
 }
