@@ -4,14 +4,14 @@ public class DisableJumpAndGlide : MonoBehaviour {
 
 	private bool startedEnd;
 
-	void Update () {
+	void LateUpdate () {
 		if (startedEnd) {
 			PlayerBehaviour.canJump = false;
 			PlayerBehaviour.canGlide = false;
 		}
 	}
 	/// <summary>
-	/// Any Player entry turns off jumping and gliding globally, and Update keeps them off; nothing here turns them back on.
+	/// Any Player entry turns off jumping and gliding globally, and LateUpdate keeps them off; nothing here turns them back on.
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D col){
 		if (col.gameObject.tag == "Player") {

@@ -16,9 +16,9 @@ public class Options_resolution : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		text = GetComponent<UnityEngine.UI.Text>();
-		text.text = Screen.currentResolution.width + "x" + Screen.currentResolution.height;
+		text.text = Screen.width + "x" + Screen.height;
 		// Start runs after OnEnable, so resolutions is already filled here.
-		currentIndex = System.Array.FindIndex(resolutions, r => r.width == Screen.currentResolution.width && r.height == Screen.currentResolution.height);
+		currentIndex = System.Array.FindIndex(resolutions, r => r.width == Screen.width && r.height == Screen.height);
 
 		OptionsMenuOneControl.PressedAccept += new OptionsMenuOneControl.PressedAcceptEventHandler(SetCurrentResolution);
 	}
@@ -29,9 +29,9 @@ public class Options_resolution : MonoBehaviour {
 		// Screen.resolutions is copied on enable; Previous and Next read the live list, which must
 		// keep the same length.
 		resolutions = Screen.resolutions;
-		text.text = Screen.currentResolution.width + "x" + Screen.currentResolution.height;
-		// The entry of the current resolution, which the label shows, starts selected.
-		currentIndex = System.Array.FindIndex(resolutions, r => r.width == Screen.currentResolution.width && r.height == Screen.currentResolution.height);
+		text.text = Screen.width + "x" + Screen.height;
+		// The entry of the window's size (the screen's in fullscreen), which the label shows, starts selected.
+		currentIndex = System.Array.FindIndex(resolutions, r => r.width == Screen.width && r.height == Screen.height);
 	}
 
 	void OnDestroy()

@@ -416,9 +416,10 @@ public partial class MechanicsTests : TestWorld
             robot = Obj("RobotTalk");
             sc = Obj("SC");
             Add<pzl2_specialRobotCheckpoint>(Zone(Obj("RobotCheckpoint", 0f, 1f)), c => { c.robotTalk = robot; c.sc = sc; });
+            // The zone is built before the player, so its updates come first.
+            Add<DisableJumpAndGlide>(Zone(Obj("NoJump", 10f, 1f)));
             PlayerWorld.Ground(0f, 0f, 40f);
             ply = PlayerWorld.Player(new Vector3(0f, PlayerWorld.FeetBelowPivot, 0f));
-            Add<DisableJumpAndGlide>(Zone(Obj("NoJump", 10f, 1f)));
         });
         Engine.Run(0.1f);
         Assert.False(robot.activeSelf);

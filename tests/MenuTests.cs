@@ -145,10 +145,11 @@ public class MenuTests : TestWorld
         {
             Options();
             Arrow(i == 0 ? "resolution" : "language", false);
+            if (i == 0) Arrow("fullscreen", false);
             Assert.True(Host.Click("Accept"));
             Engine.Run(0.3f);
         }
-        Assert.Equal((1280, 720), (Screen.width, Screen.height));
+        Assert.Equal((1280, 720, false), (Screen.width, Screen.height, Screen.fullScreen));
     }
 
     [Theory]
