@@ -11,8 +11,6 @@ public class PlayerHazardTests : TestWorld
     const float Floor = 0f;
     static readonly float Standing = Floor + PlayerWorld.FeetBelowPivot;
 
-    // The shared statics these jobs read, as a fresh game would have them.
-
     // A level scene built by build (rebuilt on a reload), loaded.
     static void Level(Action build)
     {
