@@ -222,7 +222,7 @@ public class AirBalloonControls : MonoBehaviour {
             rotation = new Vector3(0, 0, 0);
         }
 
-        if(PlayerBehaviour.dead)
+        if(PlayerBehaviour.dead && !dead)
         {
             DisableDriving();
             Die();

@@ -98,6 +98,12 @@ public partial class MechanicsTests
         Assert.False(ply.GetComponent<Rigidbody2D>().isKinematic);
         Assert.Equal(0f, balloon.GetComponentInChildren<Mobile_BalloonReleaseBar>().transform.localScale.x);
         Assert.Empty(Engine.exceptions);
+
+        // The player dies: the balloon's one-second death sound plays once.
+        balloon.destroyBalloon.clip = new AudioClip();
+        PlayerBehaviour.dead = true;
+        Engine.Run(1.5f);
+        Assert.False(balloon.destroyBalloon.isPlaying);
     }
 
     [Fact]
