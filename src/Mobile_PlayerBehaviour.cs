@@ -212,9 +212,9 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 				// velocity passes through unchanged.
 				plyRB.velocity = Vector3.SmoothDamp(plyRB.velocity, new Vector3(horizontalInput * moveSpeed * Time.deltaTime, plyRB.velocity.y), ref someVelocity, Time.deltaTime * 2.5f);
 			} else {
-				// While canMoveLeft is false the target x goes through Mathf.Abs, so any left
-				// input pushes the player right instead of stopping him.
-				plyRB.velocity = Vector3.SmoothDamp(plyRB.velocity, new Vector3(Mathf.Abs(horizontalInput * moveSpeed * Time.deltaTime), plyRB.velocity.y), ref someVelocity, Time.deltaTime * 2.5f);
+				// While canMoveLeft is false the target x is kept at 0 or above, so any left
+				// input stops the player.
+				plyRB.velocity = Vector3.SmoothDamp(plyRB.velocity, new Vector3(Mathf.Max(horizontalInput * moveSpeed * Time.deltaTime, 0f), plyRB.velocity.y), ref someVelocity, Time.deltaTime * 2.5f);
 			}
 		}
 	}
@@ -476,6 +476,7 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 					canJump = true;
 				}
 				jumpTimerOnce = false;
+				jumpTimer = 0f;
 			}
 
 			if(WindTurbine.insideTurbine && !gliding) {
@@ -632,6 +633,7 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 					canJump = true;
 				}
 				jumpTimerOnce = false;
+				jumpTimer = 0f;
 			}
 
 			CheckRotationInverted();
@@ -717,6 +719,7 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 					canJump = true;
 				}
 				jumpTimerOnce = false;
+				jumpTimer = 0f;
 			}
 			
 			CheckRotationInverted();
@@ -837,6 +840,7 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 				}
 			}
 
+			StartCoroutine(Reload());
 			dieOnce = false;
 		}
 		//vynuluj farbu hraca
@@ -845,9 +849,6 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 		//lensove svetlo
 		deathFlare.brightness = Mathf.Lerp(deathFlare.brightness, 0.7f, Time.deltaTime * 2f);
 		deathFlare.color = Color.Lerp(deathFlare.color, new Color32(0, 0, 0, 0), Time.deltaTime * 2f);
-		// This starts a new Reload coroutine on every frame Die runs, so several scene loads are
-		// queued, each 1.5 s after its own start.
-		StartCoroutine(Reload());
 	}
 
 	//pockaj po vypnuti pred reloadom

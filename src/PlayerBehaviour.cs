@@ -247,9 +247,9 @@ public class PlayerBehaviour : MonoBehaviour {
 				// gravity and jumps are not damped.
 				plyRB.velocity = Vector3.SmoothDamp (plyRB.velocity,new Vector3 (horizontalInput * moveSpeed * Time.deltaTime, plyRB.velocity.y) , ref someVelocity, Time.deltaTime * 2.5f);
 			} else {
-				// While leftward movement is blocked, Abs turns any left input into a rightward
-				// target of the same size, so the hero can only go right.
-				plyRB.velocity = Vector3.SmoothDamp (plyRB.velocity,new Vector3 (Mathf.Abs(horizontalInput * moveSpeed * Time.deltaTime), plyRB.velocity.y) , ref someVelocity, Time.deltaTime * 2.5f);
+				// While leftward movement is blocked, any left input gives a target of 0, so the
+				// hero can only go right.
+				plyRB.velocity = Vector3.SmoothDamp (plyRB.velocity,new Vector3 (Mathf.Max(horizontalInput * moveSpeed * Time.deltaTime, 0f), plyRB.velocity.y) , ref someVelocity, Time.deltaTime * 2.5f);
 			}
 		}
 	}
@@ -810,6 +810,7 @@ public class PlayerBehaviour : MonoBehaviour {
                     Instantiate(gib7, transform.position, Quaternion.identity);
                 }
             }
+            StartCoroutine (Reload ());
             dieOnce = false;
 		}
 
@@ -821,9 +822,6 @@ public class PlayerBehaviour : MonoBehaviour {
 		deathFlare.brightness = Mathf.Lerp (deathFlare.brightness, 0.7f, Time.deltaTime * 2);
 		deathFlare.color = Color.Lerp (deathFlare.color, new Color32 (0, 0, 0, 0), Time.deltaTime * 2);
 
-		// This runs every frame while dead, so many Reload coroutines are queued, each firing 1.5
-		// s after it was started.
-		StartCoroutine (Reload ());
 	}
 
 	IEnumerator Reload() {
