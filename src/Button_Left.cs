@@ -23,8 +23,8 @@ public class Button_Left : UI_ButtonClick {
 	IEnumerator Input()
 	{
 		// Drops by 0.5 each frame until the value goes below -1, so from 0 it passes -0.5, -1.0
-		// and stops at -1.5.
-		while (PlayerBehaviourInterphaseI.horizontalInput >= -1f)
+		// and stops at -1.5; a release stops it sooner.
+		while (mouseIn && PlayerBehaviourInterphaseI.horizontalInput >= -1f)
 		{
 			PlayerBehaviourInterphaseI.horizontalInput-=0.5f;
 			PlayerBehaviour.horizontalInput-=0.5f;

@@ -17,8 +17,9 @@ public class Button_Right : UI_ButtonClick {
 
 	IEnumerator HandleInput()
 	{
-		// Rises by 0.5 each frame until the value goes above 1, so from 0 it stops at 1.5.
-		while (PlayerBehaviourInterphaseI.horizontalInput <= 1f)
+		// Rises by 0.5 each frame until the value goes above 1, so from 0 it stops at 1.5; a
+		// release stops it sooner.
+		while (mouseIn && PlayerBehaviourInterphaseI.horizontalInput <= 1f)
 		{
 				PlayerBehaviourInterphaseI.horizontalInput+=0.5f;
 				PlayerBehaviour.horizontalInput+=0.5f;

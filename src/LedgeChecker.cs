@@ -49,6 +49,12 @@ public class LedgeChecker : MonoBehaviour
 	{
 		float xAxis = Mobile_AxisController.xAxis;
 
+		// Only a hanging player drops or climbs.
+		if (grabbedLedge == false)
+		{
+			return;
+		}
+
 		// Pressing away from the wall drops, with a sideways push away from it; any other
 		// direction tries to climb.
 		if (sideFacing == 1)

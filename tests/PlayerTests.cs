@@ -58,6 +58,8 @@ public class PlayerTests : TestWorld
         Engine.Run(0.5f);
         Assert.InRange(Ply.transform.position.x - x, 0f, 0.3f);
 
+        // Jump as the finger turns left, hanging on no ledge.
+        Drag(-200);
         Jump();
         float top = Standing;
         for (int i = 0; i < 40; i++) { Engine.Step(); top = Math.Max(top, Ply.transform.position.y); }
@@ -400,6 +402,14 @@ public class PlayerTests : TestWorld
         Ply.SendMessage("Move");
         Engine.Run(0.5f);
         Assert.True(Ply.transform.position.x > 1f);
+        // Blocked from the left, a left drag stops him.
+        Release();
+        Engine.Run(0.5f);
+        Mobile_PlayerBehaviour.canMoveLeft = false;
+        float x = Ply.transform.position.x;
+        Drag(-200);
+        Engine.Run(0.5f);
+        Assert.InRange(Ply.transform.position.x - x, -0.01f, 0.05f);
     }
 
     // The interphase (build index 3): the intro freezes the player, the hope light's arrival (IntroBehaviour's timer,
@@ -454,6 +464,21 @@ public class PlayerTests : TestWorld
         Assert.Equal(x, Ply.transform.position.x, 2);
         Assert.True(anim.GetBool("lookDown"));
         Assert.True(Engine.exceptions.Count == 0, string.Join("\n", Engine.log.Where(l => l.StartsWith("Exception")).Take(3)));
+    }
+
+    // A quick tap on the interphase's left or right button: the walk ends with the release.
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void AQuickTapOnAnInterphaseArrowStopsWithTheRelease(bool left)
+    {
+        Level(() => { PlayerWorld.Ground(0, Floor, 40); PlayerWorld.InterphasePlayer<PlayerBehaviourInterphaseI>(new Vector3(0, Standing, 0)); });
+        UI_ButtonClick arrow = left ? PlayerWorld.Control<Button_Left>() : PlayerWorld.Control<Button_Right>();
+        arrow.OnButtonPressed();
+        Engine.Step();
+        arrow.OnButtonOut();
+        Engine.Run(1f);
+        Assert.InRange(Ply.transform.position.x, -0.2f, 0.2f);
     }
 
     // A finger held on the left half, dragged right, also pressing the interphase's right button: each controller
