@@ -120,12 +120,10 @@ public class ChangeGravity : MonoBehaviour
          if (goRightToLeft) {
              ply.transform.position -= new Vector3(speed, 0, 0);
              if(rotateUp) {
-                // This direction multiplies the lerp factor by speed while the other does not, so
-                // the rotation rates differ unless speed is 1.
-                ply.transform.rotation = Quaternion.Lerp(ply.transform.rotation, Quaternion.Euler(new Vector3(ply.transform.rotation.x, ply.transform.rotation.y, 180)), Time.deltaTime * speed);
+                ply.transform.rotation = Quaternion.Lerp(ply.transform.rotation, Quaternion.Euler(new Vector3(ply.transform.rotation.x, ply.transform.rotation.y, 180)), Time.deltaTime);
              }
              else {
-                ply.transform.rotation = Quaternion.Lerp(ply.transform.rotation, Quaternion.Euler(new Vector3(ply.transform.rotation.x, ply.transform.rotation.y, 0)), Time.deltaTime * speed);
+                ply.transform.rotation = Quaternion.Lerp(ply.transform.rotation, Quaternion.Euler(new Vector3(ply.transform.rotation.x, ply.transform.rotation.y, 0)), Time.deltaTime);
              }
              if(!changeGravityOnce) {
                  audio.Play();    

@@ -199,6 +199,7 @@ public class PlayerBehaviourInterphaseI : MonoBehaviour
                 canJump = true;
 
             jumpTimerOnce = false;
+            jumpTimer = 0;
         }
 
         #endregion
