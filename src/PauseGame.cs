@@ -8,9 +8,10 @@ public class PauseGame : UI_ButtonClick
 
     public static bool paused;
     /// <summary>
-    /// Time scale before pausing, restored on resume so a scene running slowed stays slowed.
+    /// Time scale before pausing, restored on resume so a scene running slowed stays slowed; the
+    /// normal 1 until a pause saves it.
     /// </summary>
-    float savedTimeScale;
+    float savedTimeScale = 1f;
     public static bool unpause;
 
     bool pressedAnything;
