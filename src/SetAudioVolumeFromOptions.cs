@@ -14,8 +14,9 @@ public class SetAudioVolumeFromOptions : MonoBehaviour {
 	void OnEnable () {
 		audio = GetComponent<AudioSource>();
 		// Uses the source's volume at enable as the full level; a later enable reads back whatever
-		// was last set.
-		maxVolume = audio.volume;
+		// was last set, but not the silence written while the option is off.
+		if(audio.volume > 0)
+			maxVolume = audio.volume;
 		minVolume = maxVolume/10;
 		StartCoroutine(CheckForAudioChange());
 	}
