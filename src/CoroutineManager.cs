@@ -185,7 +185,7 @@ public class CoroutineManager : MonoBehaviour {
         if( coroutine.fiberSource != null) {
             CoroutineNode newCoroutine = new CoroutineNode(coroutine.fiberSource);
             removeCoroutine(coroutine);
-            startCoroutine(newCoroutine.fiberEnum);
+            addCoroutine(newCoroutine);
             return newCoroutine;
         }
         return coroutine;
