@@ -99,15 +99,16 @@ public class LoadDoorBehaviour : MonoBehaviour {
 							activated = false;
 							areyousure.gameObject.SetActive(true);
 							PlayerBehaviour.canPlyMove = false;
-							// The handler is added on every press and removed only in NotSure or
-							// OnDisable. Between those, repeated presses can stack more than one
-							// subscription.
+							// Removed first, so repeated presses before NotSure or OnDisable keep a
+							// single subscription.
+							areyousure.ClickedYes -= SureToLoadOtherworld;
 							areyousure.ClickedYes += SureToLoadOtherworld;
 						}						
 						if(interphase) {
 							activated = false;
 							areyousure.gameObject.SetActive(true);
 							PlayerBehaviour.canPlyMove = false;
+							areyousure.ClickedYes -= SureToLoadInterphase;
 							areyousure.ClickedYes += SureToLoadInterphase;
 						}
 					}
