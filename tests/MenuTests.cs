@@ -166,6 +166,10 @@ public class MenuTests : TestWorld
             music.volume = 0.8f;
             music.gameObject.AddComponent<SetAudioVolumeFromOptions>();
         });
+        // Switched off and on again while muted, it keeps the music's level for later.
+        SetAudioVolumeFromOptions follower = music.GetComponent<SetAudioVolumeFromOptions>();
+        follower.enabled = false;
+        follower.enabled = true;
         Options();
         Arrow("audio", false);
         Engine.Step();
@@ -243,6 +247,10 @@ public class MenuTests : TestWorld
     public void EscapeOrThePauseButtonPausesAndContinueResumesAtTheTimeScaleFromBefore(bool escape)
     {
         PauseGame pause = PauseMenu();
+        // A request to resume while not paused leaves the game running.
+        PauseGame.unpause = true;
+        Engine.Step();
+        Assert.Equal(1f, Time.timeScale);
         Time.timeScale = 0.5f;
         if (escape) Input.PressKey(KeyCode.Escape);
         else pause.PressedPause();
@@ -275,6 +283,14 @@ public class MenuTests : TestWorld
         Assert.Equal(new[] { "ACT I - Interphase", next, then }.Where(s => s != null), Engine.loadedScenes);
         Assert.Equal(1f, Time.timeScale);
         Assert.True(Engine.exceptions.Count == 0, string.Join("\n", Engine.log));
+    }
+
+    [Fact]
+    public void AReplayedCoroutineRunsAsTheNodeItReturns()
+    {
+        CoroutineNode node = CoroutineManager.Core.replayCoroutine(CoroutineManager.Core.startCoroutine(new object[0]));
+        Engine.Step(2);
+        Assert.True(node.finished);
     }
 
     [Fact]
