@@ -32,7 +32,8 @@ public class Options_discardApply : MonoBehaviour, IPointerEnterHandler, IPointe
 
 	// Update is called once per frame
 	void Update () {
-		if(isOver)
+		// Only the highlighted one of the pair passes the click on, not both.
+		if(isOver && image.enabled)
 		{
 			// The same click goes to the confirm dialog or, for newGame, to the fade.
 			if(Input.GetMouseButtonDown(0) && !newGame)
