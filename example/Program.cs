@@ -222,8 +222,8 @@ public static class Scenes
 
     // The checkpoint picker that Load Checkpoint opens (hiding mainMenu): the act buttons, each act's row of pictures
     // named as the levels' Checkpoint objects, with markers where each one places the player, and the yes/no dialog.
-    // Entries past an act's start carry the state flags of the story so far. The pictures slide by world position
-    // (iTween.MoveTo) to an anchored x at y 0, so the rows sit at the origin, where the two agree.
+    // Entries past an act's start carry the state flags of the story so far. The pictures slide 450 a step within
+    // their row (iTween.MoveTo, local).
     static GameObject CheckpointPicker(GameObject mainMenu)
     {
         GameObject picker = new GameObject("LoadCheckpointObjects");

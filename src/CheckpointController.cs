@@ -150,11 +150,11 @@ public class CheckpointController : MonoBehaviour {
 			foreach(GameObject child in checkpointACTi)
 			{
 				RectTransform localTransform = child.GetComponent<RectTransform>();
-				Vector3 position = new Vector3(localTransform.anchoredPosition.x + 450, 0,0);
+				Vector3 position = localTransform.localPosition + new Vector3(450, 0,0);
 				// Cleared before the tweens start; EnableControls sets it back on completion, and
 				// FadeOutCoroutine waits for that.
 				canMove = false;
-				iTween.MoveTo(child, iTween.Hash("position", position, "time", 0.1f, "oncomplete", "EnableControls", "oncompletetarget", this.gameObject));
+				iTween.MoveTo(child, iTween.Hash("position", position, "islocal", true, "time", 0.1f, "oncomplete", "EnableControls", "oncompletetarget", this.gameObject));
 			}
 		   selectedCheckpoint --;
 		}
@@ -163,9 +163,9 @@ public class CheckpointController : MonoBehaviour {
 			foreach(GameObject child in checkpointACTii)
 			{
 				RectTransform localTransform = child.GetComponent<RectTransform>();
-				Vector3 position = new Vector3(localTransform.anchoredPosition.x + 450, 0,0);
+				Vector3 position = localTransform.localPosition + new Vector3(450, 0,0);
 				canMove = false;
-				iTween.MoveTo(child, iTween.Hash("position", position, "time", 0.1f, "oncomplete", "EnableControls", "oncompletetarget", this.gameObject));
+				iTween.MoveTo(child, iTween.Hash("position", position, "islocal", true, "time", 0.1f, "oncomplete", "EnableControls", "oncompletetarget", this.gameObject));
 			}
 			selectedCheckpoint --;
 		}
@@ -174,9 +174,9 @@ public class CheckpointController : MonoBehaviour {
 			foreach(GameObject child in checkpointACTiii)
 			{
 				RectTransform localTransform = child.GetComponent<RectTransform>();
-				Vector3 position = new Vector3(localTransform.anchoredPosition.x + 450, 0,0);
+				Vector3 position = localTransform.localPosition + new Vector3(450, 0,0);
 				canMove = false;
-				iTween.MoveTo(child, iTween.Hash("position", position, "time", 0.1f, "oncomplete", "EnableControls", "oncompletetarget", this.gameObject));
+				iTween.MoveTo(child, iTween.Hash("position", position, "islocal", true, "time", 0.1f, "oncomplete", "EnableControls", "oncompletetarget", this.gameObject));
 			}
 			selectedCheckpoint --;
 		}
@@ -190,9 +190,9 @@ public class CheckpointController : MonoBehaviour {
 			foreach(GameObject child in checkpointACTi)
 			{
 				RectTransform localTransform = child.GetComponent<RectTransform>();
-				Vector3 position = new Vector3(localTransform.anchoredPosition.x - 450, 0,0);
+				Vector3 position = localTransform.localPosition - new Vector3(450, 0,0);
 				canMove = false;
-				iTween.MoveTo(child, iTween.Hash("position", position, "time", 0.1f, "oncomplete", "EnableControls", "oncompletetarget", this.gameObject));
+				iTween.MoveTo(child, iTween.Hash("position", position, "islocal", true, "time", 0.1f, "oncomplete", "EnableControls", "oncompletetarget", this.gameObject));
 			}
 			selectedCheckpoint ++;
 		}
@@ -201,9 +201,9 @@ public class CheckpointController : MonoBehaviour {
 			foreach(GameObject child in checkpointACTii)
 			{
 				RectTransform localTransform = child.GetComponent<RectTransform>();
-				Vector3 position = new Vector3(localTransform.anchoredPosition.x - 450, 0,0);
+				Vector3 position = localTransform.localPosition - new Vector3(450, 0,0);
 				canMove = false;
-				iTween.MoveTo(child, iTween.Hash("position", position, "time", 0.1f, "oncomplete", "EnableControls", "oncompletetarget", this.gameObject));
+				iTween.MoveTo(child, iTween.Hash("position", position, "islocal", true, "time", 0.1f, "oncomplete", "EnableControls", "oncompletetarget", this.gameObject));
 			}
 			selectedCheckpoint ++;
 		}
@@ -212,9 +212,9 @@ public class CheckpointController : MonoBehaviour {
 			foreach(GameObject child in checkpointACTiii)
 			{
 				RectTransform localTransform = child.GetComponent<RectTransform>();
-				Vector3 position = new Vector3(localTransform.anchoredPosition.x - 450, 0,0);
+				Vector3 position = localTransform.localPosition - new Vector3(450, 0,0);
 				canMove = false;
-				iTween.MoveTo(child, iTween.Hash("position", position, "time", 0.1f, "oncomplete", "EnableControls", "oncompletetarget", this.gameObject));
+				iTween.MoveTo(child, iTween.Hash("position", position, "islocal", true, "time", 0.1f, "oncomplete", "EnableControls", "oncompletetarget", this.gameObject));
 			}
 			selectedCheckpoint ++;
 		}
