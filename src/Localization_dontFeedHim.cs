@@ -46,7 +46,7 @@ public class Localization_dontFeedHim : MonoBehaviour {
                 txt.text = "Не\nкормить\nего";
                 break;
             case "Spanish":
-                txt.text = "No le des de\nde comer";
+                txt.text = "No le des\nde comer";
                 break;
             // An unmatched value leaves the text unchanged and logs each frame.
             default:
