@@ -15,7 +15,7 @@ public class SetAudioVolumeFromOptions : MonoBehaviour {
 		audio = GetComponent<AudioSource>();
 		// Uses the source's volume at enable as the full level; a later enable reads back whatever
 		// was last set, but not the silence written while the option is off.
-		if(audio.volume > 0)
+		if(audio.volume > 0 || PlayerPrefs.GetInt("AudioVolume",10) != 0)
 			maxVolume = audio.volume;
 		minVolume = maxVolume/10;
 		StartCoroutine(CheckForAudioChange());
