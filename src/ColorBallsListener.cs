@@ -19,6 +19,7 @@ public class ColorBallsListener : MonoBehaviour {
     {
         ColorButtonSwitch.SwitchStepped += new ColorButtonSwitch.SwitchSteppedEventHandler(IncreaseTimes);
         times = 0;
+        finished = 0;
     }
 
     /// <summary>
@@ -29,10 +30,10 @@ public class ColorBallsListener : MonoBehaviour {
         if (times != 6)
         {
             times++;
-        }
-        if (times == 6)
-        {
-            StartCoroutine(CheckFinished());
+            if (times == 6)
+            {
+                StartCoroutine(CheckFinished());
+            }
         }
     }
 

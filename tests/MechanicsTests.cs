@@ -493,7 +493,7 @@ public partial class MechanicsTests : TestWorld
     [InlineData("RBYYRY", false)]
     public void SteppingOnTheColourSwitchesMixesTheBallsAndTheRightMixesOpenTheDoor(string steps, bool opens)
     {
-        ColorBallsListener.finished = 0;
+        ColorBallsListener.finished = 3; // as a puzzle solved before a reload leaves it
         GameObject ply = null, door = null;
         ColorBallBehaviour[] balls = new ColorBallBehaviour[6];
         ColorPuzzleCompleted completed = null;
@@ -538,6 +538,9 @@ public partial class MechanicsTests : TestWorld
         {
             Assert.Equal(steps[5] == 'R' ? Red : Yellow, balls[5].paintedColor);
             Assert.Equal(Color.green, completed.GetComponentInChildren<SpriteRenderer>().color);
+            ply.transform.position = new Vector3(-5f, 0.5f, 0f);
+            Engine.Run(1f);
+            Assert.NotEqual(Color.white, balls[0].paintedColor);
         }
         else
         {
