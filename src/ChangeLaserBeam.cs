@@ -24,12 +24,13 @@ public class ChangeLaserBeam : MonoBehaviour
     }
 
     /// <summary>
-    /// On exit the swap is undone at once, without the delay.
+    /// On exit the swap is undone at once, without the delay, and a swap still pending is dropped.
     /// </summary>
     void OnTriggerExit2D(Collider2D col)
     {
         if (col.gameObject.tag == "LaserBlocker")
         {
+            StopAllCoroutines();
             mySprite.enabled = true;
             if (changeLaser != null)
             {

@@ -243,7 +243,7 @@ namespace UnityEngine
             return c;
         }
 
-        internal void StopAllCoroutines()
+        public void StopAllCoroutines()
         {
             foreach (Coroutine c in coroutines) c.done = true;
             coroutines.Clear();

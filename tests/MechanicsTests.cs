@@ -674,6 +674,11 @@ public partial class MechanicsTests : TestWorld
         Assert.True(beam.enabled);
         Assert.False(changed.enabled);
         Near(0f, door.transform.position.y);
+        blocker.transform.position = Vector3.zero;
+        Engine.Run(0.1f);
+        blocker.transform.position = new Vector3(5f, 0f, 0f);
+        Engine.Run(1f);
+        Assert.True(beam.enabled);
     }
 
     // ---- wind ----
