@@ -32,10 +32,13 @@ public class LaserController : MonoBehaviour
         laserBeam = laserBody.transform.GetChild(0).gameObject;
         laserBall = laserBody.transform.GetChild(1).gameObject;
 
-        // Full scales are captured before zeroing, so the beam starts hidden and power-on can
-        // restore it.
-        laserBallFullScale = laserBall.transform.localScale;
-        laserBeamFullScale = laserBeam.transform.localScale;
+        // Full scales are captured on the first enable, before zeroing, so the beam starts hidden
+        // and power-on can restore it.
+        if (laserBeamFullScale == Vector3.zero)
+        {
+            laserBallFullScale = laserBall.transform.localScale;
+            laserBeamFullScale = laserBeam.transform.localScale;
+        }
 
         laserBall.transform.localScale = new Vector3(0,0,0);
         laserBeam.transform.localScale = new Vector3 (0,0,0);

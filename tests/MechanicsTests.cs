@@ -626,6 +626,8 @@ public partial class MechanicsTests : TestWorld
         });
         float Beam(int i) => lasers[i].transform.GetChild(0).GetChild(0).localScale.y;
         Engine.Run(0.5f);
+        lasers[0].gameObject.SetActive(false);
+        lasers[0].gameObject.SetActive(true);
         Assert.Equal(0f, Beam(0));
         Engine.Run(0.8f);
         Near(6f, Beam(0));
