@@ -21,8 +21,7 @@ public class SwitchOnTimer : MonoBehaviour
     {
         if (swa.activated)
         {
-            // The timer only runs while on, but it is not cleared when the player turns the lever
-            // off early, so the remaining time carries over.
+            // The timer only runs while on; turning the lever off early clears it below.
             timer += Time.deltaTime;
 
             if (timerAudio.isPlaying == false)
@@ -30,7 +29,7 @@ public class SwitchOnTimer : MonoBehaviour
                 timerAudio.Play();
             }
         }
-        if (timer >= finishTime)
+        if (timer >= finishTime || !swa.activated)
         {
             // Writing activated here lets SwitchActivator play its off sound and raise
             // SwitchDisabled on its next Update.

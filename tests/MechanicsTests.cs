@@ -209,7 +209,7 @@ public partial class MechanicsTests : TestWorld
         Engine.Build(() =>
         {
             swa = Lever(0f, 0f);
-            Add<SwitchOnTimer>(swa.gameObject, t => { t.finishTime = 2f; t.timerAudio = swa.gameObject.AddComponent<AudioSource>(); });
+            Add<SwitchOnTimer>(swa.gameObject, t => { t.finishTime = 2f; t.timerAudio = swa.gameObject.AddComponent<AudioSource>(); t.timerAudio.clip = new AudioClip(); t.timerAudio.loop = true; });
             door = Obj("Door", 5f, 0f);
             Add<ButtonDoor>(door, d => { d.noNeedForButton = true; d.swa = swa; d.offset = new Vector3(0f, 3f, 0f); d.upSpeed = d.downSpeed = 10f; });
             Player(0f, 0f);
@@ -222,6 +222,14 @@ public partial class MechanicsTests : TestWorld
         Engine.Run(2f);
         Assert.False(swa.activated);
         Near(0f, door.transform.position.y);
+        PressAction();
+        Engine.Run(1f);
+        PressAction();
+        Engine.Run(0.1f);
+        Assert.False(swa.GetComponent<SwitchOnTimer>().timerAudio.isPlaying);
+        PressAction();
+        Engine.Run(1.5f);
+        Assert.True(swa.activated);
     }
 
     [Fact]
