@@ -57,13 +57,19 @@ public class BombicaBehaviour : MonoBehaviour
         if (col.tag == "BalloonHead")
         {
             col.gameObject.GetComponentInParent<AirBalloonControls>().Die();
-            GetComponentInChildren<ClaymoreBlast>().Explode();
+            if (transform.childCount != 0)
+            {
+                GetComponentInChildren<ClaymoreBlast>().Explode();
+            }
         }
         if (col.tag == "Balloon")
         {
             // A bomb hitting the balloon kills the player found by the name Player.
             GameObject.Find("Player").GetComponent<PlayerBehaviour>().Die();
-            GetComponentInChildren<ClaymoreBlast>().Explode();
+            if (transform.childCount != 0)
+            {
+                GetComponentInChildren<ClaymoreBlast>().Explode();
+            }
         }
     }
 }
