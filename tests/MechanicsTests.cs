@@ -209,7 +209,7 @@ public partial class MechanicsTests : TestWorld
         Engine.Build(() =>
         {
             swa = Lever(0f, 0f);
-            Add<SwitchOnTimer>(swa.gameObject, t => { t.finishTime = 2f; t.timerAudio = swa.gameObject.AddComponent<AudioSource>(); });
+            Add<SwitchOnTimer>(swa.gameObject, t => { t.finishTime = 2f; t.timerAudio = swa.gameObject.AddComponent<AudioSource>(); t.timerAudio.clip = new AudioClip(); t.timerAudio.loop = true; });
             door = Obj("Door", 5f, 0f);
             Add<ButtonDoor>(door, d => { d.noNeedForButton = true; d.swa = swa; d.offset = new Vector3(0f, 3f, 0f); d.upSpeed = d.downSpeed = 10f; });
             Player(0f, 0f);
@@ -222,6 +222,14 @@ public partial class MechanicsTests : TestWorld
         Engine.Run(2f);
         Assert.False(swa.activated);
         Near(0f, door.transform.position.y);
+        PressAction();
+        Engine.Run(1f);
+        PressAction();
+        Engine.Run(0.1f);
+        Assert.False(swa.GetComponent<SwitchOnTimer>().timerAudio.isPlaying);
+        PressAction();
+        Engine.Run(1.5f);
+        Assert.True(swa.activated);
     }
 
     [Fact]
@@ -493,7 +501,7 @@ public partial class MechanicsTests : TestWorld
     [InlineData("RBYYRY", false)]
     public void SteppingOnTheColourSwitchesMixesTheBallsAndTheRightMixesOpenTheDoor(string steps, bool opens)
     {
-        ColorBallsListener.finished = 0;
+        ColorBallsListener.finished = 3; // as a puzzle solved before a reload leaves it
         GameObject ply = null, door = null;
         ColorBallBehaviour[] balls = new ColorBallBehaviour[6];
         ColorPuzzleCompleted completed = null;
@@ -538,6 +546,9 @@ public partial class MechanicsTests : TestWorld
         {
             Assert.Equal(steps[5] == 'R' ? Red : Yellow, balls[5].paintedColor);
             Assert.Equal(Color.green, completed.GetComponentInChildren<SpriteRenderer>().color);
+            ply.transform.position = new Vector3(-5f, 0.5f, 0f);
+            Engine.Run(1f);
+            Assert.NotEqual(Color.white, balls[0].paintedColor);
         }
         else
         {
@@ -623,6 +634,8 @@ public partial class MechanicsTests : TestWorld
         });
         float Beam(int i) => lasers[i].transform.GetChild(0).GetChild(0).localScale.y;
         Engine.Run(0.5f);
+        lasers[0].gameObject.SetActive(false);
+        lasers[0].gameObject.SetActive(true);
         Assert.Equal(0f, Beam(0));
         Engine.Run(0.8f);
         Near(6f, Beam(0));
@@ -671,6 +684,11 @@ public partial class MechanicsTests : TestWorld
         Assert.True(beam.enabled);
         Assert.False(changed.enabled);
         Near(0f, door.transform.position.y);
+        blocker.transform.position = Vector3.zero;
+        Engine.Run(0.1f);
+        blocker.transform.position = new Vector3(5f, 0f, 0f);
+        Engine.Run(1f);
+        Assert.True(beam.enabled);
     }
 
     // ---- wind ----
