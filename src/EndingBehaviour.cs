@@ -233,10 +233,6 @@ public class EndingBehaviour : MonoBehaviour
 		yield return new WaitForSeconds(0.4f);
 
 		plyAnimator.SetBool("groundImpact", true);
-
-		// Progleda is also started by GravityDoYourShit, so it runs twice and the rain fade and
-		// hope light start twice.
-		StartCoroutine(Progleda());
 	}
 
 	private IEnumerator Progleda()

@@ -456,6 +456,7 @@ public class StoryTests : StoryWorld
         Assert.True(PlayerBehaviour.canPlyMove && !PlayerBehaviour.canGlide);
         Assert.Equal(20f, ply.GetComponent<PlayerBehaviour>().moveSpeed);
         Assert.True(black == null && !eyes.activeSelf);
+        Assert.Equal(1f, ending.rainSong.volume);
 
         MoveTo(ply, 300f, 0f);
         Assert.True(!PlayerBehaviour.canPlyMove && ply.GetComponent<Rigidbody2D>().isKinematic);
