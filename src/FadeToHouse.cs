@@ -83,7 +83,7 @@ public class FadeToHouse : MonoBehaviour
 			cam.orthographicSize = Mathf.SmoothDamp(cam.orthographicSize, sizeToFadeTo, ref velocity, Time.deltaTime * sizeLerpSpeed);
 		else if(inverseLerp)
 			{
-				cam.orthographicSize = Mathf.InverseLerp(cam.orthographicSize, sizeToFadeTo, Time.deltaTime * sizeLerpSpeed);
+				cam.orthographicSize = Mathf.Lerp(cam.orthographicSize, sizeToFadeTo, Time.deltaTime * sizeLerpSpeed);
 			}
 		}
 		if(shouldReallyLerpPos)

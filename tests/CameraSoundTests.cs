@@ -197,8 +197,10 @@ public class CameraSoundTests : SceneryWorld
         Assert.Equal(seen, Otherworld_Camera.cameraMove);
     }
 
-    [Fact]
-    public void FadeToHouseZoomsAndMovesTheCameraAfterItsDelays()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void FadeToHouseZoomsAndMovesTheCameraAfterItsDelays(bool inverse)
     {
         Camera cam = null;
         GameObject canvas = null;
@@ -207,7 +209,8 @@ public class CameraSoundTests : SceneryWorld
             cam = MainCamera(0f, 0f);
             canvas = Canvases(1)[0];
             FadeToHouse fade = cam.gameObject.AddComponent<FadeToHouse>();
-            fade.Lerp = true;
+            fade.Lerp = !inverse;
+            fade.inverseLerp = inverse;
             fade.sizeToFadeTo = 6f;
             fade.sizeLerpSpeed = 10f;
             fade.sizeLerpDelay = 0.5f;
