@@ -232,8 +232,8 @@ public class Act1Level1Behaviour : MonoBehaviour
 
         CameraFollowPlayer.followPlayerStatic = true;
 
-        StartCoroutine(AudioAutoFade.FadeAudio(1f, "in", introMusic));
-        StartCoroutine(AudioAutoFade.FadeAudio(0.1f, "out", hopeVoice));
+        CoroutineManager.Core.StartCoroutine(AudioAutoFade.FadeAudio(1f, "in", introMusic));
+        CoroutineManager.Core.StartCoroutine(AudioAutoFade.FadeAudio(0.1f, "out", hopeVoice));
 
         gameObject.SetActive(false);
     }

@@ -280,6 +280,7 @@ public class StoryTests : StoryWorld
         Assert.False(act.activeSelf);
         Assert.True(hope.GetComponent<HopeLightAppear>().enabled && CameraFollowPlayer.followPlayerStatic);
         Assert.True(PlayerBehaviour.canPlyMove);
+        Assert.True(GameObject.Find("IntroMusic").GetComponent<AudioSource>().volume > 0.99f && !hope.GetComponent<AudioSource>().isPlaying);
 
         ply.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         MoveTo(ply, 10f, 0f);
