@@ -64,6 +64,7 @@ public class WeaselTest : MonoBehaviour {
 			disagreeSwitch.canUseSwitch = false;
 
 			onlyOnce = true;
+			startSpeaking = true;
 		} else if (disagreeSwitch.activated && !onlyOnce) {
 			DialogChangeLanguage.Level3_HotelEnvyPart2 ();
 			CutsceneDialog.SetSubtitles ("You know what? You’re right!");
@@ -77,15 +78,16 @@ public class WeaselTest : MonoBehaviour {
 			disagreeSwitch.canUseSwitch = false;
 
 			onlyOnce = true;
+			startSpeaking = true;
 		}
-		// Unlocks the choice only after the opening lines are done, and clears the dialogue lists
-		// for the next speaker.
+		// Unlocks the choice only after the opening lines are done (not after the answer's reply),
+		// fades the voice out and clears the dialogue lists for the next speaker.
 		if (startSpeaking && CutsceneDialog.doneTalking) {
 			startSpeaking = false;
-			agreeSwitch.canUseSwitch = true;
-			disagreeSwitch.canUseSwitch = true;
-			agreeText.SetActive (true);
-			disagreeText.SetActive (true);
+			agreeSwitch.canUseSwitch = !onlyOnce;
+			disagreeSwitch.canUseSwitch = !onlyOnce;
+			agreeText.SetActive (!onlyOnce);
+			disagreeText.SetActive (!onlyOnce);
 			StartCoroutine (AudioAutoFade.FadeAudio (0.1f, "out", audio));
 			DialogChangeLanguage.ClearAllLists ();
 		}

@@ -43,7 +43,6 @@ public class WormTest : MonoBehaviour {
 		}
 	}
 	void Update(){
-		// Unlike the other answer, this branch leaves both switches usable after it runs.
 		if (foodSwitch.activated && !onlyOnce) {
 			DialogChangeLanguage.Level3_HotelGluttonyPart2 ();
 			CutsceneDialog.SetSubtitles ("Mhmm, thank you, me much grateful!");
@@ -53,8 +52,11 @@ public class WormTest : MonoBehaviour {
 			PlayerPrefs.SetInt ("failedTests", 1);
 			feedHimText.SetActive (false);
 			dontFeedHimText.SetActive (false);
+			foodSwitch.canUseSwitch = false;
+			dontFoodSwitch.canUseSwitch = false;
 
 			onlyOnce = true;
+			startSpeaking = true;
 		} else if (dontFoodSwitch.activated && !onlyOnce) {
 			DialogChangeLanguage.Level3_HotelGluttonyPart3 ();
 			CutsceneDialog.SetSubtitles ("Fine, honestly, I can actually talk normally but people give me more food when I talk like that.");
@@ -66,14 +68,16 @@ public class WormTest : MonoBehaviour {
 			dontFoodSwitch.canUseSwitch = false;
 			finalText = true;
 			onlyOnce = true;
+			startSpeaking = true;
 		}
-		// Opening lines finished: enable both switches and show their labels.
+		// Opening lines finished: enable both switches and show their labels; after the answer's
+		// reply they stay off. Either way the voice fades out.
 		if (startSpeaking && CutsceneDialog.doneTalking) {
 			startSpeaking = false;
-			foodSwitch.canUseSwitch = true;
-			dontFoodSwitch.canUseSwitch = true;
-			feedHimText.SetActive (true);
-			dontFeedHimText.SetActive (true);
+			foodSwitch.canUseSwitch = !onlyOnce;
+			dontFoodSwitch.canUseSwitch = !onlyOnce;
+			feedHimText.SetActive (!onlyOnce);
+			dontFeedHimText.SetActive (!onlyOnce);
 			StartCoroutine (AudioAutoFade.FadeAudio (0.5f, "out", audio));
 			DialogChangeLanguage.ClearAllLists ();
 		}

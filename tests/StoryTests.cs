@@ -790,6 +790,7 @@ public class StoryTests : StoryWorld
     {
         GameObject ply = null, wrongText = null;
         SwitchActivator wrong = null, right = null;
+        AudioSource voice = null;
         Engine.Build(() =>
         {
             Common();
@@ -813,6 +814,8 @@ public class StoryTests : StoryWorld
                 test.agreeText = wrongText;
                 test.disagreeText = new GameObject("RightText");
             }
+            voice = GameObject.Find(worm ? "Worm" : "Weasel").GetComponent<AudioSource>();
+            voice.clip = new AudioClip { length = 60f };
         });
         Engine.Run(1f);
         Pull(ply, wrong);
@@ -821,11 +824,14 @@ public class StoryTests : StoryWorld
         Press();
         TalkThrough();
         Assert.True(wrongText.activeSelf && wrong.canUseSwitch && right.canUseSwitch);
+        MoveTo(ply, 7.5f, 0f);
+        Engine.Run(1f);
         Pull(ply, wrongLever ? wrong : right);
         Engine.Step();
         Assert.Equal(failed, PlayerPrefs.GetInt("failedTests"));
         Assert.False(wrongText.activeSelf);
         TalkThrough();
+        Assert.False(voice.isPlaying || wrongText.activeSelf);
         NoErrors();
     }
 
