@@ -88,8 +88,9 @@ public class PrideTest : MonoBehaviour
 
     private void Update()
     {
-        // Recomputed every frame, so switch state and answer labels follow doneTalking directly.
-        if (CutsceneDialog.doneTalking && dialogueCounter > 0)
+        // Recomputed every frame, so switch state and answer labels follow doneTalking directly
+        // until the final speech has started.
+        if (CutsceneDialog.doneTalking && dialogueCounter > 0 && !finalTextOnlyOnce)
         {
             leftSwitch.canUseSwitch = true;
             rightSwitch.canUseSwitch = true;
