@@ -226,7 +226,7 @@ public class CutsceneDialog : MonoBehaviour
         PlayerBehaviourInterphaseI.canJump = false;
         doneTalking = false;
         changeSentenceOnce = false;
-        stopHopeLight = true;
+        stopHopeLight = false;
         currentSentence = sentence;
 
         startFadingIn = true;
