@@ -103,7 +103,7 @@ public class PaperInteract : MonoBehaviour
 				child.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
 			}
 
-			if (child.name == "Closestea")
+			if (child.name == "Close")
 			{
 				child.GetComponent<Text>().color = new Color32(255, 255, 255, 255);
 			}
