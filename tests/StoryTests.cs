@@ -280,6 +280,7 @@ public class StoryTests : StoryWorld
         Assert.False(act.activeSelf);
         Assert.True(hope.GetComponent<HopeLightAppear>().enabled && CameraFollowPlayer.followPlayerStatic);
         Assert.True(PlayerBehaviour.canPlyMove);
+        Assert.True(GameObject.Find("IntroMusic").GetComponent<AudioSource>().volume > 0.99f && !hope.GetComponent<AudioSource>().isPlaying);
 
         ply.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         MoveTo(ply, 10f, 0f);
@@ -456,6 +457,7 @@ public class StoryTests : StoryWorld
         Assert.True(PlayerBehaviour.canPlyMove && !PlayerBehaviour.canGlide);
         Assert.Equal(20f, ply.GetComponent<PlayerBehaviour>().moveSpeed);
         Assert.True(black == null && !eyes.activeSelf);
+        Assert.Equal(1f, ending.rainSong.volume);
 
         MoveTo(ply, 300f, 0f);
         Assert.True(!PlayerBehaviour.canPlyMove && ply.GetComponent<Rigidbody2D>().isKinematic);
@@ -788,6 +790,7 @@ public class StoryTests : StoryWorld
     {
         GameObject ply = null, wrongText = null;
         SwitchActivator wrong = null, right = null;
+        AudioSource voice = null;
         Engine.Build(() =>
         {
             Common();
@@ -811,6 +814,8 @@ public class StoryTests : StoryWorld
                 test.agreeText = wrongText;
                 test.disagreeText = new GameObject("RightText");
             }
+            voice = GameObject.Find(worm ? "Worm" : "Weasel").GetComponent<AudioSource>();
+            voice.clip = new AudioClip { length = 60f };
         });
         Engine.Run(1f);
         Pull(ply, wrong);
@@ -819,11 +824,14 @@ public class StoryTests : StoryWorld
         Press();
         TalkThrough();
         Assert.True(wrongText.activeSelf && wrong.canUseSwitch && right.canUseSwitch);
+        MoveTo(ply, 7.5f, 0f);
+        Engine.Run(1f);
         Pull(ply, wrongLever ? wrong : right);
         Engine.Step();
         Assert.Equal(failed, PlayerPrefs.GetInt("failedTests"));
         Assert.False(wrongText.activeSelf);
         TalkThrough();
+        Assert.False(voice.isPlaying || wrongText.activeSelf);
         NoErrors();
     }
 
