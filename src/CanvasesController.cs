@@ -65,8 +65,7 @@ public class CanvasesController : MonoBehaviour {
 
 	//Funkcija za prelaz na naredni canvas niza. Deaktivira trenutni (izlaz) nakon sto se ugasi efekat.
 	public static void NextCanvas() {
-		// At the last background the index stays put, so the same background fades out and is then
-		// disabled.
+		// At the last background the index stays put, and that background stays shown.
 		int switchFrom = currentCanvas;
 
 		if (currentCanvas != staticCanvases.Length - 1)
@@ -76,7 +75,8 @@ public class CanvasesController : MonoBehaviour {
 		HardScaleCanvas (currentCanvas);
 		// Fades the old background out over 2 s, then disables it through DisableCanvas on the
 		// controller object.
-		iTween.ColorTo (staticCanvases [switchFrom], iTween.Hash ("a", 0f, "time", 2f, "oncomplete", "DisableCanvas", 
+		if (switchFrom != currentCanvas)
+			iTween.ColorTo (staticCanvases [switchFrom], iTween.Hash ("a", 0f, "time", 2f, "oncomplete", "DisableCanvas", 
 			"oncompleteparams", switchFrom, "oncompletetarget", thisObject, "easetype", iTween.EaseType.easeInOutQuad));
 	}
 
