@@ -518,7 +518,7 @@ public class CameraSoundTests : SceneryWorld
     }
 
     [Fact]
-    public void DestroyerSoundPlaysWhileTheDoorIsAwayFromItsStart()
+    public void DestroyerSoundPlaysWhileTheDoorIsBetweenItsStops()
     {
         AudioSource hum = null;
         Engine.Build(() =>
@@ -534,9 +534,11 @@ public class CameraSoundTests : SceneryWorld
         });
         Engine.Run(0.5f);
         Assert.False(hum.isPlaying);
-        Engine.Run(1.1f);
+        Engine.Run(0.7f);
         Assert.True(hum.isPlaying);
-        Engine.Run(1.3f);
+        Engine.Run(0.7f);
+        Assert.False(hum.isPlaying);
+        Engine.Run(1f);
         Assert.False(hum.isPlaying);
     }
 
