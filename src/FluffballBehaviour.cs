@@ -58,13 +58,13 @@ public class FluffballBehaviour : MonoBehaviour
         else if (drowned)
         {
             spr.color = Color.Lerp(spr.color, new Color32(0, 0, 0, 255), Time.deltaTime * 2);
-            // drownOnce starts true and is never cleared, so the upward push and the sound repeat
-            // every frame while drowned.
+            // The upward push, the lighter gravity and the sound come once, on the first drowned frame.
             if (drownOnce)
             {
                 rb.AddForce(Vector2.up * Time.deltaTime * 55, ForceMode2D.Force);
                 rb.gravityScale = 0.05f;
                 if (canPlayDeath) { GetComponent<AudioSource>().Play(); }
+                drownOnce = false;
             }
         }
     }

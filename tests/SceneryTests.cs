@@ -656,7 +656,7 @@ public class SceneryTests : SceneryWorld
     }
 
     [Fact]
-    public void DeadFluffballDarkensWithItsSoundAndADrownedOneFloatsUp()
+    public void DeadAndDrownedFluffballsDarkenAndPlayTheirSoundOnce()
     {
         FluffballBehaviour dead = null, drowned = null;
         Engine.Build(() =>
@@ -667,14 +667,17 @@ public class SceneryTests : SceneryWorld
         });
         Engine.Run(0.2f);
         dead.dead = dead.canPlayDeath = true;
-        drowned.drowned = true;
+        drowned.drowned = drowned.canPlayDeath = true;
         Engine.Run(1f);
         Assert.True(dead.GetComponent<SpriteRenderer>().color.r < 0.05f);
         Assert.True(dead.GetComponent<AudioSource>().isPlaying);
         Assert.InRange(drowned.GetComponent<SpriteRenderer>().color.r, 0.05f, 0.3f);
         Assert.Equal(0.05f, drowned.GetComponent<Rigidbody2D>().gravityScale);
-        Assert.True(drowned.transform.position.y > 0.6f);
-        Assert.False(drowned.GetComponent<AudioSource>().isPlaying);
+        Assert.True(drowned.transform.position.y < 0.6f);
+        Assert.True(drowned.GetComponent<AudioSource>().isPlaying);
+        // Each sound plays once, through to its end.
+        Engine.Run(0.1f);
+        Assert.False(dead.GetComponent<AudioSource>().isPlaying || drowned.GetComponent<AudioSource>().isPlaying);
     }
 
     [Fact]
