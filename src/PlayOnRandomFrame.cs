@@ -14,8 +14,8 @@ public class PlayOnRandomFrame : MonoBehaviour {
 	{
 		movieClip = GetComponent<GAFMovieClip> ();
 		maxFrame = movieClip.getFramesCount ();
-		// Random.Range with floats returns a value from 0 up to and including maxFrame, and the
-		// cast truncates it, so for 10 frames the start index is 0 to 10.
-		movieClip.gotoAndPlay ((uint)Random.Range (0f, maxFrame));
+		// Frames are numbered from 1; the integer Random.Range excludes its upper bound, so for 10
+		// frames the start frame is 1 to 10.
+		movieClip.gotoAndPlay ((uint)Random.Range (1, (int)maxFrame + 1));
 	}
 }

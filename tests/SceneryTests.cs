@@ -687,7 +687,8 @@ public class SceneryTests : SceneryWorld
         UnityEngine.Random.seed = 7;
         Engine.Build(() => clips = Enumerable.Range(0, 3)
             .Select(i => new GameObject("Clip" + i).AddComponent<GAF.Core.GAFMovieClip>()).ToArray());
-        foreach (GAF.Core.GAFMovieClip clip in clips) clip.gameObject.AddComponent<PlayOnRandomFrame>();
+        // Two frames each: both come up.
+        foreach (GAF.Core.GAFMovieClip clip in clips) { clip.AddSequence("Idle", 1, 2); clip.gameObject.AddComponent<PlayOnRandomFrame>(); }
         Engine.Step();
         Assert.All(clips, c => Assert.True(c.isPlaying()));
         Assert.True(clips.Select(c => c.currentFrameNumber).Distinct().Count() > 1);
