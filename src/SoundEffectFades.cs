@@ -32,8 +32,8 @@ public class SoundEffectFades : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		// A distance is updated only while the player is beyond that edge; between the edges it
-		// keeps its last value.
+		// A distance is measured only while the player is beyond that edge; between the edges it
+		// is 0, and the volume follows the larger of the two.
 		if (player.transform.position.x <= colLeftBottom.x && insideCollider == false)
 		{
 			playerDistanceX = Mathf.Abs(colLeftBottom.x - player.transform.position.x);
@@ -41,6 +41,10 @@ public class SoundEffectFades : MonoBehaviour
 		else if (player.transform.position.x >= colRightTop.x && insideCollider == false)
 		{
 			playerDistanceX = Mathf.Abs(colRightTop.x - player.transform.position.x);
+		}
+		else
+		{
+			playerDistanceX = 0;
 		}
 		if (player.transform.position.y <= colLeftBottom.y && insideCollider == false)
 		{
@@ -50,30 +54,34 @@ public class SoundEffectFades : MonoBehaviour
 		{
 			playerDistanceY = Mathf.Abs(colRightTop.y - player.transform.position.y);
 		}
+		else
+		{
+			playerDistanceY = 0;
+		}
 
 		if (insideCollider == true)
 		{
 			soundToPlay.volume = maxVolume;
 		}
-		else if (playerDistanceX <= minimalDistance || playerDistanceY <= minimalDistance)
+		else if (playerDistanceX <= minimalDistance && playerDistanceY <= minimalDistance)
 		{
 			soundToPlay.volume = maxVolume;
 		}
-		else if (playerDistanceX <= minimalDistance + distanceStep || playerDistanceY <= minimalDistance + distanceStep)
+		else if (playerDistanceX <= minimalDistance + distanceStep && playerDistanceY <= minimalDistance + distanceStep)
 		{
 			// Example: minimalDistance 2, distanceStep 1, maxVolume 1, volumeStep 0.2 gives 0.8 at
 			// a distance of 2.5 and 0 beyond 6.
 			soundToPlay.volume = maxVolume - volumeStep;
 		}
-		else if (playerDistanceX <= minimalDistance + distanceStep * 2 || playerDistanceY <= minimalDistance + distanceStep * 2)
+		else if (playerDistanceX <= minimalDistance + distanceStep * 2 && playerDistanceY <= minimalDistance + distanceStep * 2)
 		{
 			soundToPlay.volume = maxVolume - volumeStep*2;
 		}
-		else if (playerDistanceX <= minimalDistance + distanceStep * 3 || playerDistanceY <= minimalDistance + distanceStep * 3)
+		else if (playerDistanceX <= minimalDistance + distanceStep * 3 && playerDistanceY <= minimalDistance + distanceStep * 3)
 		{
 			soundToPlay.volume = maxVolume - volumeStep*3;
 		}
-		else if (playerDistanceX <= minimalDistance + distanceStep * 4 || playerDistanceY <= minimalDistance + distanceStep * 4)
+		else if (playerDistanceX <= minimalDistance + distanceStep * 4 && playerDistanceY <= minimalDistance + distanceStep * 4)
 		{
 			soundToPlay.volume = maxVolume - volumeStep*4;
 		}

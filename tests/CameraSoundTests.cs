@@ -439,13 +439,14 @@ public class CameraSoundTests : SceneryWorld
     }
 
     // The player is d outside the zone's box both sideways and below: full volume within 2, one step of 0.2 off
-    // per unit beyond, silent past 6.
+    // per unit beyond, silent past 6; level with the box, by the sideways distance alone.
     [Theory]
     [InlineData(1f, 1f)]
     [InlineData(2.5f, 0.8f)]
     [InlineData(4.5f, 0.4f)]
     [InlineData(7f, 0f)]
-    public void SoundEffectFadesSetsTheVolumeByThePlayersDistance(float d, float volume)
+    [InlineData(7f, 0f, 7.5f)]
+    public void SoundEffectFadesSetsTheVolumeByThePlayersDistance(float d, float volume, float lower = 0f)
     {
         AudioSource sound = null;
         Engine.Build(() =>
@@ -453,7 +454,7 @@ public class CameraSoundTests : SceneryWorld
             Player(2f);
             sound = Source("Waterfall", 0.5f, true);
             SoundEffectFades fades = Zone<SoundEffectFades>(0f, 2f);
-            fades.transform.position = new Vector3(3f + d, 1.5f + d, 0f);
+            fades.transform.position = new Vector3(3f + d, 1.5f + d - lower, 0f);
             fades.player = GameObject.Find("Player");
             fades.soundToPlay = sound;
             fades.minimalDistance = 2f;
