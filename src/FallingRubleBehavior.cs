@@ -23,9 +23,7 @@ public class FallingRubleBehavior : MonoBehaviour {
 	void FixedUpdate () {
         // Drifts down 0.03 units per physics step while the colour moves towards transparent.
         transform.Translate(new Vector3(0, -.03f, 0));
-        // Color takes values from 0 to 1, so 255 is far outside that range; only the alpha of 0
-        // makes it fade.
-        spr.color = Color.Lerp(spr.color, new Color(255, 255, 255, 0), Time.deltaTime*2);
+        spr.color = Color.Lerp(spr.color, new Color(1, 1, 1, 0), Time.deltaTime*2);
 	}
 
     /// <summary>
