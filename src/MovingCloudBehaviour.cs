@@ -33,12 +33,11 @@ public class MovingCloudBehaviour : MonoBehaviour
         transform.Translate(Vector3.right * Time.deltaTime * speed);
         transform.Rotate(Vector3.right * Time.deltaTime * speed);
 
-        // Past x = 31 the lerp factor is zero, so the fade does not advance; destruction only
-        // happens if alpha is already at or below 1.
+        // Past x = 31 the cloud fades out, and is destroyed once its alpha is down to 1 of 255.
         if (transform.position.x >= 31)
         {
-            sr.color = Color.Lerp(sr.color, new Color32(255, 255, 255, 0), Time.deltaTime * 0);
-            if (sr.color.a <= 1)
+            sr.color = Color.Lerp(sr.color, new Color32(255, 255, 255, 0), Time.deltaTime);
+            if (sr.color.a <= 1f / 255f)
             {
                 Destroy(gameObject);
             }

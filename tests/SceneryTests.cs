@@ -66,6 +66,7 @@ public class SceneryTests : SceneryWorld
         Assert.Equal(5f, cloud.transform.position.y, 3);
         Assert.InRange(cloud.GetComponent<SpriteRenderer>().color.a * 255f, 49.5f, 149.5f);
         Assert.InRange(dim.GetComponent<SpriteRenderer>().color.a * 255f, 19.5f, 50.5f);
+        Engine.Run(6f);
         Assert.True(far == null);
     }
 
