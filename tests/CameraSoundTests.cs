@@ -383,6 +383,11 @@ public class CameraSoundTests : SceneryWorld
             // Shown at 4.5 / 3 of its scale, then scaled again to the camera: the same 1.5.
             Near(1.5f, canvases[1].transform.localScale.x);
         }
+        // Past the last canvas it stays shown.
+        CanvasesController.NextCanvas();
+        CanvasesController.NextCanvas();
+        Engine.Run(3f);
+        Assert.Equal(new[] { false, false, true }, canvases.Select(c => c.activeSelf));
     }
 
     // ---- music and sound ----
@@ -437,13 +442,14 @@ public class CameraSoundTests : SceneryWorld
     }
 
     // The player is d outside the zone's box both sideways and below: full volume within 2, one step of 0.2 off
-    // per unit beyond, silent past 6.
+    // per unit beyond, silent past 6; level with the box, by the sideways distance alone.
     [Theory]
     [InlineData(1f, 1f)]
     [InlineData(2.5f, 0.8f)]
     [InlineData(4.5f, 0.4f)]
     [InlineData(7f, 0f)]
-    public void SoundEffectFadesSetsTheVolumeByThePlayersDistance(float d, float volume)
+    [InlineData(7f, 0f, 7.5f)]
+    public void SoundEffectFadesSetsTheVolumeByThePlayersDistance(float d, float volume, float lower = 0f)
     {
         AudioSource sound = null;
         Engine.Build(() =>
@@ -451,7 +457,7 @@ public class CameraSoundTests : SceneryWorld
             Player(2f);
             sound = Source("Waterfall", 0.5f, true);
             SoundEffectFades fades = Zone<SoundEffectFades>(0f, 2f);
-            fades.transform.position = new Vector3(3f + d, 1.5f + d, 0f);
+            fades.transform.position = new Vector3(3f + d, 1.5f + d - lower, 0f);
             fades.player = GameObject.Find("Player");
             fades.soundToPlay = sound;
             fades.minimalDistance = 2f;
@@ -516,7 +522,7 @@ public class CameraSoundTests : SceneryWorld
     }
 
     [Fact]
-    public void DestroyerSoundPlaysWhileTheDoorIsAwayFromItsStart()
+    public void DestroyerSoundPlaysWhileTheDoorIsBetweenItsStops()
     {
         AudioSource hum = null;
         Engine.Build(() =>
@@ -532,9 +538,11 @@ public class CameraSoundTests : SceneryWorld
         });
         Engine.Run(0.5f);
         Assert.False(hum.isPlaying);
-        Engine.Run(1.1f);
+        Engine.Run(0.7f);
         Assert.True(hum.isPlaying);
-        Engine.Run(1.3f);
+        Engine.Run(0.7f);
+        Assert.False(hum.isPlaying);
+        Engine.Run(1f);
         Assert.False(hum.isPlaying);
     }
 

@@ -66,6 +66,7 @@ public class SceneryTests : SceneryWorld
         Assert.Equal(5f, cloud.transform.position.y, 3);
         Assert.InRange(cloud.GetComponent<SpriteRenderer>().color.a * 255f, 49.5f, 149.5f);
         Assert.InRange(dim.GetComponent<SpriteRenderer>().color.a * 255f, 19.5f, 50.5f);
+        Engine.Run(6f);
         Assert.True(far == null);
     }
 
@@ -656,7 +657,7 @@ public class SceneryTests : SceneryWorld
     }
 
     [Fact]
-    public void DeadFluffballDarkensWithItsSoundAndADrownedOneFloatsUp()
+    public void DeadAndDrownedFluffballsDarkenAndPlayTheirSoundOnce()
     {
         FluffballBehaviour dead = null, drowned = null;
         Engine.Build(() =>
@@ -667,14 +668,17 @@ public class SceneryTests : SceneryWorld
         });
         Engine.Run(0.2f);
         dead.dead = dead.canPlayDeath = true;
-        drowned.drowned = true;
+        drowned.drowned = drowned.canPlayDeath = true;
         Engine.Run(1f);
         Assert.True(dead.GetComponent<SpriteRenderer>().color.r < 0.05f);
         Assert.True(dead.GetComponent<AudioSource>().isPlaying);
         Assert.InRange(drowned.GetComponent<SpriteRenderer>().color.r, 0.05f, 0.3f);
         Assert.Equal(0.05f, drowned.GetComponent<Rigidbody2D>().gravityScale);
-        Assert.True(drowned.transform.position.y > 0.6f);
-        Assert.False(drowned.GetComponent<AudioSource>().isPlaying);
+        Assert.True(drowned.transform.position.y < 0.6f);
+        Assert.True(drowned.GetComponent<AudioSource>().isPlaying);
+        // Each sound plays once, through to its end.
+        Engine.Run(0.1f);
+        Assert.False(dead.GetComponent<AudioSource>().isPlaying || drowned.GetComponent<AudioSource>().isPlaying);
     }
 
     [Fact]
@@ -684,7 +688,8 @@ public class SceneryTests : SceneryWorld
         UnityEngine.Random.seed = 7;
         Engine.Build(() => clips = Enumerable.Range(0, 3)
             .Select(i => new GameObject("Clip" + i).AddComponent<GAF.Core.GAFMovieClip>()).ToArray());
-        foreach (GAF.Core.GAFMovieClip clip in clips) clip.gameObject.AddComponent<PlayOnRandomFrame>();
+        // Two frames each: both come up.
+        foreach (GAF.Core.GAFMovieClip clip in clips) { clip.AddSequence("Idle", 1, 2); clip.gameObject.AddComponent<PlayOnRandomFrame>(); }
         Engine.Step();
         Assert.All(clips, c => Assert.True(c.isPlaying()));
         Assert.True(clips.Select(c => c.currentFrameNumber).Distinct().Count() > 1);
