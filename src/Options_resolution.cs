@@ -59,7 +59,10 @@ public class Options_resolution : MonoBehaviour {
 	{
 		// Keeps the current fullscreen state so a resolution change doesn't switch windowed mode.
 		bool isFullscreen = Screen.fullScreen;
-		// Uses the list taken on enable, indexed by what Previous and Next chose.
+		// Uses the list taken on enable, indexed by what Previous and Next chose; a window size not in
+		// the list, left unchanged, has no entry to apply.
+		if(currentIndex < 0)
+			return;
 		Screen.SetResolution(resolutions[currentIndex].width,resolutions[currentIndex].height,isFullscreen);
 	}
 

@@ -150,6 +150,12 @@ public class MenuTests : TestWorld
             Engine.Run(0.3f);
         }
         Assert.Equal((1280, 720, false), (Screen.width, Screen.height, Screen.fullScreen));
+        // A window of a size the list lacks is accepted too.
+        Screen.SetResolution(1000, 700, false);
+        Options();
+        Assert.True(Host.Click("Accept"));
+        Engine.Run(0.3f);
+        Assert.Empty(Engine.exceptions);
     }
 
     [Theory]
