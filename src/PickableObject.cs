@@ -141,6 +141,7 @@ public class PickableObject : MonoBehaviour
 			PlayerBehaviour.pickedUpObject = false;
 			PlayerBehaviour.pickedObject = null;
 			pickedUp = false;
+			PlayerBehaviour.canGlide = true;
 		}
 		// The upper bound is exclusive and the loop is inclusive, so 5 or 6 gibs spawn.
 		randomDice = Random.Range (4, 6);
@@ -216,8 +217,8 @@ public class PickableObject : MonoBehaviour
 			pickedUp = false;
 
 			box.layer = firstLayer;
-			spr.sortingLayerName = "Player";
 			spr.sortingLayerID = 0;
+			spr.sortingLayerName = "Player";
 			rb.gravityScale = previousGravity;
 
 			if (isFluffball) {
@@ -249,7 +250,7 @@ public class PickableObject : MonoBehaviour
 		// Outside a gravity change the object tracks the player's gravity every frame; during a
 		// change, only instantChange objects follow.
 		if (currentlyChangingGravity) {
-			if (instantChange) {
+			if (instantChange && plyRB != null) {
 				if (plyRB.gravityScale == 1f) {
 					changeBoxGravity = 1f;
 				}
@@ -315,6 +316,8 @@ public class PickableObject : MonoBehaviour
 					if (animationLerp) {
 						if (!isFluffball && !isPickableRock && !isPortalHandheld) {
 							pTransform.position = Vector3.Lerp (pTransform.position, plyTransform.position + new Vector3 (-0.22f, -0.22f, 0), Time.deltaTime * 8);
+						} else if (isPickableRock) {
+							pTransform.position = Vector3.Lerp (pTransform.position, plyTransform.position + new Vector3 (-0.18f, -0.24f, 0), Time.deltaTime * 8);
 						} else if (isPortalHandheld) {
 							pTransform.position = Vector3.Lerp (pTransform.position, plyTransform.position + new Vector3 (-0.18f, -0.24f, 0), Time.deltaTime * 8);
 						}
@@ -372,6 +375,8 @@ public class PickableObject : MonoBehaviour
 					if (animationLerp) {
 						if (!isFluffball && !isPickableRock && !isPortalHandheld) {
 							pTransform.position = Vector3.Lerp (pTransform.position, plyTransform.position + new Vector3 (-0.22f, 0.22f, 0), Time.deltaTime * 8);
+						} else if (isPickableRock) {
+							pTransform.position = Vector3.Lerp (pTransform.position, plyTransform.position + new Vector3 (-0.18f, 0.24f, 0), Time.deltaTime * 8);
 						} else if (isPortalHandheld) {
 							pTransform.position = Vector3.Lerp (pTransform.position, plyTransform.position + new Vector3 (-0.18f, 0.24f, 0), Time.deltaTime * 8);
 						}

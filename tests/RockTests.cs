@@ -90,6 +90,32 @@ public partial class MechanicsTests
     }
 
     [Fact]
+    public void UntouchedBoxSitsThroughAGravityChangeAndABrokenCarriedRockGivesBackTheGlide()
+    {
+        PickableObject rock = null;
+        Engine.Build(() =>
+        {
+            RockGibs();
+            Player(0f, 0f, true);
+            PlayerWorld.Ground(0f, -0.5f, 20f);
+            GameObject r = Tagged(Body(Zone(Obj("Rock")), 1f, true), "PickableRock");
+            r.AddComponent<SpriteRenderer>();
+            rock = Add<PickableObject>(r, p => p.dontRespawn = true);
+            GameObject box = Box(9f, 0f);
+            box.AddComponent<SpriteRenderer>();
+            Add<PickableObject>(box, p => p.instantChange = true);
+        });
+        Engine.Run(0.1f);
+        PressAction();
+        PickableObject.currentlyChangingGravity = true;
+        Engine.Run(0.5f);
+        Assert.True(rock.pickedUp && !PlayerBehaviour.canGlide);
+        rock.Die();
+        Assert.True(PlayerBehaviour.canGlide);
+        Assert.Empty(Engine.exceptions);
+    }
+
+    [Fact]
     public void RockFallingIntoTheMinesDestroysTheHandheldPortalForGood()
     {
         GameObject portal = null;
