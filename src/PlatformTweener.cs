@@ -31,7 +31,7 @@ public class PlatformTweener : MonoBehaviour
 	public iTween.EaseType easeType;
 
 	/// <summary>
-	/// Built once per enable; enabling a second time adds duplicate keys and Hashtable.Add throws.
+	/// Emptied and built again on each enable.
 	/// </summary>
 	Hashtable goUp = new Hashtable ();
 	Hashtable goDown = new Hashtable ();
@@ -48,6 +48,8 @@ public class PlatformTweener : MonoBehaviour
 		sr = GetComponent<SpriteRenderer> ();
 		offsetOne = offset;
 		offsetTwo = -offset;
+		goUp.Clear ();
+		goDown.Clear ();
 		goUp.Add ("amount", offsetOne);
 		goUp.Add ("delay", delayOne);
 		goUp.Add ("oncomplete", "GoUpDone");
@@ -128,8 +130,7 @@ public class PlatformTweener : MonoBehaviour
 				col.gameObject.transform.parent = gameObject.transform;
 			}
 		}
-		// This unguarded check parents every colliding object, not just the player.
-		if (movePlayerWithIt) {
+		if (movePlayerWithIt && col.gameObject.tag == "Player") {
 			col.gameObject.transform.parent = gameObject.transform;
 		}
 	}
@@ -141,7 +142,7 @@ public class PlatformTweener : MonoBehaviour
 				col.gameObject.transform.parent = null;
 			}
 		}
-		if (movePlayerWithIt) {
+		if (movePlayerWithIt && col.gameObject.transform.parent == gameObject.transform) {
 			col.gameObject.transform.parent = null;
 		}
 	}

@@ -145,4 +145,26 @@ public partial class MechanicsTests
         Near(0f, ramp.transform.position.y);
         Assert.Empty(Engine.exceptions);
     }
+
+    [Fact]
+    public void TweenedPlatformCarriesThePlayerButLeavesABoxInItsOwnHolder()
+    {
+        GameObject platform = null, holder = null, box = null, ply = null;
+        Engine.Build(() =>
+        {
+            platform = Obj("Platform", 0f, 0f);
+            platform.AddComponent<BoxCollider2D>().size = new Vector2(6f, 1f);
+            Add<PlatformTweener>(platform, p => { p.shouldMove = p.movePlayerWithIt = true; p.offset = new Vector3(3f, 0f, 0f); p.timeOne = p.timeTwo = 1f; });
+            holder = Obj("Holder");
+            box = Box(0f, 1f, 1f);
+            box.transform.SetParent(holder.transform);
+            ply = Player(2f, 1f, false, 1f);
+        });
+        Engine.Run(0.5f);
+        Assert.Same(platform.transform, ply.transform.parent);
+        Assert.Same(holder.transform, box.transform.parent);
+        box.transform.position = new Vector3(-20f, 5f, 0f);
+        Engine.Run(0.2f);
+        Assert.Same(holder.transform, box.transform.parent);
+    }
 }

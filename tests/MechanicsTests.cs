@@ -176,6 +176,10 @@ public partial class MechanicsTests : TestWorld
         Assert.False(white.activeSelf);
         Assert.False(cog.enabled);
         Assert.False(platform.enabled);
+
+        PressAction();
+        Engine.Run(1.5f);
+        Near(4f, platform.transform.position.y);
         Assert.Empty(Engine.exceptions);
     }
 
