@@ -69,10 +69,12 @@ public class WindTurbine: MonoBehaviour {
 
 
 
-        propellerRotator = propeller.GetComponent<Rotate3D>();
-        // The inspector speed is saved before it may be set to zero, so Update can restore it when
-        // the turbine turns back on.
-        propellerStartSpeed = propellerRotator.speed;
+        // The inspector speed is saved on the first enable, before it may be set to zero, so Update
+        // can restore it when the turbine turns back on.
+        if (propellerRotator == null) {
+            propellerRotator = propeller.GetComponent<Rotate3D>();
+            propellerStartSpeed = propellerRotator.speed;
+        }
 
         if (lever != null) {
             leverActivator = lever.GetComponent<SwitchActivator>();
@@ -84,9 +86,8 @@ public class WindTurbine: MonoBehaviour {
 
         }
 
-        // The cast keeps only exact angles. For example, 89.99 becomes 89 and matches no push
-        // direction.
-        rotation = (int)transform.eulerAngles.z;
+        // Rounded to the nearest whole angle, so 89.99 counts as 90 and 359.99 as 0.
+        rotation = (int)(transform.eulerAngles.z + 0.5f) % 360;
 
     }
     void Update() {

@@ -708,6 +708,7 @@ public partial class MechanicsTests : TestWorld
         SwitchActivator swa = null;
         WindTurbine[] turbines = new WindTurbine[3];
         GameObject[] pushed = new GameObject[3];
+        GameObject rising = null;
         Engine.Build(() =>
         {
             swa = Lever(-10f, 0f);
@@ -718,6 +719,11 @@ public partial class MechanicsTests : TestWorld
             pushed[1].AddComponent<PickableObject>();
             pushed[2] = Tagged(Body(Obj("Balloon", 1f, 20f)), "Balloon");
             pushed[2].AddComponent<CircleCollider2D>();
+            WindTurbine up = Turbine(0f, 30f, swa);
+            up.transform.eulerAngles = new Vector3(0f, 0f, 89.99f);
+            up.Horizontal = false;
+            rising = Tagged(Body(Obj("Balloon", 0f, 30f)), "Balloon");
+            rising.AddComponent<CircleCollider2D>();
         });
         Engine.Run(1f);
         Assert.All(pushed, p => Near(1f, p.transform.position.x, 0.001f));
@@ -732,6 +738,7 @@ public partial class MechanicsTests : TestWorld
         Engine.Run(1f);
         Assert.True(swa.activated);
         Assert.All(pushed, p => Assert.True(p.transform.position.x > 1.1f, p.name + " at " + p.transform.position.x));
+        Assert.True(rising.transform.position.y > 30.1f);
         Assert.True(Child(turbines[0], "Wind").activeSelf);
         Assert.True(Child(turbines[0], "Blades").activeSelf);
         Assert.NotEqual(Quaternion.identity, turbines[0].GetComponentInChildren<Rotate3D>().transform.rotation);
@@ -760,6 +767,8 @@ public partial class MechanicsTests : TestWorld
         Assert.False(turbine.enabled);
         Assert.False(timed.enabled);
         Near(0f, platform.transform.position.y);
+        turbine.gameObject.SetActive(false);
+        turbine.gameObject.SetActive(true);
 
         ply.transform.position = new Vector3(-10f, 0f, 0f);
         Engine.Run(1f);
