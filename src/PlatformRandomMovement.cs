@@ -13,17 +13,15 @@ public class PlatformRandomMovement : MonoBehaviour
 	public float speed;
 	public float startDelay;
 
-	private Vector3 targetPos;
+	private Vector3 targetPos, targetPosX;
 	private Rigidbody2D rb;
 
 	void OnEnable()
 	{
 		if (movingX) {
-			targetPos = transform.position + new Vector3 (offset, 0, 0);
+			targetPosX = transform.position + new Vector3 (offset, 0, 0);
 			StartCoroutine (MoveX ());
 		}
-		// When both axes are set, this overwrites targetPos before either coroutine reads it, so
-		// both tweens head for the Y target.
 		if (movingY) {
 			targetPos = transform.position + new Vector3 (0, offset, 0);
 			StartCoroutine (MoveY ());
@@ -38,7 +36,7 @@ public class PlatformRandomMovement : MonoBehaviour
 			yield return new WaitForSeconds (startDelay);
 		}
 		// Ping-pong looping runs forever without further calls from this script.
-		iTween.MoveTo (gameObject, iTween.Hash ("position", targetPos, "time", speed, "easetype", iTween.EaseType.easeInOutQuad, "looptype", iTween.LoopType.pingPong));
+		iTween.MoveTo (gameObject, iTween.Hash ("position", targetPosX, "time", speed, "easetype", iTween.EaseType.easeInOutQuad, "looptype", iTween.LoopType.pingPong));
 	}
 	IEnumerator MoveY()
 	{
