@@ -156,7 +156,7 @@ public class WoodenElevatorUpdated : MonoBehaviour
         firstDirection = true;
         secondDirection = false;
 
-        if (cr.enabled == false)
+        if (cr.enabled == false || cr.left)
         {
             cr.enabled = true;
             // left is false for up and true for down, which sets the rotator direction.
@@ -210,12 +210,12 @@ public class WoodenElevatorUpdated : MonoBehaviour
     }
 
     /// <summary>
-    /// Sends the elevator back toward its start and turns the lever off. timeStartedLerping is not
-    /// refreshed here, so the return uses the last start time.
+    /// Sends the elevator back toward its start and turns the lever off.
     /// </summary>
     public void Reset ()
     {
         firstDirection = false;
+        timeStartedLerping = Time.time;
         secondDirection = true;
         if (transform.position != startPosition)
         {
