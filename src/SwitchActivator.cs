@@ -98,12 +98,12 @@ public class SwitchActivator : MonoBehaviour
             // The handle only eases toward the ends: x = 0.7 and -30 degrees when on, x = -0.7 and
             // 30 degrees off.
             handle.localPosition = Vector3.Lerp(handle.localPosition, new Vector3(0.7f, handle.localPosition.y, handle.localPosition.z), Time.deltaTime * 2);
-            handle.localRotation = Quaternion.Slerp(handle.localRotation, Quaternion.Euler(new Vector3(handle.localRotation.x, handle.localRotation.y, -30)), Time.deltaTime * 2);
+            handle.localRotation = Quaternion.Slerp(handle.localRotation, Quaternion.Euler(new Vector3(handle.localEulerAngles.x, handle.localEulerAngles.y, -30)), Time.deltaTime * 2);
         }
         else
         {
             handle.localPosition = Vector3.Lerp(handle.localPosition, new Vector3(-0.7f, handle.localPosition.y, handle.localPosition.z), Time.deltaTime * 2);
-            handle.localRotation = Quaternion.Slerp(handle.localRotation, Quaternion.Euler(new Vector3(handle.localRotation.x, handle.localRotation.y, 30)), Time.deltaTime * 2);
+            handle.localRotation = Quaternion.Slerp(handle.localRotation, Quaternion.Euler(new Vector3(handle.localEulerAngles.x, handle.localEulerAngles.y, 30)), Time.deltaTime * 2);
         }
     }
 
