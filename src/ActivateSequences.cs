@@ -27,7 +27,8 @@ public class ActivateSequences : MonoBehaviour
             GetComponentInParent<BossFightSequence1>().enabled = true;
             once = true;
             CanvasesController.SetCanvas(2);
-            StartCoroutine(AudioAutoFade.FadeAudio(2, "in", bossMusic));
+            // The fight hosts the fade, as this trigger is removed at the end of the frame.
+            GetComponentInParent<BossFightSequence1>().StartCoroutine(AudioAutoFade.FadeAudio(2, "in", bossMusic));
             Destroy(gameObject);
         }
     }

@@ -42,6 +42,8 @@ public class MotherfuckingBossBehaviour : MonoBehaviour
             GetComponent<GAF.Core.GAFMovieClip>().setSequence("Death", true);
             GetComponent<GAF.Core.GAFMovieClip>().setAnimationWrapMode(GAFInternal.Core.GAFWrapMode.Once);
             GetComponent<GAF.Core.GAFMovieClip>().on_stop_play += PwnObdetixBoss;
+            // A dead boss takes no further hits while the Death clip plays.
+            canHarm = false;
             // Ending platform
             if(!once) {
                 iTween.ScaleTo(endingPlatform, new Vector3(0.18f,0.09f,9.22f), 0.5f);

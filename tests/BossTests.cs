@@ -122,6 +122,7 @@ public class BossTests : StoryWorld
         Assert.Equal("Idle", boss.currentSequence.name);
         Engine.Run(1.5f);
         Assert.True(left == null && right == null);
+        Assert.Equal(1f, music.volume);
 
         bool armsStruck = false, shook = false;
         for (int i = 0; i < 1500 && !shook; i++)
@@ -260,6 +261,13 @@ public class BossTests : StoryWorld
             Assert.False(BossHealth.health > 1 && fight.sequence2Placeholders2.GetComponentsInChildren<BossFightPortalBehaviour>().Any(p => !p.special));
         }
         Assert.True(armed);
+        Assert.Equal(0, BossHealth.health);
+        // A further stalagmite from the portal while the boss dies takes no more health.
+        GameObject late = Object.Instantiate(StalagmitePrefab(), new Vector3(2f, 10f, 0f), Quaternion.identity);
+        Engine.Step();
+        late.GetComponent<BossFightStalagmite>().canHarmBoss = true;
+        late.transform.position = boss.transform.position;
+        Engine.Step();
         Assert.Equal(0, BossHealth.health);
         Engine.Run(2f);
         Assert.False(boss.gameObject.activeSelf);
