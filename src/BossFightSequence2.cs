@@ -42,6 +42,7 @@ public class BossFightSequence2 : MonoBehaviour {
 	bool earthquakeOnce;
 	public ParticleSystem earthquakeParticles;
 	bool startedStalagmites;
+	bool stalagmitesStartOnce;
 
 	public GameObject portal;
 	float earthquakeTimer;
@@ -103,14 +104,16 @@ public class BossFightSequence2 : MonoBehaviour {
 
 		//set vars
 		if (BossFightPortalBehaviour.shouldStartEarthquake && !earthquakeOnce) {
-			// Unlike phase 1, each quake starts a new GenerateStalagmites loop, so loops add up
-			// over repeated quakes.
 			shouldSpawnArms = false;
 			BossFightPortalBehaviour.shouldStartEarthquake = false;
 			GetComponent<EarthquakeScript> ().StartEarthquake ();
 			earthquakeOnce = true;
 			startedStalagmites = true;
-			StartCoroutine (GenerateStalagmites ());
+			// As in phase 1, only one GenerateStalagmites loop ever runs.
+			if (!stalagmitesStartOnce) {
+				StartCoroutine (GenerateStalagmites ());
+				stalagmitesStartOnce = true;
+			}
 
 			if (!GetComponent<AudioSource> ().isPlaying) {
 				StartCoroutine (AudioAutoFade.FadeAudio(0.5f, "in", GetComponent<AudioSource>()));
@@ -214,13 +217,14 @@ public class BossFightSequence2 : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Also removes both rotation handlers in case either is still subscribed.
+	/// Removes itself and both rotation handlers in case either is still subscribed.
 	/// </summary>
 	void SetIdleAnim(GAFInternal.Core.IGAFMovieClip _clip)
 	{
 		boss.setSequence ("Idle", true);
 		boss.setAnimationWrapMode (GAFInternal.Core.GAFWrapMode.Loop);
 
+		boss.on_stop_play -= SetIdleAnim;
 		boss.on_stop_play -= BossRotationUp;
 		boss.on_stop_play -= BossRotationDown;
 	}
@@ -246,6 +250,8 @@ public class BossFightSequence2 : MonoBehaviour {
 				shouldSpawnArms = false;
 
 				boss.setSequence ("Special Attack", true);
+				boss.setAnimationWrapMode (GAFInternal.Core.GAFWrapMode.Once);
+				boss.on_stop_play += SetIdleAnim;
 				StartCoroutine (SpawnSpecial ());
 
 				earthquakeOnce = false;

@@ -310,6 +310,42 @@ public class BossTests : StoryWorld
         NoErrors();
     }
 
+    [Fact]
+    public void PhaseTwoBossTurnsBackToIdleAndEachQuakeDropsStalagmitesAtOneRate()
+    {
+        BossFightSequence2 fight = null;
+        Engine.Build(() =>
+        {
+            Common();
+            fight = WithQuake<BossFightSequence2>(new GameObject("Sequence2"));
+            fight.boss = BossClip(new GameObject("Boss"));
+            fight.swa = Lever("Lever", -30f, 0f);
+            GameObject arms = PortalPrefab(), rock = StalagmitePrefab();
+            fight.sequence2Placeholders = Slots("ArmSlotA", 3, 0f, 8f, arms, rock);
+            fight.sequence2Placeholders2 = Slots("ArmSlotB", 3, 0f, 30f, arms, rock);
+            fight.sequence2Stalagmites = Slots("RockSlotA", 5, 0f, 0f, arms, rock);
+            fight.sequence2Stalagmites2 = Slots("RockSlotB", 5, 0f, 20f, arms, rock);
+            fight.earthquakeParticles = Particles("Quake");
+            fight.portal1 = new GameObject("BossPortal1");
+            fight.portal2 = new GameObject("BossPortal2");
+        });
+        Engine.Step();
+        fight.MoveBossDown();
+        Engine.Run(1f);
+        fight.MoveBossUp();
+        Engine.Run(1f);
+        Assert.Equal("Idle", fight.boss.currentSequence.name);
+        int[] dropped = new int[2];
+        for (int quake = 0; quake < 2; quake++)
+        {
+            BossFightPortalBehaviour.shouldStartEarthquake = true;
+            Engine.Run(10.5f);
+            dropped[quake] = Engine.AllObjects.Count(g => g.name == "Stalagmite(Clone)");
+        }
+        Assert.True(dropped[1] <= 2 * dropped[0] + 1, string.Join(",", dropped));
+        NoErrors();
+    }
+
     // ---- Endings and credits ----
 
     [Fact]
