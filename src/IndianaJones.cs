@@ -85,9 +85,8 @@ public class IndianaJones : MonoBehaviour {
 
         }
 
-        // Once shake falls below 0.025, this starts a new fade-out coroutine every frame,
-        // including before the trigger if shake begins under that value.
-        if (shake < .025f)
+        // Once the triggered quake's shake falls below 0.025, the sound fades out, once.
+        if (triggered && shake < .025f && !fadeInCoroutineEQ)
         {
             StartCoroutine(AudioAutoFade.FadeAudio(fadeOutSound, "out", earthquakeAudio));
             fadeInCoroutineEQ = true;

@@ -223,6 +223,9 @@ public partial class MechanicsTests
         ply.transform.position = new Vector3(20f, 0f, 0f);
         Engine.Run(0.1f);
         Assert.Equal(1f, PlayerPrefs.GetFloat("RocksFallenAlready"));
+        // The sound's fade-out ran once, so nothing is left running on the quake.
+        Engine.Run(0.5f);
+        Assert.Empty((System.Collections.IList)typeof(MonoBehaviour).GetField("coroutines", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(quake));
         Assert.Empty(Engine.exceptions);
     }
 
