@@ -145,7 +145,7 @@ public class BossFightSequence1 : MonoBehaviour {
 
 			//every third start in succesion
 			else if (armRound % 3 == 0) {
-				rezanje [Random.Range (0, 1)].Play ();
+				rezanje [Random.Range (0, rezanje.Length)].Play ();
 				for (int i = 0; i < 5; i++) {
 					// Spawns at the first slot flagged here, or at the random free slot when that
 					// one is busy.
@@ -228,12 +228,11 @@ public class BossFightSequence1 : MonoBehaviour {
 			}
 		}
 
-		lastStalagmite = startFrom;
-			
-		// Always true right after the assignment, so the result is a fresh Range(0, 6) pick.
+		// A repeat of the last pick is drawn again once from Range(0, 6).
 		if (lastStalagmite == startFrom) {
 			startFrom = Random.Range (0, 6);
 		}
+		lastStalagmite = startFrom;
 		return startFrom;
 	}
 
@@ -299,7 +298,9 @@ public class BossFightSequence1 : MonoBehaviour {
 
 	public void StopStalagmites()
 	{
-		StartCoroutine (AudioAutoFade.FadeAudio(0.5f, "out", GetComponent<AudioSource>()));
+		if (gameObject.activeSelf) {
+			StartCoroutine (AudioAutoFade.FadeAudio(0.5f, "out", GetComponent<AudioSource>()));
+		}
 
 		startedStalagmites = false;
 		middleStalagmiteCount = 0;
