@@ -239,7 +239,8 @@ public class BossFightSequence2 : MonoBehaviour {
 	{
 		float time = Random.Range(2.5f, 3f);
 		yield return new WaitForSeconds (time);
-		if (shouldSpawnArms) {
+		// The loops go on once the boss dies and switches this off, but spawn nothing more.
+		if (shouldSpawnArms && enabled) {
 
 			int index = ChooseIndex ();
 
@@ -321,7 +322,7 @@ public class BossFightSequence2 : MonoBehaviour {
 	IEnumerator GenerateStalagmites()
 	{
 		yield return new WaitForSeconds (1.5f);
-		if (startedStalagmites) {
+		if (startedStalagmites && enabled) {
 			// Gives 0 to 4, matching the five stalagmite slots.
 			int stalagmite = Random.Range (0, 5);
 			if (BossHealth.health != 1) {

@@ -270,6 +270,7 @@ public class BossTests : StoryWorld
         Engine.Step();
         Assert.Equal(0, BossHealth.health);
         Engine.Run(2f);
+        for (int i = 0; i < 700; i++, Engine.Step()) Assert.DoesNotContain(Engine.AllObjects, g => g.name == "BlackPortal(Clone)" && g.GetComponent<BossFightPortalBehaviour>().special);
         Assert.False(boss.gameObject.activeSelf);
         Assert.False(fight.enabled || fire5.activeSelf || sequence1.activeSelf);
         Assert.Equal(new Vector3(0.18f, 0.09f, 9.22f), ending.transform.localScale);
