@@ -49,10 +49,14 @@ public class MotherfuckingBossBehaviour : MonoBehaviour
                 iTween.ScaleTo(endingPlatform, new Vector3(0.18f,0.09f,9.22f), 0.5f);
                 once = true;
             }
-            // Both fight sequences are switched off so nothing further spawns after death.
+            // Both fight sequences are switched off so nothing further spawns after death; a
+            // quake of phase two ends here, as phase one's does when it is switched off.
+            sequence2.StopStalagmites();
+            sequence2.GetComponent<EarthquakeScript>().shake = 0;
             sequence2.enabled = false;
             sequence1.enabled = false;
-            StartCoroutine(AudioAutoFade.FadeAudio(5.0f, "out", bossMusic));
+            // Phase two hosts the fade, as this object goes inactive when the Death clip ends.
+            sequence2.StartCoroutine(AudioAutoFade.FadeAudio(5.0f, "out", bossMusic));
             }
         }
     }

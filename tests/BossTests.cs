@@ -312,9 +312,10 @@ public class BossTests : StoryWorld
     }
 
     [Fact]
-    public void PhaseTwoBossTurnsBackToIdleAndEachQuakeDropsStalagmitesAtOneRate()
+    public void PhaseTwoBossTurnsBackToIdleEachQuakeDropsStalagmitesAtOneRateAndTheLastHitEndsIt()
     {
         BossFightSequence2 fight = null;
+        MotherfuckingBossBehaviour boss = null;
         Engine.Build(() =>
         {
             Common();
@@ -329,6 +330,14 @@ public class BossTests : StoryWorld
             fight.earthquakeParticles = Particles("Quake");
             fight.portal1 = new GameObject("BossPortal1");
             fight.portal2 = new GameObject("BossPortal2");
+            fight.boss.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
+            fight.boss.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+            boss = fight.boss.gameObject.AddComponent<MotherfuckingBossBehaviour>();
+            boss.sequence2 = fight;
+            boss.sequence1 = WithQuake<BossFightSequence1>(new GameObject("Sequence1"));
+            boss.sequence1.enabled = false;
+            boss.endingPlatform = new GameObject("EndingPlatform");
+            boss.bossMusic = Audio("BossMusic");
         });
         Engine.Step();
         fight.MoveBossDown();
@@ -344,6 +353,18 @@ public class BossTests : StoryWorld
             dropped[quake] = Engine.AllObjects.Count(g => g.name == "Stalagmite(Clone)");
         }
         Assert.True(dropped[1] <= 2 * dropped[0] + 1, string.Join(",", dropped));
+        // The last hit in a quake ends the quake, and the boss music fades out.
+        BossFightPortalBehaviour.shouldStartEarthquake = true;
+        BossHealth.health = 1;
+        boss.bossMusic.Play();
+        GameObject late = Object.Instantiate(StalagmitePrefab(), new Vector3(20f, 0f, 0f), Quaternion.identity);
+        Engine.Step();
+        late.GetComponent<BossFightStalagmite>().canHarmBoss = true;
+        late.transform.position = boss.transform.position;
+        Engine.Run(6f);
+        Assert.True(BossHealth.health == 0 && !boss.gameObject.activeSelf);
+        Assert.False(fight.earthquakeParticles.isPlaying || boss.bossMusic.isPlaying || fight.GetComponent<AudioSource>().isPlaying);
+        Assert.Equal(0f, fight.GetComponent<EarthquakeScript>().shake);
         NoErrors();
     }
 
