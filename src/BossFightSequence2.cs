@@ -42,6 +42,7 @@ public class BossFightSequence2 : MonoBehaviour {
 	bool earthquakeOnce;
 	public ParticleSystem earthquakeParticles;
 	bool startedStalagmites;
+	bool stalagmitesStartOnce;
 
 	public GameObject portal;
 	float earthquakeTimer;
@@ -103,14 +104,16 @@ public class BossFightSequence2 : MonoBehaviour {
 
 		//set vars
 		if (BossFightPortalBehaviour.shouldStartEarthquake && !earthquakeOnce) {
-			// Unlike phase 1, each quake starts a new GenerateStalagmites loop, so loops add up
-			// over repeated quakes.
 			shouldSpawnArms = false;
 			BossFightPortalBehaviour.shouldStartEarthquake = false;
 			GetComponent<EarthquakeScript> ().StartEarthquake ();
 			earthquakeOnce = true;
 			startedStalagmites = true;
-			StartCoroutine (GenerateStalagmites ());
+			// As in phase 1, only one GenerateStalagmites loop ever runs.
+			if (!stalagmitesStartOnce) {
+				StartCoroutine (GenerateStalagmites ());
+				stalagmitesStartOnce = true;
+			}
 
 			if (!GetComponent<AudioSource> ().isPlaying) {
 				StartCoroutine (AudioAutoFade.FadeAudio(0.5f, "in", GetComponent<AudioSource>()));
@@ -214,13 +217,14 @@ public class BossFightSequence2 : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Also removes both rotation handlers in case either is still subscribed.
+	/// Removes itself and both rotation handlers in case either is still subscribed.
 	/// </summary>
 	void SetIdleAnim(GAFInternal.Core.IGAFMovieClip _clip)
 	{
 		boss.setSequence ("Idle", true);
 		boss.setAnimationWrapMode (GAFInternal.Core.GAFWrapMode.Loop);
 
+		boss.on_stop_play -= SetIdleAnim;
 		boss.on_stop_play -= BossRotationUp;
 		boss.on_stop_play -= BossRotationDown;
 	}
@@ -235,7 +239,8 @@ public class BossFightSequence2 : MonoBehaviour {
 	{
 		float time = Random.Range(2.5f, 3f);
 		yield return new WaitForSeconds (time);
-		if (shouldSpawnArms) {
+		// The loops go on once the boss dies and switches this off, but spawn nothing more.
+		if (shouldSpawnArms && enabled) {
 
 			int index = ChooseIndex ();
 
@@ -246,6 +251,8 @@ public class BossFightSequence2 : MonoBehaviour {
 				shouldSpawnArms = false;
 
 				boss.setSequence ("Special Attack", true);
+				boss.setAnimationWrapMode (GAFInternal.Core.GAFWrapMode.Once);
+				boss.on_stop_play += SetIdleAnim;
 				StartCoroutine (SpawnSpecial ());
 
 				earthquakeOnce = false;
@@ -315,7 +322,7 @@ public class BossFightSequence2 : MonoBehaviour {
 	IEnumerator GenerateStalagmites()
 	{
 		yield return new WaitForSeconds (1.5f);
-		if (startedStalagmites) {
+		if (startedStalagmites && enabled) {
 			// Gives 0 to 4, matching the five stalagmite slots.
 			int stalagmite = Random.Range (0, 5);
 			if (BossHealth.health != 1) {

@@ -122,6 +122,7 @@ public class BossTests : StoryWorld
         Assert.Equal("Idle", boss.currentSequence.name);
         Engine.Run(1.5f);
         Assert.True(left == null && right == null);
+        Assert.Equal(1f, music.volume);
 
         bool armsStruck = false, shook = false;
         for (int i = 0; i < 1500 && !shook; i++)
@@ -261,7 +262,15 @@ public class BossTests : StoryWorld
         }
         Assert.True(armed);
         Assert.Equal(0, BossHealth.health);
+        // A further stalagmite from the portal while the boss dies takes no more health.
+        GameObject late = Object.Instantiate(StalagmitePrefab(), new Vector3(2f, 10f, 0f), Quaternion.identity);
+        Engine.Step();
+        late.GetComponent<BossFightStalagmite>().canHarmBoss = true;
+        late.transform.position = boss.transform.position;
+        Engine.Step();
+        Assert.Equal(0, BossHealth.health);
         Engine.Run(2f);
+        for (int i = 0; i < 700; i++, Engine.Step()) Assert.DoesNotContain(Engine.AllObjects, g => g.name == "BlackPortal(Clone)" && g.GetComponent<BossFightPortalBehaviour>().special);
         Assert.False(boss.gameObject.activeSelf);
         Assert.False(fight.enabled || fire5.activeSelf || sequence1.activeSelf);
         Assert.Equal(new Vector3(0.18f, 0.09f, 9.22f), ending.transform.localScale);
@@ -299,6 +308,63 @@ public class BossTests : StoryWorld
             if (slots[2].transform.childCount > 0 && !slots[2].free) spawned++;
         }
         Assert.True(spawned > 0);
+        NoErrors();
+    }
+
+    [Fact]
+    public void PhaseTwoBossTurnsBackToIdleEachQuakeDropsStalagmitesAtOneRateAndTheLastHitEndsIt()
+    {
+        BossFightSequence2 fight = null;
+        MotherfuckingBossBehaviour boss = null;
+        Engine.Build(() =>
+        {
+            Common();
+            fight = WithQuake<BossFightSequence2>(new GameObject("Sequence2"));
+            fight.boss = BossClip(new GameObject("Boss"));
+            fight.swa = Lever("Lever", -30f, 0f);
+            GameObject arms = PortalPrefab(), rock = StalagmitePrefab();
+            fight.sequence2Placeholders = Slots("ArmSlotA", 3, 0f, 8f, arms, rock);
+            fight.sequence2Placeholders2 = Slots("ArmSlotB", 3, 0f, 30f, arms, rock);
+            fight.sequence2Stalagmites = Slots("RockSlotA", 5, 0f, 0f, arms, rock);
+            fight.sequence2Stalagmites2 = Slots("RockSlotB", 5, 0f, 20f, arms, rock);
+            fight.earthquakeParticles = Particles("Quake");
+            fight.portal1 = new GameObject("BossPortal1");
+            fight.portal2 = new GameObject("BossPortal2");
+            fight.boss.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
+            fight.boss.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+            boss = fight.boss.gameObject.AddComponent<MotherfuckingBossBehaviour>();
+            boss.sequence2 = fight;
+            boss.sequence1 = WithQuake<BossFightSequence1>(new GameObject("Sequence1"));
+            boss.sequence1.enabled = false;
+            boss.endingPlatform = new GameObject("EndingPlatform");
+            boss.bossMusic = Audio("BossMusic");
+        });
+        Engine.Step();
+        fight.MoveBossDown();
+        Engine.Run(1f);
+        fight.MoveBossUp();
+        Engine.Run(1f);
+        Assert.Equal("Idle", fight.boss.currentSequence.name);
+        int[] dropped = new int[2];
+        for (int quake = 0; quake < 2; quake++)
+        {
+            BossFightPortalBehaviour.shouldStartEarthquake = true;
+            Engine.Run(10.5f);
+            dropped[quake] = Engine.AllObjects.Count(g => g.name == "Stalagmite(Clone)");
+        }
+        Assert.True(dropped[1] <= 2 * dropped[0] + 1, string.Join(",", dropped));
+        // The last hit in a quake ends the quake, and the boss music fades out.
+        BossFightPortalBehaviour.shouldStartEarthquake = true;
+        BossHealth.health = 1;
+        boss.bossMusic.Play();
+        GameObject late = Object.Instantiate(StalagmitePrefab(), new Vector3(20f, 0f, 0f), Quaternion.identity);
+        Engine.Step();
+        late.GetComponent<BossFightStalagmite>().canHarmBoss = true;
+        late.transform.position = boss.transform.position;
+        Engine.Run(6f);
+        Assert.True(BossHealth.health == 0 && !boss.gameObject.activeSelf);
+        Assert.False(fight.earthquakeParticles.isPlaying || boss.bossMusic.isPlaying || fight.GetComponent<AudioSource>().isPlaying);
+        Assert.Equal(0f, fight.GetComponent<EarthquakeScript>().shake);
         NoErrors();
     }
 
