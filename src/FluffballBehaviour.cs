@@ -58,13 +58,13 @@ public class FluffballBehaviour : MonoBehaviour
         else if (drowned)
         {
             spr.color = Color.Lerp(spr.color, new Color32(0, 0, 0, 255), Time.deltaTime * 2);
-            // The upward push, the lighter gravity and the sound come once, on the first drowned frame.
+            // The upward push and the lighter gravity hold while drowned, so it floats up; the sound
+            // plays once.
             if (drownOnce)
             {
                 rb.AddForce(Vector2.up * Time.deltaTime * 55, ForceMode2D.Force);
                 rb.gravityScale = 0.05f;
-                if (canPlayDeath) { GetComponent<AudioSource>().Play(); }
-                drownOnce = false;
+                if (canPlayDeath && !playDeathOnce) { GetComponent<AudioSource>().Play(); playDeathOnce = true; }
             }
         }
     }

@@ -657,7 +657,7 @@ public class SceneryTests : SceneryWorld
     }
 
     [Fact]
-    public void DeadAndDrownedFluffballsDarkenAndPlayTheirSoundOnce()
+    public void DeadFluffballDarkensWithItsSoundAndADrownedOneFloatsUp()
     {
         FluffballBehaviour dead = null, drowned = null;
         Engine.Build(() =>
@@ -674,7 +674,7 @@ public class SceneryTests : SceneryWorld
         Assert.True(dead.GetComponent<AudioSource>().isPlaying);
         Assert.InRange(drowned.GetComponent<SpriteRenderer>().color.r, 0.05f, 0.3f);
         Assert.Equal(0.05f, drowned.GetComponent<Rigidbody2D>().gravityScale);
-        Assert.True(drowned.transform.position.y < 0.6f);
+        Assert.True(drowned.transform.position.y > 0.6f);
         Assert.True(drowned.GetComponent<AudioSource>().isPlaying);
         // Each sound plays once, through to its end.
         Engine.Run(0.1f);
