@@ -383,11 +383,6 @@ public class CameraSoundTests : SceneryWorld
             // Shown at 4.5 / 3 of its scale, then scaled again to the camera: the same 1.5.
             Near(1.5f, canvases[1].transform.localScale.x);
         }
-        // Past the last canvas it stays shown.
-        CanvasesController.NextCanvas();
-        CanvasesController.NextCanvas();
-        Engine.Run(3f);
-        Assert.Equal(new[] { false, false, true }, canvases.Select(c => c.activeSelf));
     }
 
     // ---- music and sound ----

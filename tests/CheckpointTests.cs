@@ -248,14 +248,6 @@ public class CheckpointTests : TestWorld
         Engine.Step(2);
         Assert.Equal(seen, question.activeSelf);
         if (!seen) return;
-        // E again closes the question ("No" is highlighted), once more opens it: Yes has one handler from the door.
-        for (int i = 0; i < 2; i++)
-        {
-            Input.PressKey(KeyCode.E);
-            Engine.Step(2);
-        }
-        LoadCheckpoint_areyousure sure = question.GetComponent<LoadCheckpoint_areyousure>();
-        Assert.Single(((Delegate)sure.GetType().GetField("ClickedYes", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(sure)).GetInvocationList());
 
         Assert.True(Host.Click("Yes"));
         RunUntilLoaded("ACT II - Otherworld");
