@@ -66,6 +66,30 @@ public class BossTests : StoryWorld
         return go.AddComponent<T>();
     }
 
+    // Phase two with its boss clip, lever, arm and stalagmite slots and quake particles.
+    static BossFightSequence2 PhaseTwoFight()
+    {
+        BossFightSequence2 fight = WithQuake<BossFightSequence2>(new GameObject("Sequence2"));
+        fight.boss = BossClip(new GameObject("Boss"));
+        fight.swa = Lever("Lever", -30f, 0f);
+        GameObject arms = PortalPrefab(), rock = StalagmitePrefab();
+        fight.sequence2Placeholders = Slots("ArmSlotA", 3, 0f, 8f, arms, rock);
+        fight.sequence2Placeholders2 = Slots("ArmSlotB", 3, 0f, 30f, arms, rock);
+        fight.sequence2Stalagmites = Slots("RockSlotA", 5, 0f, 0f, arms, rock);
+        fight.sequence2Stalagmites2 = Slots("RockSlotB", 5, 0f, 20f, arms, rock);
+        fight.earthquakeParticles = Particles("Quake");
+        return fight;
+    }
+
+    // A stalagmite from elsewhere, let through the portal, drops onto the boss.
+    static void StalagmiteHits(Transform boss, Vector3 from)
+    {
+        GameObject late = Object.Instantiate(StalagmitePrefab(), from, Quaternion.identity);
+        Engine.Step();
+        late.GetComponent<BossFightStalagmite>().canHarmBoss = true;
+        late.transform.position = boss.position;
+    }
+
     [Fact]
     public void PhaseOneStartsOnEntrySpawnsArmsAndShakesTheCaveAfterTheSpecialAttack()
     {
@@ -263,10 +287,7 @@ public class BossTests : StoryWorld
         Assert.True(armed);
         Assert.Equal(0, BossHealth.health);
         // A further stalagmite from the portal while the boss dies takes no more health.
-        GameObject late = Object.Instantiate(StalagmitePrefab(), new Vector3(2f, 10f, 0f), Quaternion.identity);
-        Engine.Step();
-        late.GetComponent<BossFightStalagmite>().canHarmBoss = true;
-        late.transform.position = boss.transform.position;
+        StalagmiteHits(boss.transform, new Vector3(2f, 10f, 0f));
         Engine.Step();
         Assert.Equal(0, BossHealth.health);
         Engine.Run(2f);
@@ -285,15 +306,7 @@ public class BossTests : StoryWorld
         Engine.Build(() =>
         {
             Common();
-            fight = WithQuake<BossFightSequence2>(new GameObject("Sequence2"));
-            fight.boss = BossClip(new GameObject("Boss"));
-            fight.swa = Lever("Lever", -30f, 0f);
-            GameObject arms = PortalPrefab(), rock = StalagmitePrefab();
-            fight.sequence2Placeholders = Slots("ArmSlotA", 3, 0f, 8f, arms, rock);
-            fight.sequence2Placeholders2 = Slots("ArmSlotB", 3, 0f, 30f, arms, rock);
-            fight.sequence2Stalagmites = Slots("RockSlotA", 5, 0f, 0f, arms, rock);
-            fight.sequence2Stalagmites2 = Slots("RockSlotB", 5, 0f, 20f, arms, rock);
-            fight.earthquakeParticles = Particles("Quake");
+            fight = PhaseTwoFight();
         });
         Engine.Step();
         BossHealth.health = 1;
@@ -319,15 +332,7 @@ public class BossTests : StoryWorld
         Engine.Build(() =>
         {
             Common();
-            fight = WithQuake<BossFightSequence2>(new GameObject("Sequence2"));
-            fight.boss = BossClip(new GameObject("Boss"));
-            fight.swa = Lever("Lever", -30f, 0f);
-            GameObject arms = PortalPrefab(), rock = StalagmitePrefab();
-            fight.sequence2Placeholders = Slots("ArmSlotA", 3, 0f, 8f, arms, rock);
-            fight.sequence2Placeholders2 = Slots("ArmSlotB", 3, 0f, 30f, arms, rock);
-            fight.sequence2Stalagmites = Slots("RockSlotA", 5, 0f, 0f, arms, rock);
-            fight.sequence2Stalagmites2 = Slots("RockSlotB", 5, 0f, 20f, arms, rock);
-            fight.earthquakeParticles = Particles("Quake");
+            fight = PhaseTwoFight();
             fight.portal1 = new GameObject("BossPortal1");
             fight.portal2 = new GameObject("BossPortal2");
             fight.boss.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
@@ -357,10 +362,7 @@ public class BossTests : StoryWorld
         BossFightPortalBehaviour.shouldStartEarthquake = true;
         BossHealth.health = 1;
         boss.bossMusic.Play();
-        GameObject late = Object.Instantiate(StalagmitePrefab(), new Vector3(20f, 0f, 0f), Quaternion.identity);
-        Engine.Step();
-        late.GetComponent<BossFightStalagmite>().canHarmBoss = true;
-        late.transform.position = boss.transform.position;
+        StalagmiteHits(boss.transform, new Vector3(20f, 0f, 0f));
         Engine.Run(6f);
         Assert.True(BossHealth.health == 0 && !boss.gameObject.activeSelf);
         Assert.False(fight.earthquakeParticles.isPlaying || boss.bossMusic.isPlaying || fight.GetComponent<AudioSource>().isPlaying);
