@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The air balloon (issue 8); the helpers are in MechanicsTests.cs.
+// The air balloon; the helpers are in MechanicsTests.cs.
 public partial class MechanicsTests
 {
     Mobile_JumpInput jump;

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Checkpoints, saves and the checkpoint picker (issue 6). The level scenes are empty builders, so a test builds a
+// Checkpoints, saves and the checkpoint picker. The level scenes are empty builders, so a test builds a
 // level's objects itself once the level has loaded, as its scene file would.
 public class CheckpointTests : TestWorld
 {

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Hazards (issue 8): arrows, claymores and bombs, rocks and the smaller traps; the helpers are in MechanicsTests.cs.
+// Hazards: arrows, claymores and bombs, rocks and the smaller traps; the helpers are in MechanicsTests.cs.
 public partial class MechanicsTests
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Lifts and platforms (issue 8); the helpers are in MechanicsTests.cs.
+// Lifts and platforms; the helpers are in MechanicsTests.cs.
 public partial class MechanicsTests
 {
     [Fact]

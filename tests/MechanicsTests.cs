@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// The level mechanics (issue 8), each run from its start: a "Player"-tagged body entering a trigger, the action
+// The level mechanics, each run from its start: a "Player"-tagged body entering a trigger, the action
 // button pressed through Button_Action as the UI raises it, a lever pulled, a box set on a button.
 public partial class MechanicsTests : TestWorld
 {

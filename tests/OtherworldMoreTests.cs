@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The otherworld of ACT I and II (issue 8): the intros, the killer and the camera of the chase, the hope piece that
+// The otherworld of ACT I and II: the intros, the killer and the camera of the chase, the hope piece that
 // drives the killer back and the platform that falls after a while; the helpers are in MechanicsTests.cs and
 // OtherworldTests.cs.
 public partial class MechanicsTests

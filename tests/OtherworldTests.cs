@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The otherworld (issue 8): the portal there, the intros, the killer and camera of the chase, the way back.
+// The otherworld: the portal there, the intros, the killer and camera of the chase, the way back.
 public partial class MechanicsTests
 {
     static GameObject MainCamera(float x, float y)

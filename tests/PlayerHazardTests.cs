@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The rest of the player's issue-7 jobs with the PlayerWorld player, each from its start through the stand-in: the
+// The rest of the player's jobs with the PlayerWorld player, each from its start through the stand-in: the
 // vertical gravity portal, boxes meeting portals, the hazards that kill, the box makers, BoxCheat and the wind lift.
 public class PlayerHazardTests : TestWorld
 {

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Rocks and the smaller traps (issue 8): falling rocks and their debris, the mines and claymore puzzles, the Indiana
+// Rocks and the smaller traps: falling rocks and their debris, the mines and claymore puzzles, the Indiana
 // Jones earthquake and its rocks, Mjolnir, the zombie hand, the shutting door, the forcefield, the lightning and the
 // killer platform; the helpers are in MechanicsTests.cs.
 public partial class MechanicsTests
