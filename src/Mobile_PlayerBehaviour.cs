@@ -81,7 +81,7 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 
 	//kazda schopnost je zvlast v jej case
 	private bool walkingOnBones, walkingOnMetal, walkingOnWood;
-	private bool canJump2;
+	private bool wingsAllowJump;
 	public bool insideTurbine;
 
 	//start
@@ -225,9 +225,9 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 		//normalna gravitacia
 		if(!canInvertGravity) {
 
-			// canJump2 is false only in "ACT I - Level I" once the wings have been torn off, so no
+			// wingsAllowJump is false only in "ACT I - Level I" once the wings have been torn off, so no
 			// jump starts there after that point.
-			if(canJump && canJump2) {
+			if(canJump && wingsAllowJump) {
 
 				//skakanie
 				if(!jumpOnce) {
@@ -263,7 +263,7 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 
 		} else if(!invertedGravity) { //normalna
 			
-			if(canJump && canJump2) {
+			if(canJump && wingsAllowJump) {
 
 				//skakanie
 				if(!jumpOnce) {
@@ -421,12 +421,12 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 		//zapin schopnost skakania jedine ak neboli odtrhnute krilla
 		if(SceneManager.GetActiveScene().name == "ACT I - Level I") {
 			if(EndingBehaviour.wingsTornOff || EndTalkAct1.wingsTornOff) {
-				canJump2 = false;
+				wingsAllowJump = false;
 			} else {
-				canJump2 = true;
+				wingsAllowJump = true;
 			}
 		} else {
-			canJump2 = true;
+			wingsAllowJump = true;
 		}
 		
 
@@ -940,8 +940,8 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 		// Vertical impulse is howMuch times the mass, so the gained speed is howMuch whatever the
 		// mass; e.g. 6.5 gives +6.5 units/s. Horizontal gets velocity.x / 20 as a small forward
 		// push.
-		Vector2 vect = new Vector2 (plyRB.velocity.x / 20f, howMuch * plyRB.mass);
-		plyRB.AddForce (vect, ForceMode2D.Impulse);
+		Vector2 velocity = new Vector2 (plyRB.velocity.x / 20f, howMuch * plyRB.mass);
+		plyRB.AddForce (velocity, ForceMode2D.Impulse);
 	}
 
 	//turn off raycast -- po skokou

@@ -117,7 +117,7 @@ public class PlayerBehaviour : MonoBehaviour {
 	private bool walkingOnBones;
 	private bool walkingOnMetal;
 	private bool walkingOnWood;
-    private bool canJump2;
+    private bool wingsAllowJump;
     public bool insideTurbine;
 
 	void Start () {
@@ -260,7 +260,7 @@ public class PlayerBehaviour : MonoBehaviour {
 		}
 
 		if (!canInvertGravity) {
-			if (canJump && canJump2) {
+			if (canJump && wingsAllowJump) {
 
 				// jumpOnce stops a second impulse within the same jump. It is cleared by Falling,
 				// FallingInverted or ResetJumpOnce after 0.7 s, whichever comes first.
@@ -294,7 +294,7 @@ public class PlayerBehaviour : MonoBehaviour {
 			}
 		} else {
 			if (!invertedGravity) {
-				if(canJump && canJump2) {
+				if(canJump && wingsAllowJump) {
 					if(jumpOnce == false) {
 						JumpSomething(6.5f);
 						jumpOnce = true;
@@ -436,12 +436,12 @@ public class PlayerBehaviour : MonoBehaviour {
 		horizontalInput = Mobile_AxisController.xAxis;
         if(SceneManager.GetActiveScene().name == "ACT I - Level I") {
             if (EndingBehaviour.wingsTornOff || EndTalkAct1.wingsTornOff) {
-                canJump2 = false;
+                wingsAllowJump = false;
             } else {
-                canJump2 = true;
+                wingsAllowJump = true;
             }
         } else {
-            canJump2 = true;
+            wingsAllowJump = true;
         }
 
 
