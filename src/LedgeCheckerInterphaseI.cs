@@ -217,11 +217,11 @@ public class LedgeCheckerInterphaseI : MonoBehaviour
     /// </summary>
     void OnTriggerStay2D(Collider2D col)
     {
-        int hash1 = Animator.StringToHash("ToDownJump000");
-        int hash2 = Animator.StringToHash("Elin_ToJump001");
+        int fallingStateAnim = Animator.StringToHash("ToDownJump000");
+        int jumpingStateAnim = Animator.StringToHash("Elin_ToJump001");
 
         if (col.gameObject.tag == "ledge") {
-            if (anim.GetCurrentAnimatorStateInfo(0).shortNameHash == hash1 || anim.GetCurrentAnimatorStateInfo(0).shortNameHash == hash2) {
+            if (anim.GetCurrentAnimatorStateInfo(0).shortNameHash == fallingStateAnim || anim.GetCurrentAnimatorStateInfo(0).shortNameHash == jumpingStateAnim) {
                 Drop(sideFacing * -1);
             }
         }
