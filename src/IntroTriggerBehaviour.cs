@@ -23,7 +23,7 @@ public class IntroTriggerBehaviour : MonoBehaviour {
 	private bool playerPutDown;
     private bool stabiljkeColor;
 	private Vector3 center;
-	private float someFloat;
+	private float brightnessVel;
 	private Vector3 vecVel = Vector3.zero;
 	private bool playIntro;
 	private bool hopeLightDoneTalking;
@@ -82,9 +82,9 @@ public class IntroTriggerBehaviour : MonoBehaviour {
 						hopeLight.transform.position = Vector3.SmoothDamp (hopeLight.transform.position, player.transform.position - new Vector3 (0f, 0.2f, -8), ref vecVel, Time.deltaTime * 50);
 				}
 		if (slightBrightUp) {
-						hopeLight.GetComponent<LensFlare> ().brightness = Mathf.SmoothDamp (hopeLight.GetComponent<LensFlare> ().brightness, 0.3f, ref someFloat, Time.deltaTime * 10f);
+						hopeLight.GetComponent<LensFlare> ().brightness = Mathf.SmoothDamp (hopeLight.GetComponent<LensFlare> ().brightness, 0.3f, ref brightnessVel, Time.deltaTime * 10f);
 				} else if (!slightBrightUp && !playerPickUp) {
-						hopeLight.GetComponent<LensFlare> ().brightness = Mathf.SmoothDamp (hopeLight.GetComponent<LensFlare> ().brightness, 0.05f, ref someFloat, Time.deltaTime * 10f);
+						hopeLight.GetComponent<LensFlare> ().brightness = Mathf.SmoothDamp (hopeLight.GetComponent<LensFlare> ().brightness, 0.05f, ref brightnessVel, Time.deltaTime * 10f);
 				}
 
 		if (playerPickUp) {
@@ -93,9 +93,9 @@ public class IntroTriggerBehaviour : MonoBehaviour {
 			// both move on one shared curve.
 			player.transform.position = Vector3.SmoothDamp (player.transform.position, center , ref vecVel, Time.deltaTime * 25);
 			if(brightUp)
-				hopeLight.GetComponent<LensFlare>().brightness = Mathf.SmoothDamp(hopeLight.GetComponent<LensFlare>().brightness, 0.7f, ref someFloat, Time.deltaTime * 10f);
+				hopeLight.GetComponent<LensFlare>().brightness = Mathf.SmoothDamp(hopeLight.GetComponent<LensFlare>().brightness, 0.7f, ref brightnessVel, Time.deltaTime * 10f);
 			else{
-				hopeLight.GetComponent<LensFlare>().brightness = Mathf.SmoothDamp(hopeLight.GetComponent<LensFlare>().brightness, 0.3f, ref someFloat, Time.deltaTime * 10f);
+				hopeLight.GetComponent<LensFlare>().brightness = Mathf.SmoothDamp(hopeLight.GetComponent<LensFlare>().brightness, 0.3f, ref brightnessVel, Time.deltaTime * 10f);
 			}
 				
 
