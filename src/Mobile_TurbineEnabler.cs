@@ -13,19 +13,19 @@ public class Mobile_TurbineEnabler : MonoBehaviour {
 		{
 			if(enable)
 			{
-				foreach(WindTurbine a in wt)
+				foreach(WindTurbine turbine in wt)
 				{
 					// Turning the component off stops its Update but not its physics or colliders.
-					if(!a.enabled)
-						a.enabled = true;
+					if(!turbine.enabled)
+						turbine.enabled = true;
 				}
 			}
 			else if(disable)
 			{
-				foreach(WindTurbine a in wt)
+				foreach(WindTurbine turbine in wt)
 				{
-					if(a.enabled)
-						a.enabled = false;
+					if(turbine.enabled)
+						turbine.enabled = false;
 				}
 			}
 		}
