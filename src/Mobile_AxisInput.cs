@@ -10,7 +10,6 @@ public class Mobile_AxisInput : UI_ButtonClick {
 	public static int touchID;
 
 	void Start () {
-		Camera cam = Camera.main;
 		mac = controller.GetComponent<Mobile_AxisController>();
 		controllerRect = controller.GetComponent<RectTransform>();
 		controllerChild = controller.transform.GetChild(0).gameObject;
