@@ -13,7 +13,7 @@ public class PlatformRandomMovement : MonoBehaviour
 	public float speed;
 	public float startDelay;
 
-	private Vector3 targetPos, targetPosX;
+	private Vector3 targetPosY, targetPosX;
 	private Rigidbody2D rb;
 
 	void OnEnable()
@@ -23,7 +23,7 @@ public class PlatformRandomMovement : MonoBehaviour
 			StartCoroutine (MoveX ());
 		}
 		if (movingY) {
-			targetPos = transform.position + new Vector3 (0, offset, 0);
+			targetPosY = transform.position + new Vector3 (0, offset, 0);
 			StartCoroutine (MoveY ());
 		}
 	}
@@ -45,6 +45,6 @@ public class PlatformRandomMovement : MonoBehaviour
 		} else {
 			yield return new WaitForSeconds (startDelay);
 		}
-		iTween.MoveTo (gameObject, iTween.Hash ("position", targetPos, "time", speed, "easetype", iTween.EaseType.easeInOutQuad, "looptype", iTween.LoopType.pingPong));
+		iTween.MoveTo (gameObject, iTween.Hash ("position", targetPosY, "time", speed, "easetype", iTween.EaseType.easeInOutQuad, "looptype", iTween.LoopType.pingPong));
 	}
 }
