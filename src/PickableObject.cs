@@ -145,7 +145,7 @@ public class PickableObject : MonoBehaviour
 		}
 		// The upper bound is exclusive and the loop is inclusive, so 5 or 6 gibs spawn.
 		randomDice = Random.Range (4, 6);
-		for(int a = 0; a <= randomDice; a++) {
+		for(int i = 0; i <= randomDice; i++) {
 			if (gameObject == null) {
 				break;
 			}
@@ -166,8 +166,8 @@ public class PickableObject : MonoBehaviour
 			if (respawnPos == Vector3.zero) {
 				respawnPos = startPos;
 			}
-			GameObject box = Instantiate (respawnBox, respawnPos, Quaternion.identity) as GameObject;
-			box.GetComponent<Rigidbody2D> ().gravityScale = startGravity;
+			GameObject newBox = Instantiate (respawnBox, respawnPos, Quaternion.identity);
+			newBox.GetComponent<Rigidbody2D> ().gravityScale = startGravity;
 			respawnOnce = true;
 		}
 		Destroy (gameObject);
