@@ -8,7 +8,7 @@ public class Otherworld_ChangeCamera : MonoBehaviour {
 	public float yPos;
 	public float time;
 	Camera cam;
-	float howMuchToAdd;
+	float newHeight;
 	GameObject ply;
 
 	void Start()
@@ -27,8 +27,8 @@ public class Otherworld_ChangeCamera : MonoBehaviour {
 			// Only the stored height changes here, and Otherworld_Camera then eases toward it.
 			if(Camera.main.transform.position.y != yPos)
 			{
-				howMuchToAdd = yPos;
-				Otherworld_Camera.yPosition = howMuchToAdd;
+				newHeight = yPos;
+				Otherworld_Camera.yPosition = newHeight;
 
 				print("Ako se uzjebe kamera u otherworld moze biti zbog ovog komentara");
 			}
