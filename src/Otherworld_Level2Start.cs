@@ -41,18 +41,18 @@ public class Otherworld_Level2Start : MonoBehaviour {
 
             StartCoroutine(StartTalking());
 
-            foreach(var i in turnOff)
+            foreach(var g in turnOff)
             {
-                if (i.activeSelf)
+                if (g.activeSelf)
                 {
-                    i.SetActive(false);
+                    g.SetActive(false);
                 }
             }
-            foreach(var i in turnOn)
+            foreach(var g in turnOn)
             {
-                if(!i.activeSelf)
+                if(!g.activeSelf)
                 {
-                    i.SetActive(true);
+                    g.SetActive(true);
                 }
             }
         }
