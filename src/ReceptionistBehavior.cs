@@ -102,9 +102,8 @@ public class ReceptionistBehavior : MonoBehaviour
         // falls back to random lines.
         usesCounter++;
 
-        float funnyTalk=0;
         // Integer Random.Range excludes the upper bound, so this yields 1, 2 or 3.
-        funnyTalk = Random.Range(1, 4);
+        float funnyTalk = Random.Range(1, 4);
 
         if (funnyTalk==1 && usesCounter!=10)
         {
