@@ -44,7 +44,7 @@ public class ArrowGenerator : MonoBehaviour
             }
             else
             {
-                GameObject arrowTemp = (GameObject)Instantiate(arrow, transform.position, Quaternion.Euler(new Vector3(0, 0, rotationZ)));
+                GameObject arrowTemp = Instantiate(arrow, transform.position, Quaternion.Euler(new Vector3(0, 0, rotationZ)));
                 // The prefab scale is saved before zeroing so the iTween can grow the projectile
                 // back to full size over 2 seconds.
                 arrowOriginalSize = arrowTemp.transform.localScale;

@@ -24,7 +24,7 @@ public class BoxSpawner : MonoBehaviour {
 	/// </summary>
 	void Update () {
         if (swc.activated && !once && !resetPipe) {
-            currentBox = Instantiate(box, transform.position, Quaternion.identity) as GameObject;
+            currentBox = Instantiate(box, transform.position, Quaternion.identity);
             once = true;
 
             // The spawned box is marked not to respawn, so once it is destroyed currentBox becomes
