@@ -49,7 +49,7 @@ public class ButtonControls : MonoBehaviour {
 		    mousePos.y >= corners[0].y && mousePos.y < corners[2].y) {
 						// The tween is only started while the colour differs from the target, so
 						// holding the cursor over the button does not restart it every frame.
-						if (img.color != new Color32 (107, 125, 214, 255) && this.name != "SoullessTitle") {
+						if (img.color != color && this.name != "SoullessTitle") {
 							iTween.ColorTo (this.gameObject, iTween.Hash ("color", color, "time", 0.1f, "easetype", iTween.EaseType.easeInOutQuad));
 							iTween.ScaleTo (this.gameObject,iTween.Hash("x",1.05f,"time",0.1f,"easetype",iTween.EaseType.easeInOutQuad));
 								}
