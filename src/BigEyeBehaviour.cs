@@ -209,7 +209,7 @@ public class BigEyeBehaviour : MonoBehaviour
         {
             if(texts[i] != string.Empty)
             {
-                string tempText = texts[i];
+                string line = texts[i];
                 texts[i] = string.Empty;
 
                 // The switch becomes usable only after the fourth line is used.
@@ -221,7 +221,7 @@ public class BigEyeBehaviour : MonoBehaviour
                 DialogChangeLanguage.noOrdinaryText = true;
                 DialogChangeLanguage.noOrdinaryTextIndex = i;
 
-                return tempText;
+                return line;
             }
         }
 

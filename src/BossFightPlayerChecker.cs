@@ -35,17 +35,17 @@ public class BossFightPlayerChecker : MonoBehaviour
 
     public void SpawnPortal(bool special, int gravity)
     {
-        Quaternion tempQuat;
+        Quaternion rotation;
         // A gravity of 1 is upright; any other value spawns the object rotated 180 degrees.
         if (gravity == 1)
         {
-            tempQuat = Quaternion.identity;
+            rotation = Quaternion.identity;
         }
         else
         {
-            tempQuat = Quaternion.Euler(0, 0, 180);
+            rotation = Quaternion.Euler(0, 0, 180);
         }
-        GameObject go = Instantiate(blackPortal, transform.position, tempQuat);
+        GameObject go = Instantiate(blackPortal, transform.position, rotation);
         go.GetComponent<BossFightPortalBehaviour>().special = special;
         free = false;
         // Parenting lets the portal find this checker and free it when it is destroyed.
@@ -54,16 +54,16 @@ public class BossFightPlayerChecker : MonoBehaviour
 
     public void SpawnStalagmite(int gravity)
     {
-        Quaternion tempQuat;
+        Quaternion rotation;
         if (gravity == 1)
         {
-            tempQuat = Quaternion.identity;
+            rotation = Quaternion.identity;
         }
         else
         {
-            tempQuat = Quaternion.Euler(0, 0, 180);
+            rotation = Quaternion.Euler(0, 0, 180);
         }
-        GameObject go = Instantiate(stalagmite, transform.position, tempQuat);
+        GameObject go = Instantiate(stalagmite, transform.position, rotation);
         go.GetComponent<BossFightStalagmite>().gravity = gravity;
     }
 }

@@ -74,7 +74,7 @@ public class BossFightSequence1 : MonoBehaviour {
 
 	}
 
-	void StartFightCallback(GAFInternal.Core.IGAFMovieClip _cap)
+	void StartFightCallback(GAFInternal.Core.IGAFMovieClip _clip)
 	{
 		StartFight ();
 		boss.on_stop_play -= StartFightCallback;

@@ -30,8 +30,8 @@ public class Button_SelectACT : UI_ButtonClick {
 			transform.parent.gameObject.SetActive(false);
 			// The act number is read from the last character of the object's name, so names must
 			// end in a single digit such as "Act2".
-			int i = int.Parse(act.name.Substring(act.name.Length - 1));
-			cc.FadeInMenu(i);
+			int actNumber = int.Parse(act.name.Substring(act.name.Length - 1));
+			cc.FadeInMenu(actNumber);
 		}
 	}
 
