@@ -34,23 +34,20 @@ public static class SaveGame {
 
 		StreamReader sR = new StreamReader (path + "/savefile.txt");
 		string dataLine;
-		bool doesntExist = false;
+		bool keyFound = false;
 
 
 		// Rewrites the whole file into temp.txt line by line, replacing the value of a matching
 		// key and copying every other line unchanged.
 		while ((dataLine = sR.ReadLine ()) != null) 
 		{
-			string[] splitData = new string[2];
-			splitData = dataLine.Split (' ');
+			string[] splitData = dataLine.Split (' ');
 
 
 			if (splitData [0] == key) 
 			{
 				File.AppendAllText(path + "/temp.txt", key + " " + value + Environment.NewLine , Encoding.UTF8);
-				// Although named doesntExist, this is set true when the key was found, and the
-				// append below runs only when it was not.
-				doesntExist = true;
+				keyFound = true;
 			} 
 			else
 			{
@@ -58,7 +55,7 @@ public static class SaveGame {
 			}
 		}
 
-		if(!doesntExist)
+		if(!keyFound)
 		{
 			File.AppendAllText(path + "/temp.txt", key + " " + value + Environment.NewLine , Encoding.UTF8);
 		}
@@ -91,8 +88,7 @@ public static class SaveGame {
 
 		while ((dataLine = sR.ReadLine ()) != null) 
 		{
-			string[] splitData = new string[2];
-			splitData = dataLine.Split (' ');
+			string[] splitData = dataLine.Split (' ');
 
 
 			if (splitData [0] == key) 
