@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class ScreamingFace : MonoBehaviour {
 	SpriteRenderer sr;
-	SpriteRenderer sr1;
-	SpriteRenderer sr2;
+	SpriteRenderer eyesSr;
+	SpriteRenderer mouthSr;
 	GameObject eyes;
 	GameObject mouth;
 	public float rand;
@@ -12,8 +12,8 @@ public class ScreamingFace : MonoBehaviour {
 		// Child 0 must be the eyes and child 1 the mouth.
 		eyes = transform.GetChild (0).gameObject;
 		mouth = transform.GetChild (1).gameObject;
-		sr1 = eyes.GetComponent<SpriteRenderer> ();
-		sr2 = mouth.GetComponent<SpriteRenderer> ();
+		eyesSr = eyes.GetComponent<SpriteRenderer> ();
+		mouthSr = mouth.GetComponent<SpriteRenderer> ();
 	}
 	void Start () {
 		sr = GetComponent<SpriteRenderer> ();
@@ -29,7 +29,7 @@ public class ScreamingFace : MonoBehaviour {
 	}
 	void Colorize(float a){
 		sr.color = new Color (sr.color.r, sr.color.g, sr.color.b, a);
-		sr1.color = new Color (sr1.color.r, sr1.color.g, sr1.color.b, a);
-		sr2.color = new Color (sr2.color.r, sr2.color.g, sr2.color.b, a);
+		eyesSr.color = new Color (eyesSr.color.r, eyesSr.color.g, eyesSr.color.b, a);
+		mouthSr.color = new Color (mouthSr.color.r, mouthSr.color.g, mouthSr.color.b, a);
 	}
 }
