@@ -21,7 +21,7 @@ public class TimedBoxGeneration : MonoBehaviour {
             yield return new WaitForSeconds(delay);
             if (currentBox == null)
             {
-                currentBox = (GameObject)Instantiate(box, transform.position, box.transform.rotation);
+                currentBox = Instantiate(box, transform.position, box.transform.rotation);
             }
             // Every box it tracks is marked dontRespawn.
             if (currentBox.GetComponent<PickableObject>() != null)
