@@ -49,9 +49,9 @@ public class TimeSlowDown : MonoBehaviour {
         }
     }
 
-    public void ValueCallback(Vector2 a)
+    public void ValueCallback(Vector2 velocity)
     {
-        plyRB.velocity = a;
+        plyRB.velocity = velocity;
     }
 
     /// <summary>
