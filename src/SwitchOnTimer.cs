@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Switches the lever on the same object back off after finishFinishTime seconds of being on.
+/// Switches the lever on the same object back off after finishTime seconds of being on.
 /// </summary>
 public class SwitchOnTimer : MonoBehaviour
 {
