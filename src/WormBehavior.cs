@@ -44,11 +44,11 @@ public class WormBehavior : MonoBehaviour {
 		// Frame 138 is taken as the end of the talk animation; if playback skips that exact frame,
 		// the character stays out of idle.
 		if (!isOnIdle)
-			if (!startSpeaking && clip.currentFrameNumber == (uint)138f)
+			if (!startSpeaking && clip.currentFrameNumber == 138)
 				SwitchState ();
 
 		if (queueForYawn)
-			if (clip.currentFrameNumber == (uint)70f) {
+			if (clip.currentFrameNumber == 70) {
 				clip.setSequence ("Talk", true);
 				queueForYawn = false;
 			}
