@@ -6,19 +6,19 @@ using UnityEngine;
 public class ShroomWiggle : MonoBehaviour {
 
 	private int wiggle;
-	private Vector3 startTransform;
+	private Vector3 startScale;
 	// Use this for initialization
 	void Start () {
-		startTransform = transform.localScale;
+		startScale = transform.localScale;
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		if (wiggle == 1) {
-						transform.localScale = Vector3.Lerp (transform.localScale, startTransform + new Vector3(0f, 0.05f, 0f), Time.deltaTime * 3f);
+						transform.localScale = Vector3.Lerp (transform.localScale, startScale + new Vector3(0f, 0.05f, 0f), Time.deltaTime * 3f);
 			
 				} else {
-				transform.localScale = Vector3.Lerp (transform.localScale, startTransform, Time.deltaTime * 3f);
+				transform.localScale = Vector3.Lerp (transform.localScale, startScale, Time.deltaTime * 3f);
 			
 		}
 	}
