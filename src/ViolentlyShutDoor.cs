@@ -10,7 +10,7 @@ public class ViolentlyShutDoor : MonoBehaviour
     public GameObject door;
     public float yOffset;
     bool shouldShut;
-    Vector3 startPos;
+    Vector3 shutPos;
     AudioSource audio;
     bool shutOnce;
 
@@ -20,7 +20,7 @@ public class ViolentlyShutDoor : MonoBehaviour
     {
         // The target is fixed at start, so moving the door before the player arrives does not
         // change where it shuts.
-        startPos = door.transform.position + new Vector3(0, yOffset, 0);
+        shutPos = door.transform.position + new Vector3(0, yOffset, 0);
         audio = GetComponent<AudioSource>();
     }
 
@@ -28,7 +28,7 @@ public class ViolentlyShutDoor : MonoBehaviour
     {
         if (shouldShut)
         {
-            door.transform.position = Vector3.SmoothDamp(door.transform.position, startPos, ref smoothDampVel, Time.deltaTime * 2);
+            door.transform.position = Vector3.SmoothDamp(door.transform.position, shutPos, ref smoothDampVel, Time.deltaTime * 2);
         }
     }
 
