@@ -7,9 +7,9 @@ public class AutoFade : MonoBehaviour
     public static bool shouldFadeIn;
     public static bool shouldFadeOut;
     /// <summary>
-    /// cube is the screen-wide tint; the first LoadLevel makes it at the origin and keeps it across loads.
+    /// overlay is the screen-wide tint; the first LoadLevel makes it at the origin and keeps it across loads.
     /// </summary>
-    public static GameObject cube;
+    public static GameObject overlay;
     float fadeInTime;
     float fadeOutTime;
     int sceneIndex;
@@ -37,8 +37,8 @@ public class AutoFade : MonoBehaviour
             if (alpha <= 0f)
                 shouldFadeIn = false;
         }
-        Color color = cube.GetComponent<SpriteRenderer>().color;
-        cube.GetComponent<SpriteRenderer>().color = new Color(color.r, color.g, color.b, alpha);
+        Color color = overlay.GetComponent<SpriteRenderer>().color;
+        overlay.GetComponent<SpriteRenderer>().color = new Color(color.r, color.g, color.b, alpha);
     }
 
     public static void LoadLevel(int scene, float fadeOutTime, float fadeInTime, Color color)
@@ -54,22 +54,22 @@ public class AutoFade : MonoBehaviour
     // Fades to the colour over fadeOutTime, loads the scene, fades back over fadeInTime; a call while a fade runs is ignored.
     static void Fade(int sceneIndex, string sceneName, float fadeOutTime, float fadeInTime, Color color)
     {
-        if (cube != null && (shouldFadeOut || shouldFadeIn))
+        if (overlay != null && (shouldFadeOut || shouldFadeIn))
             return;
-        if (cube == null)
+        if (overlay == null)
         {
-            cube = new GameObject("AutoFade");
-            cube.AddComponent<SpriteRenderer>();
-            cube.AddComponent<AutoFade>();
-            DontDestroyOnLoad(cube);
+            overlay = new GameObject("AutoFade");
+            overlay.AddComponent<SpriteRenderer>();
+            overlay.AddComponent<AutoFade>();
+            DontDestroyOnLoad(overlay);
         }
-        AutoFade fade = cube.GetComponent<AutoFade>();
+        AutoFade fade = overlay.GetComponent<AutoFade>();
         fade.fadeInTime = fadeInTime;
         fade.fadeOutTime = fadeOutTime;
         fade.sceneIndex = sceneIndex;
         fade.sceneName = sceneName;
-        // The tint is written to the object held in cube.
-        cube.GetComponent<SpriteRenderer>().color = new Color(color.r, color.g, color.b, fade.alpha);
+        // The tint is written to the object held in overlay.
+        overlay.GetComponent<SpriteRenderer>().color = new Color(color.r, color.g, color.b, fade.alpha);
         shouldFadeIn = false;
         shouldFadeOut = true;
     }

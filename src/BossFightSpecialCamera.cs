@@ -33,7 +33,7 @@ public class BossFightSpecialCamera : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Not called by the shown code; ortographicSize is stored but never applied here.
+	/// Not called by any script; ortographicSize is stored but never applied here.
 	/// </summary>
 	void SetValue(float value)
 	{

@@ -12,8 +12,7 @@ public class BossFightStartSequence2 : MonoBehaviour {
 		if (col.gameObject.tag == "Player") {
 			BossFightSequence2.continueFight = true;
 			GetComponent<BoxCollider2D> ().enabled = false;
-			// Sets the camera size value only; BossFightSpecialCamera does not apply it in the
-			// shown code.
+			// Sets the camera size value only; BossFightSpecialCamera does not apply it.
 			cam1.ortographicSize = 5;
 			enabled = false;
 		}

@@ -15,12 +15,12 @@ public class Button_Left : UI_ButtonClick {
 	{
 		base.OnButtonPressed ();
 
-		StartCoroutine(Input());
+		StartCoroutine(HandleInput());
 
 		OnTouchedLeft();
 	}
 
-	IEnumerator Input()
+	IEnumerator HandleInput()
 	{
 		// Drops by 0.5 each frame until the value goes below -1, so from 0 it passes -0.5, -1.0
 		// and stops at -1.5; a release stops it sooner.
