@@ -44,9 +44,9 @@ public class CanvasesController : MonoBehaviour {
 		// Sizes of at least 3 scale against 3; smaller ones against 2.06. E.g. size 6 doubles the
 		// scale, and 1.03 halves it.
 		if (newCameraSize >= 3f)
-			finalScale = ((Vector3)(oldScale * (newCameraSize/3f)));
+			finalScale = oldScale * (newCameraSize/3f);
 		else
-			finalScale = ((Vector3)(oldScale * (newCameraSize/2.06f)));
+			finalScale = oldScale * (newCameraSize/2.06f);
 
 		iTween.ScaleTo (staticCanvases[currentCanvas], iTween.Hash("scale", finalScale, "speed", zoomSpeed, "easetype", iTween.EaseType.easeInOutQuad));
 	}
@@ -56,9 +56,9 @@ public class CanvasesController : MonoBehaviour {
 		Vector3 finalScale;
 
 		if (newCameraSize >= 3f)
-			finalScale = ((Vector3)(oldScale * (newCameraSize/3f)));
+			finalScale = oldScale * (newCameraSize/3f);
 		else
-			finalScale = ((Vector3)(oldScale * (newCameraSize/2.06f)));
+			finalScale = oldScale * (newCameraSize/2.06f);
 
 		iTween.ScaleTo (staticCanvases[currentCanvas], iTween.Hash("scale", finalScale, "speed", zoomSpeed, "easetype", easingtype));
 	}
@@ -85,7 +85,7 @@ public class CanvasesController : MonoBehaviour {
         Vector3 oldScale = baseScales[index];
 
         // The base scale is multiplied by size/3, so size 3 gives it and 4.5 grows it by 1.5.
-        staticCanvases[index].transform.localScale = ((Vector3)(oldScale * (Camera.main.orthographicSize / 3f)));
+        staticCanvases[index].transform.localScale = oldScale * (Camera.main.orthographicSize / 3f);
     }
 
 	//Funkcija mogucnost prelaza nazad na poslednji deaktivirani canvas. Dakle, cilj je ulazak na pozadinu ukoliko
