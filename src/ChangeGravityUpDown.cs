@@ -162,10 +162,10 @@ public class ChangeGravityUpDown : MonoBehaviour
                     }
                 }
                 
-                foreach (Transform ps in col.transform)
+                foreach (Transform child in col.transform)
                 {
-                    if(ps.gameObject.name == "PortalParticleEmiter") {
-                        ps.gameObject.GetComponent<ParticleSystem>().Emit(100);
+                    if(child.gameObject.name == "PortalParticleEmiter") {
+                        child.gameObject.GetComponent<ParticleSystem>().Emit(100);
                     }
                 }
 
