@@ -95,9 +95,9 @@ public class Checkpoint : MonoBehaviour
         }
         // Runs for every collider that enters, whatever its tag.
         bool checkIfWasntUnlocked = true;    
-        foreach(string foo in Custom_SaveLoad.unlockedCheckpoints)
+        foreach(string unlockedName in Custom_SaveLoad.unlockedCheckpoints)
         {
-            if (foo == this.name)
+            if (unlockedName == this.name)
             {
                 checkIfWasntUnlocked = false;
                 break;

@@ -53,17 +53,17 @@ public class CheckpointController : MonoBehaviour {
     public static void UnlockAllCheckpoints()
     {
         // Every child of each act object must have a CheckpointPositionHolder.
-        foreach(Transform trule in act1cpsS.transform)
+        foreach(Transform child in act1cpsS.transform)
         {
-            trule.gameObject.GetComponent<CheckpointPositionHolder>().UnlockCheckpoint();
+            child.gameObject.GetComponent<CheckpointPositionHolder>().UnlockCheckpoint();
         }
-        foreach (Transform trule in act2cpsS.transform)
+        foreach (Transform child in act2cpsS.transform)
         {
-            trule.gameObject.GetComponent<CheckpointPositionHolder>().UnlockCheckpoint();
+            child.gameObject.GetComponent<CheckpointPositionHolder>().UnlockCheckpoint();
         }
-        foreach (Transform trule in act3cpsS.transform)
+        foreach (Transform child in act3cpsS.transform)
         {
-            trule.gameObject.GetComponent<CheckpointPositionHolder>().UnlockCheckpoint();
+            child.gameObject.GetComponent<CheckpointPositionHolder>().UnlockCheckpoint();
         }
     }
 
