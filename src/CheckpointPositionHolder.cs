@@ -84,8 +84,8 @@ public class CheckpointPositionHolder : MonoBehaviour {
 			canSelect = true;
 		}
 
-		rect = (RectTransform)this.transform.GetComponent<RectTransform>();
-		image = (Image)this.transform.GetComponent<Image>();
+		rect = this.transform.GetComponent<RectTransform>();
+		image = this.transform.GetComponent<Image>();
 
 		// The act comes from the parent's name. Under any other parent act stays 0, and a
 		// non-otherworld checkpoint then writes its prefs but loads no level.
@@ -147,15 +147,15 @@ public class CheckpointPositionHolder : MonoBehaviour {
 	}
 
 	public bool isMouseOver() {
-		Vector2 position = Input.mousePosition;
-		Vector3[] v = new Vector3[4];
+		Vector2 mousePosition = Input.mousePosition;
+		Vector3[] corners = new Vector3[4];
 		
-		rect.GetWorldCorners(v);
+		rect.GetWorldCorners(corners);
 		
 		// Corner 0 is bottom-left and corner 2 is top-right. The comparison is half-open, so a
 		// point on the right or top edge counts as outside.
-		if (position.x >= v[0].x && position.x < v[2].x &&
-		    position.y >= v[0].y && position.y < v[2].y) {
+		if (mousePosition.x >= corners[0].x && mousePosition.x < corners[2].x &&
+		    mousePosition.y >= corners[0].y && mousePosition.y < corners[2].y) {
 			// The tween starts only while the scale is not yet at the target, so hovering does not
 			// restart it every frame.
 			if (this.transform.localScale.x != 1.05f) {
@@ -319,55 +319,55 @@ public class CheckpointPositionHolder : MonoBehaviour {
 	}
 
 	private void UnlockPreviousCPS() {
-		if (((GameObject)this.gameObject).name.Contains("actIII")) {
+		if (this.gameObject.name.Contains("actIII")) {
 			foreach(Transform t in act1cps.transform) {
 				PlayerPrefs.SetFloat( t.gameObject.name, 1);				
 			}
-			foreach(Transform t1 in act2cps.transform) {
-				PlayerPrefs.SetFloat( t1.gameObject.name, 1);				
+			foreach(Transform t in act2cps.transform) {
+				PlayerPrefs.SetFloat( t.gameObject.name, 1);				
 			}
-			int indexAg;
+			int cpNumber;
 			// Two trailing digits are tried first. If they fail, a one-digit suffix such as "cp7"
 			// falls back to the last character. Names with "otherworld" are skipped, because their
 			// suffix is not a number.
-			if(int.TryParse(this.name.Substring(this.name.Length - 2), out indexAg)) {
-				for(int i = indexAg; i > 0; i--) {
+			if(int.TryParse(this.name.Substring(this.name.Length - 2), out cpNumber)) {
+				for(int i = cpNumber; i > 0; i--) {
 					PlayerPrefs.SetFloat("actIII_cp" + i.ToString(), 1);
 				}				
 			} else {
 				if(!this.name.Contains("otherworld")) {
-					indexAg = int.Parse(this.name.Substring(this.name.Length - 1));
-					for(int i = indexAg; i > 0; i--) {
+					cpNumber = int.Parse(this.name.Substring(this.name.Length - 1));
+					for(int i = cpNumber; i > 0; i--) {
 						PlayerPrefs.SetFloat("actIII_cp" + i.ToString(), 1);
 					}							
 				}
 			}
-		} else if (!((GameObject)this.gameObject).name.Contains("actIII") && ((GameObject)this.gameObject).name.Contains("actII")) {
+		} else if (!this.gameObject.name.Contains("actIII") && this.gameObject.name.Contains("actII")) {
 			foreach(Transform t in act1cps.transform) {
 				PlayerPrefs.SetFloat( t.name, 1);				
 			}
-			int indexAg;
-			if(int.TryParse(this.name.Substring(this.name.Length - 2), out indexAg)) {
-				for(int i = indexAg; i > 0; i--) {
+			int cpNumber;
+			if(int.TryParse(this.name.Substring(this.name.Length - 2), out cpNumber)) {
+				for(int i = cpNumber; i > 0; i--) {
 					PlayerPrefs.SetFloat("actII_cp" + i.ToString(), 1);
 				}				
 			} else {
 				if(!this.name.Contains("otherworld")) {
-					indexAg = int.Parse(this.name.Substring(this.name.Length - 1));
-					for(int i = indexAg; i > 0; i--) {
+					cpNumber = int.Parse(this.name.Substring(this.name.Length - 1));
+					for(int i = cpNumber; i > 0; i--) {
 						PlayerPrefs.SetFloat("actII_cp" + i.ToString(), 1);
 					}
 				}
 			}
 			
-		} else if (!((GameObject)this.gameObject).name.Contains("actIII") && !((GameObject)this.gameObject).name.Contains("actII") && ((GameObject)this.gameObject).name.Contains("actI")) {
-			int indexAg;
-			if(int.TryParse(this.name.Substring(this.name.Length - 2), out indexAg)) {
+		} else if (!this.gameObject.name.Contains("actIII") && !this.gameObject.name.Contains("actII") && this.gameObject.name.Contains("actI")) {
+			int cpNumber;
+			if(int.TryParse(this.name.Substring(this.name.Length - 2), out cpNumber)) {
 				// For act I, this walks the siblings in hierarchy order up to this checkpoint and
 				// marks the ones before it. The order of the children therefore defines what
 				// counts as "previous".
 				foreach(Transform t in act1cps.transform) {
-					if(t.name != ((GameObject)this.gameObject).name) {
+					if(t.name != this.gameObject.name) {
 						PlayerPrefs.SetFloat( t.name, 1);					
 					} else {
 						break;
@@ -376,9 +376,9 @@ public class CheckpointPositionHolder : MonoBehaviour {
 			} else {
 				
 				if(!this.name.Contains("otherworld")) {
-					indexAg = int.Parse(this.name.Substring(this.name.Length - 1));			
+					cpNumber = int.Parse(this.name.Substring(this.name.Length - 1));			
 					foreach(Transform t in act1cps.transform) {
-						if(t.name != ((GameObject)this.gameObject).name) {
+						if(t.name != this.gameObject.name) {
 							PlayerPrefs.SetFloat( t.name, 1);					
 						} else {
 							break;
