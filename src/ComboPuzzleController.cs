@@ -12,9 +12,9 @@ public class ComboPuzzleController : MonoBehaviour {
 	public GameObject lamp;
 	public GameObject door;
 	bool success;
-	bool fkd;
+	bool wrongCombo;
 	Vector3 doorStartPos;
-	Component[] child;
+	Component[] switches;
 	AudioSource audio;
 	bool playAudioOnce;
     public GameObject boxDestroy;
@@ -30,7 +30,7 @@ public class ComboPuzzleController : MonoBehaviour {
 	void Update () {
 		// Only length is checked here, since UpdateCombo empties the string on any wrong
 		// character.
-		if (comboString.Length == desiredCombo.Length && !fkd) {
+		if (comboString.Length == desiredCombo.Length && !wrongCombo) {
 						success = true;
 				}
 	}
@@ -57,13 +57,13 @@ public class ComboPuzzleController : MonoBehaviour {
 					for(int i = 0; i < comboString.Length && i < desiredCombo.Length; i++){
 							if(comboString[i] == desiredCombo[i]){
 							lamp.GetComponent<SpriteRenderer>().color = new Color32(255, 255, 255, 255);
-							fkd = false;
+							wrongCombo = false;
 					} else {
-							fkd = true;
+							wrongCombo = true;
 							lamp.GetComponent<SpriteRenderer>().color = new Color32(255, 0, 0, 255);
 							comboString = string.Empty;
-							child = GetComponentsInChildren<ComboPuzzleSwitches>();
-							foreach(ComboPuzzleSwitches csp in child){
+							switches = GetComponentsInChildren<ComboPuzzleSwitches>();
+							foreach(ComboPuzzleSwitches csp in switches){
 								csp.lerpColor = false;
 							}
 							break;
