@@ -10,10 +10,10 @@ public class EndingEffectsController : MonoBehaviour {
         // Each thorn's scale is stored by index in the same order as thorns and then zeroed, ready
         // to be grown back later.
         thornScales = new Vector3[thorns.Length];
-        foreach (GameObject i in thorns)
+        foreach (GameObject thorn in thorns)
         {
-            thornScales[counter] = i.transform.localScale;
-            i.transform.localScale = new Vector3(0, 0, 0);
+            thornScales[counter] = thorn.transform.localScale;
+            thorn.transform.localScale = new Vector3(0, 0, 0);
             counter++;
         }
         // The counter goes back to 0 so it can step through thornScales again.
