@@ -101,9 +101,9 @@ public class FallingFinalAnimations : MonoBehaviour {
         startedTalking = true;
     }
 
-    public void ValueCallback(Vector2 a)
+    public void ValueCallback(Vector2 velocity)
     {
-        plyRB.velocity = a;
+        plyRB.velocity = velocity;
     }
 
     /// <summary>

@@ -64,17 +64,17 @@ public class FallingRock : MonoBehaviour {
             int rando = Random.Range(4, 6);
             for (int i = 0; i <= rando; ++i) {
                 // Picks 1 to 4, one of the four debris prefabs loaded in Start.
-                int a = Random.Range(1, 5);
-                if (a == 1) {
+                int gibNumber = Random.Range(1, 5);
+                if (gibNumber == 1) {
                     Instantiate(gib1, transform.position, Quaternion.Euler(new Vector3(0, 0, Random.Range(0, 360))));
                 }
-                else if (a == 2) {
+                else if (gibNumber == 2) {
                     Instantiate(gib2, transform.position, Quaternion.Euler(new Vector3(0, 0, Random.Range(0, 360))));
                 }
-                else if (a == 3) {
+                else if (gibNumber == 3) {
                     Instantiate(gib3, transform.position, Quaternion.Euler(new Vector3(0, 0, Random.Range(0, 360))));
                 }
-                else if (a == 4) {
+                else if (gibNumber == 4) {
                     Instantiate(gib4, transform.position, Quaternion.Euler(new Vector3(0, 0, Random.Range(0, 360))));
                 }
             }
