@@ -121,9 +121,9 @@ public class FreeHopeBreakCage : MonoBehaviour
         //spawn hope
         HopeLightAppear.hopeLightShowUp = true;
 
-        // The float Range with int bounds is the int overload, so the upper bound is excluded and
+        // Range with int bounds is the int overload, so the upper bound is excluded and
         // the index stays within thankWords.
-        int randomIndex = (int)Random.Range(0, thankWords.Length);
+        int randomIndex = Random.Range(0, thankWords.Length);
         whatToSay = thankWords[randomIndex];
 
         DialogChangeLanguage.General_FreeHopePieceTalk();
