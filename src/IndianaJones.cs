@@ -23,8 +23,8 @@ public class IndianaJones : MonoBehaviour {
     //AUDIO
     public AudioSource earthquakeAudio;
     bool earthquakeStartedAudio;
-    bool fadeInCoroutineEQ;
     bool fadeOutCoroutineEQ;
+    bool fadeInCoroutineEQ;
     //AUDIO
 
     //ROCK RELEASE STUFF
@@ -50,8 +50,8 @@ public class IndianaJones : MonoBehaviour {
     {
 		triggered = false;
         earthquakeStartedAudio = false;
-        fadeInCoroutineEQ = false;
         fadeOutCoroutineEQ = false;
+        fadeInCoroutineEQ = false;
 
         //preveri če so sploh že padli ti kamni
         if (PlayerPrefs.GetFloat("RocksFallenAlready") == 1 || PlayerPrefs.GetFloat("FallenOnlyBigRock") == 1){
@@ -72,12 +72,12 @@ public class IndianaJones : MonoBehaviour {
             {
                 earthquakeAudio.Play();
 
-                // Uses fadeOutCoroutineEQ as a once-only guard for the fade-in;
-                // earthquakeStartedAudio already limits this block to one pass.
-                if (!fadeOutCoroutineEQ)
+                // A once-only guard for the fade-in; earthquakeStartedAudio already limits this
+                // block to one pass.
+                if (!fadeInCoroutineEQ)
                 {
                     StartCoroutine(AudioAutoFade.FadeAudio(fadeInSound, "in", earthquakeAudio));
-                    fadeOutCoroutineEQ = true;
+                    fadeInCoroutineEQ = true;
                 }
 
                 earthquakeStartedAudio = true;
@@ -86,10 +86,10 @@ public class IndianaJones : MonoBehaviour {
         }
 
         // Once the triggered quake's shake falls below 0.025, the sound fades out, once.
-        if (triggered && shake < .025f && !fadeInCoroutineEQ)
+        if (triggered && shake < .025f && !fadeOutCoroutineEQ)
         {
             StartCoroutine(AudioAutoFade.FadeAudio(fadeOutSound, "out", earthquakeAudio));
-            fadeInCoroutineEQ = true;
+            fadeOutCoroutineEQ = true;
         }
 
     }
