@@ -49,11 +49,11 @@ public class CrownyBehaviour : MonoBehaviour {
 	}
 	void Update(){
 		if (!isOnIdle)
-			if(!startSpeaking && clip.currentFrameNumber == (uint)115)
+			if(!startSpeaking && clip.currentFrameNumber == 115)
 				SwitchState ();
 
 		if (queueForYawn)
-			if (clip.currentFrameNumber == (uint)67) {
+			if (clip.currentFrameNumber == 67) {
 				clip.setSequence ("Talk", true);
 				queueForYawn = false;
 			}

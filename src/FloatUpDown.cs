@@ -9,10 +9,7 @@ public class FloatUpDown : MonoBehaviour
     public float speed;
     protected float angle;
     protected float startHeight;
-    /// <summary>
-    /// Despite its name, this converts degrees to radians.
-    /// </summary>
-    protected float toDegrees = Mathf.PI / 180.0f;
+    protected float toRadians = Mathf.PI / 180.0f;
 
 
     // Use this for initialization
@@ -34,7 +31,7 @@ public class FloatUpDown : MonoBehaviour
 
         transform.position = new Vector3(
                                 transform.position.x,
-                                startHeight + amplitude * ((1.0f + Mathf.Sin(angle * toDegrees)) / 2.0f),
+                                startHeight + amplitude * ((1.0f + Mathf.Sin(angle * toRadians)) / 2.0f),
                                 0.0f);
 
     }
