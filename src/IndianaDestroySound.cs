@@ -3,11 +3,7 @@ using Image = UnityEngine.UI.Image;
 using Text = UnityEngine.UI.Text;
 
 /// <summary>
-/// Has no members besides an empty constructor.
+/// Has no members.
 /// </summary>
 public class IndianaDestroySound : MonoBehaviour {
-
-    public IndianaDestroySound()
-    {
-    }
 }

@@ -7,10 +7,6 @@ using Text = UnityEngine.UI.Text;
 public class IndianaDisableDeathTouch : MonoBehaviour {
 
 
-    public IndianaDisableDeathTouch()
-    {
-    }
-
     /// <summary>
     /// When a rock with DeathTouch reaches this trigger, it stops being lethal and its sound is
     /// silenced.

@@ -7,9 +7,6 @@ public class IndianaJonesRemoveRocks : MonoBehaviour {
     Rigidbody2D rb;
     public GameObject checkpointToActivate;
 
-    public IndianaJonesRemoveRocks()
-    {
-    }
     // Use this for initialization
     void Start () {
         rb = GetComponent<Rigidbody2D>();

@@ -4,10 +4,6 @@ using Text = UnityEngine.UI.Text;
 
 public class IndianaMoveRocks : MonoBehaviour {
 
-    public IndianaMoveRocks()
-    {
-    }
-
     /// <summary>
     /// Once the player passes here, the fallen state is saved, so a reload skips the earthquake and
     /// puts the rocks in their resting place.
