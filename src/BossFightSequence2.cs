@@ -293,17 +293,17 @@ public class BossFightSequence2 : MonoBehaviour {
 	int ChooseIndex()
 	{
 		// The slots SpawnArms will use: the second part's at health 1.
-		BossFightPlayerChecker[] pc = BossHealth.health != 1 ? this.pc : pc2;
+		BossFightPlayerChecker[] slots = BossHealth.health != 1 ? pc : pc2;
 		// Gives 0 to 2, covering all three slots.
 		int startFrom = Random.Range (0, 3);
-		if (pc [startFrom].free) {
+		if (slots [startFrom].free) {
 			return startFrom;
 		}
 		int startSearchFromLess = Random.Range (0, 1);
 
 		if (startSearchFromLess == 0) {
 			for (int i = 0; i < 3; i++) {
-				if (pc [i].free) {
+				if (slots [i].free) {
 					return i;
 				}
 			}
@@ -311,7 +311,7 @@ public class BossFightSequence2 : MonoBehaviour {
 			// Starts at 3, past the last of three slots; this branch is never taken because
 			// Range(0, 1) returns 0.
 			for (int i = 3; i > -1; i--) {
-				if (pc [i].free) {
+				if (slots [i].free) {
 					return i;
 				}
 			}
