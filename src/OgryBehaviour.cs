@@ -37,8 +37,8 @@ public class OgryBehaviour : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Runs for every subscribed animal on each press, so the insideTrigger check keeps only the
-    /// one the player stands by from talking.
+    /// Runs for every subscribed animal on each press, so the insideTrigger check lets only the
+    /// one the player stands by talk.
     /// </summary>
     void AnimalAction()
     {
