@@ -15,7 +15,7 @@ public class BossFightArmBehaviour : MonoBehaviour
     void Update()
     {
         // Frame 23 of the arm animation is the strike frame; hit stays true once set.
-        if(clip.currentFrameNumber == 23f)
+        if(clip.currentFrameNumber == 23)
         {
             hit = true;
         }
