@@ -38,27 +38,27 @@ public class CanvasesController : MonoBehaviour {
 	//Funkcija za skaliranje trenutnog canvasa.
 	public static void ScaleCurrentCanvas(float newCameraSize, float zoomSpeed) {
 		// Scales against the canvas's base scale, so repeated calls do not compound.
-		Vector3 oldScale = baseScales [currentCanvas];
+		Vector3 baseScale = baseScales [currentCanvas];
 		Vector3 finalScale;
 
 		// Sizes of at least 3 scale against 3; smaller ones against 2.06. E.g. size 6 doubles the
 		// scale, and 1.03 halves it.
 		if (newCameraSize >= 3f)
-			finalScale = oldScale * (newCameraSize/3f);
+			finalScale = baseScale * (newCameraSize/3f);
 		else
-			finalScale = oldScale * (newCameraSize/2.06f);
+			finalScale = baseScale * (newCameraSize/2.06f);
 
 		iTween.ScaleTo (staticCanvases[currentCanvas], iTween.Hash("scale", finalScale, "speed", zoomSpeed, "easetype", iTween.EaseType.easeInOutQuad));
 	}
 
 	public static void ScaleCurrentCanvas(float newCameraSize, float zoomSpeed, iTween.EaseType easingtype) {
-		Vector3 oldScale = baseScales [currentCanvas];
+		Vector3 baseScale = baseScales [currentCanvas];
 		Vector3 finalScale;
 
 		if (newCameraSize >= 3f)
-			finalScale = oldScale * (newCameraSize/3f);
+			finalScale = baseScale * (newCameraSize/3f);
 		else
-			finalScale = oldScale * (newCameraSize/2.06f);
+			finalScale = baseScale * (newCameraSize/2.06f);
 
 		iTween.ScaleTo (staticCanvases[currentCanvas], iTween.Hash("scale", finalScale, "speed", zoomSpeed, "easetype", easingtype));
 	}
@@ -82,10 +82,10 @@ public class CanvasesController : MonoBehaviour {
 
 	//Funkcija za skaliranje canvasa kada se aktivira.
 	public static void HardScaleCanvas(int index) {
-        Vector3 oldScale = baseScales[index];
+        Vector3 baseScale = baseScales[index];
 
         // The base scale is multiplied by size/3, so size 3 gives it and 4.5 grows it by 1.5.
-        staticCanvases[index].transform.localScale = oldScale * (Camera.main.orthographicSize / 3f);
+        staticCanvases[index].transform.localScale = baseScale * (Camera.main.orthographicSize / 3f);
     }
 
 	//Funkcija mogucnost prelaza nazad na poslednji deaktivirani canvas. Dakle, cilj je ulazak na pozadinu ukoliko
