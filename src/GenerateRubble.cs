@@ -9,13 +9,13 @@ public class GenerateRubble : MonoBehaviour {
 
     public GameObject rubble;
     BoxCollider2D col;
-    float width;
+    float halfWidth;
 	// Use this for initialization
 	void Start () {
         col = GetComponent<BoxCollider2D>();
         // Half the collider's width, so pieces fall over the span from the object's x to x plus
         // that half.
-        width = col.bounds.size.x * .5f;
+        halfWidth = col.bounds.size.x * .5f;
 
         StartCoroutine(Generate());
 	}
@@ -28,7 +28,7 @@ public class GenerateRubble : MonoBehaviour {
     IEnumerator Generate() {
         yield return new WaitForSeconds(Random.Range(1f, 2f));
         // A new piece falls every 1 to 2 s, for as long as this object is active.
-        Instantiate(rubble, new Vector3(Random.Range(transform.position.x, transform.position.x + width), transform.position.y, transform.position.z), Quaternion.identity);
+        Instantiate(rubble, new Vector3(Random.Range(transform.position.x, transform.position.x + halfWidth), transform.position.y, transform.position.z), Quaternion.identity);
         StartCoroutine(Generate());
     }
 }
