@@ -4,14 +4,14 @@ using System.Collections;
 [AddComponentMenu("Scripts/Global/Environment/BoxCheat")]
 public class BoxCheat : MonoBehaviour {
 	Rigidbody2D rb;
-	Collider2D col;
+	Collider2D boxCol;
 	bool startFading;
 	public ParticleSystem waterDeath;
 
 	// Use this for initialization
 	void Start () {
         rb = GetComponent<Rigidbody2D>();
-        col = GetComponent<Collider2D>();
+        boxCol = GetComponent<Collider2D>();
 	}
 	
 	// Update is called once per frame
@@ -20,8 +20,8 @@ public class BoxCheat : MonoBehaviour {
         // sleep.
         if (rb != null && rb.velocity == Vector2.zero)
         {
-			col.offset += new Vector2 (0.1f, 0f);
-			col.offset -= new Vector2 (0.1f, 0f);
+			boxCol.offset += new Vector2 (0.1f, 0f);
+			boxCol.offset -= new Vector2 (0.1f, 0f);
 		}
 
         // Eases alpha toward zero at rate 10 per second.
