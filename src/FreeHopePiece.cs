@@ -9,20 +9,17 @@ public class FreeHopePiece : MonoBehaviour
     public bool showText;
     public bool freeLight;
 
-    /// <summary>
-    /// This field hides Object.name, so it holds the object's name as read at Start.
-    /// </summary>
-    string name;
+    string pieceName;
     bool setOnce;
 
     // Use this for initialization
     void Start()
     {
 
-        name = gameObject.name;
+        pieceName = gameObject.name;
         // Each piece is keyed in PlayerPrefs by its object name, so two pieces with the same name
         // share one saved flag.
-        if (PlayerPrefs.GetFloat(name) == 1)
+        if (PlayerPrefs.GetFloat(pieceName) == 1)
         {
             gameObject.SetActive(false);
         }
@@ -48,7 +45,7 @@ public class FreeHopePiece : MonoBehaviour
             // HopePiecesTotal.
             if (setOnce == false)
             {
-                PlayerPrefs.SetFloat(name, 1);
+                PlayerPrefs.SetFloat(pieceName, 1);
                 PlayerPrefs.SetInt("HopePiecesTotal", PlayerPrefs.GetInt("HopePiecesTotal", 0) + 1);
                 setOnce = true;
             }
