@@ -41,8 +41,8 @@ public class WeaselTest : MonoBehaviour {
 			startSpeaking = true;
 			// Every direct child must carry AnimalsShowText, or GetComponent returns null and this
 			// loop throws.
-			foreach (Transform children in transform) {
-				children.GetComponent<AnimalsShowText> ().showText = false;
+			foreach (Transform child in transform) {
+				child.GetComponent<AnimalsShowText> ().showText = false;
 			}
 			StartCoroutine (AudioAutoFade.FadeAudio (0.1f, "in", audio));
 			audio.loop = true;
@@ -95,16 +95,16 @@ public class WeaselTest : MonoBehaviour {
 	void OnTriggerStay2D(Collider2D col){
 		// Once a choice is made, onlyOnce keeps the prompt icons hidden for good.
 		if (col.gameObject.tag == "Player" && col.gameObject.layer != LayerMask.NameToLayer ("IgnoreCollision") && !startSpeaking && !onlyOnce) {
-			foreach (Transform children in transform) {
-				children.GetComponent<AnimalsShowText> ().showText = true;
+			foreach (Transform child in transform) {
+				child.GetComponent<AnimalsShowText> ().showText = true;
 			}
 			insideTrigger = true;
 		}
 	}
 	void OnTriggerExit2D(Collider2D col){
 		if (col.gameObject.tag == "Player" && col.gameObject.layer != LayerMask.NameToLayer ("IgnoreCollision")) {
-			foreach (Transform children in transform) {
-				children.GetComponent<AnimalsShowText> ().showText = false;
+			foreach (Transform child in transform) {
+				child.GetComponent<AnimalsShowText> ().showText = false;
 			}
 			// Stops and clears dialogue only when sentences are still queued, so walking away
 			// mid-talk cuts it off.

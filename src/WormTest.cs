@@ -35,8 +35,8 @@ public class WormTest : MonoBehaviour {
 			CutsceneDialog.SetSubtitles ("Me hungry, switch over there, drops food. Feed me!");
 			CutsceneDialog.StartTalking (true);
 			startSpeaking = true;
-			foreach (Transform children in transform) {
-				children.GetComponent<AnimalsShowText> ().showText = false;
+			foreach (Transform child in transform) {
+				child.GetComponent<AnimalsShowText> ().showText = false;
 			}
 			StartCoroutine (AudioAutoFade.FadeAudio (0.1f, "in", audio));
 			audio.loop = true;
@@ -85,16 +85,16 @@ public class WormTest : MonoBehaviour {
 	void OnTriggerStay2D(Collider2D col){
 		// Prompts stop appearing once either answer has been given.
 		if (col.gameObject.tag == "Player" && col.gameObject.layer != LayerMask.NameToLayer ("IgnoreCollision") && !startSpeaking && !onlyOnce) {
-			foreach (Transform children in transform) {
-				children.GetComponent<AnimalsShowText> ().showText = true;
+			foreach (Transform child in transform) {
+				child.GetComponent<AnimalsShowText> ().showText = true;
 			}
 			insideTrigger = true;
 		}
 	}
 	void OnTriggerExit2D(Collider2D col){
 		if (col.gameObject.tag == "Player" && col.gameObject.layer != LayerMask.NameToLayer ("IgnoreCollision")) {
-			foreach (Transform children in transform) {
-				children.GetComponent<AnimalsShowText> ().showText = false;
+			foreach (Transform child in transform) {
+				child.GetComponent<AnimalsShowText> ().showText = false;
 			}
 			if(CutsceneDialog.sentences.Count != 0){
 				CutsceneDialog.StopTalking ();
