@@ -14,18 +14,18 @@ public class Mobile_ClaymoreEnabler : MonoBehaviour {
 			// enable wins if both flags are set.
 			if(enable)
 			{
-				foreach(ArrowGenerator a in ag)
+				foreach(ArrowGenerator generator in ag)
 				{
-					if(!a.canSpawn)
-						a.canSpawn = true;
+					if(!generator.canSpawn)
+						generator.canSpawn = true;
 				}
 			}
 			else if(disable)
 			{
-				foreach(ArrowGenerator a in ag)
+				foreach(ArrowGenerator generator in ag)
 				{
-					if(a.canSpawn)
-						a.canSpawn = false;
+					if(generator.canSpawn)
+						generator.canSpawn = false;
 				}
 			}
 		}
