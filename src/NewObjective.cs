@@ -28,10 +28,10 @@ public class NewObjective : MonoBehaviour
         objectiveSound = GetComponent<AudioSource>();
     }
 
-    public static void ShowNewObjective(string objectiveText)
+    public static void ShowNewObjective(string text)
     {
         showObjective = true;
-        newText = objectiveText;
+        newText = text;
     }
 
     // Update is called once per frame
