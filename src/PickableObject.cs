@@ -427,11 +427,11 @@ public class PickableObject : MonoBehaviour
 		PlayerBehaviour.canPlyMove = true;
 	}
 
-	void OnTriggerEnter2D(Collider2D col)
+	void OnTriggerEnter2D(Collider2D other)
 	{
 		// Entering while on a ledge caches nothing, so a pickup cannot start from a ledge.
-		if (col.tag == "Player" && !LedgeChecker.grabbedLedge) {
-			ply = col.gameObject;
+		if (other.tag == "Player" && !LedgeChecker.grabbedLedge) {
+			ply = other.gameObject;
 			plyAnim = ply.GetComponent<Animator>();
 			plyRB = ply.GetComponent<Rigidbody2D>();
 			plyTransform = ply.transform;
@@ -443,9 +443,9 @@ public class PickableObject : MonoBehaviour
 		}
 	}
 
-	void OnTriggerExit2D(Collider2D col)
+	void OnTriggerExit2D(Collider2D other)
 	{
-		if (col.tag == "Player") {
+		if (other.tag == "Player") {
 			insideTrigger = false;
 			if (gameObject.tag == "Fluffball") {
 				GetComponent<FluffballBehaviour> ().canPlayDeath = false;
