@@ -40,8 +40,8 @@ public class CrownyBehaviour : MonoBehaviour {
 			CutsceneDialog.SetSubtitles (ChoseDialog ());
 			CutsceneDialog.StartTalking (true);
 			startSpeaking = true;
-			foreach (Transform children in transform) {
-				children.GetComponent<AnimalsShowText> ().showText = false;
+			foreach (Transform child in transform) {
+				child.GetComponent<AnimalsShowText> ().showText = false;
 			}
 			audio.Play ();
 			audio.loop = true;
@@ -147,16 +147,16 @@ public class CrownyBehaviour : MonoBehaviour {
 	}
 	void OnTriggerStay2D(Collider2D col){
 		if (col.gameObject.tag == "Player" && col.gameObject.layer != LayerMask.NameToLayer ("IgnoreCollision") && !startSpeaking) {
-			foreach (Transform children in transform) {
-				children.GetComponent<AnimalsShowText> ().showText = true;
+			foreach (Transform child in transform) {
+				child.GetComponent<AnimalsShowText> ().showText = true;
 			}
 			insideTrigger = true;
 		}
 	}
 	void OnTriggerExit2D(Collider2D col){
 		if (col.gameObject.tag == "Player" && col.gameObject.layer != LayerMask.NameToLayer ("IgnoreCollision")) {
-			foreach (Transform children in transform) {
-				children.GetComponent<AnimalsShowText> ().showText = false;
+			foreach (Transform child in transform) {
+				child.GetComponent<AnimalsShowText> ().showText = false;
 			}
 			// Leaving mid-talk clears the dialogue and resets the flag set by ChoseDialog.
 			if(CutsceneDialog.sentences.Count != 0){
