@@ -11,7 +11,7 @@ using GAF.Objects;
 public class AirBalloonControls : MonoBehaviour {
 
     public float moveSpeed;
-    private Vector3 someVelocity = Vector3.zero;
+    private Vector3 smoothDampVelocity = Vector3.zero;
 
     public GameObject ply;
     private Rigidbody2D rb;

@@ -11,7 +11,7 @@ public class CanvasesController : MonoBehaviour {
 	private static GameObject thisObject;
 	private static Vector3[] baseScales;
 
-	private Vector3 someVelocity = Vector3.zero;
+	private Vector3 smoothDampVelocity = Vector3.zero;
 
 	// Use this for initialization
 	void Start () {

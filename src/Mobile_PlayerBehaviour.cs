@@ -25,7 +25,7 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 	public static GameObject boxBelow;
 	public float moveSpeed;
 	public float sideFacing; //-1 je dolava, 1 je doprava
-	private Vector3 someVelocity = Vector3.zero;
+	private Vector3 smoothDampVelocity = Vector3.zero;
 	private Rigidbody2D plyRB;
 	private Animator anim;
 	private bool turnOffRaycast;
@@ -198,7 +198,7 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 	//fixedupdate -- svacsinou sluzi na fyzikalnu interakciu s telesami v hre.
 	void FixedUpdate() {
 		
-		// Returning here leaves someVelocity as it was, so the smoothing resumes from its old
+		// Returning here leaves smoothDampVelocity as it was, so the smoothing resumes from its old
 		// state when movement comes back.
 		if(!canPlyMove) {
 			return;
@@ -210,11 +210,11 @@ public class Mobile_PlayerBehaviour : MonoBehaviour {
 				// the target x is horizontalInput * moveSpeed * Time.deltaTime, so moveSpeed is
 				// scaled by the step time (e.g. 1 * 200 * 0.02 = 4 units/s) while the vertical
 				// velocity passes through unchanged.
-				plyRB.velocity = Vector3.SmoothDamp(plyRB.velocity, new Vector3(horizontalInput * moveSpeed * Time.deltaTime, plyRB.velocity.y), ref someVelocity, Time.deltaTime * 2.5f);
+				plyRB.velocity = Vector3.SmoothDamp(plyRB.velocity, new Vector3(horizontalInput * moveSpeed * Time.deltaTime, plyRB.velocity.y), ref smoothDampVelocity, Time.deltaTime * 2.5f);
 			} else {
 				// While canMoveLeft is false the target x is kept at 0 or above, so any left
 				// input stops the player.
-				plyRB.velocity = Vector3.SmoothDamp(plyRB.velocity, new Vector3(Mathf.Max(horizontalInput * moveSpeed * Time.deltaTime, 0f), plyRB.velocity.y), ref someVelocity, Time.deltaTime * 2.5f);
+				plyRB.velocity = Vector3.SmoothDamp(plyRB.velocity, new Vector3(Mathf.Max(horizontalInput * moveSpeed * Time.deltaTime, 0f), plyRB.velocity.y), ref smoothDampVelocity, Time.deltaTime * 2.5f);
 			}
 		}
 	}

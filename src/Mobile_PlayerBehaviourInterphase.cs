@@ -19,7 +19,7 @@ public class Mobile_PlayerBehaviourInterphase : MonoBehaviour
     bool gliding;
     BoxCollider2D bxCol;
     public static bool getUp;
-    Vector3 someVelocity = Vector3.zero;
+    Vector3 smoothDampVelocity = Vector3.zero;
     public static bool canJump;
     AudioSource audio;
     /// <summary>
@@ -77,7 +77,7 @@ public class Mobile_PlayerBehaviourInterphase : MonoBehaviour
         {
             // Input is scaled by Time.deltaTime, so moveSpeed must be large; for example moveSpeed
             // 300 at a 0.02 s step gives a target of 6 units per second.
-            plyRB.velocity = Vector3.SmoothDamp (plyRB.velocity, new Vector3 (horizontalInput * moveSpeed * Time.deltaTime, plyRB.velocity.y), ref someVelocity, Time.deltaTime * 2.5f);
+            plyRB.velocity = Vector3.SmoothDamp (plyRB.velocity, new Vector3 (horizontalInput * moveSpeed * Time.deltaTime, plyRB.velocity.y), ref smoothDampVelocity, Time.deltaTime * 2.5f);
         }
     }
 

@@ -29,7 +29,7 @@ public class PlayerBehaviour : MonoBehaviour {
 
 	private Rigidbody2D plyRB;
 
-	private Vector3 someVelocity = Vector3.zero;
+	private Vector3 smoothDampVelocity = Vector3.zero;
 
 	private Animator anim;
 		private int fallingStateAnim = Animator.StringToHash("ToDownJump000");
@@ -245,11 +245,11 @@ public class PlayerBehaviour : MonoBehaviour {
 				// Time.deltaTime is a per-step target. With moveSpeed 300 at a 0.02 s step, full
 				// input targets 6 units/s. Vertical velocity is passed through unchanged so
 				// gravity and jumps are not damped.
-				plyRB.velocity = Vector3.SmoothDamp (plyRB.velocity,new Vector3 (horizontalInput * moveSpeed * Time.deltaTime, plyRB.velocity.y) , ref someVelocity, Time.deltaTime * 2.5f);
+				plyRB.velocity = Vector3.SmoothDamp (plyRB.velocity,new Vector3 (horizontalInput * moveSpeed * Time.deltaTime, plyRB.velocity.y) , ref smoothDampVelocity, Time.deltaTime * 2.5f);
 			} else {
 				// While leftward movement is blocked, any left input gives a target of 0, so the
 				// hero can only go right.
-				plyRB.velocity = Vector3.SmoothDamp (plyRB.velocity,new Vector3 (Mathf.Max(horizontalInput * moveSpeed * Time.deltaTime, 0f), plyRB.velocity.y) , ref someVelocity, Time.deltaTime * 2.5f);
+				plyRB.velocity = Vector3.SmoothDamp (plyRB.velocity,new Vector3 (Mathf.Max(horizontalInput * moveSpeed * Time.deltaTime, 0f), plyRB.velocity.y) , ref smoothDampVelocity, Time.deltaTime * 2.5f);
 			}
 		}
 	}

@@ -24,7 +24,7 @@ public class PlayerBehaviourInterphaseI : MonoBehaviour
 
 	private BoxCollider2D bxCol;
 
-    private Vector3 someVelocity =  Vector3.zero;
+    private Vector3 smoothDampVelocity =  Vector3.zero;
 
 	public static bool getUp;
 
@@ -111,7 +111,7 @@ public class PlayerBehaviourInterphaseI : MonoBehaviour
 
         // Input is scaled by Time.deltaTime, so moveSpeed must be large; with input 1, moveSpeed
         // 500 and a 0.02 step the target is 10 units per second.
-        plyRB.velocity = Vector3.SmoothDamp(plyRB.velocity, new Vector3(horizontalInput * moveSpeed * Time.deltaTime, plyRB.velocity.y), ref someVelocity, Time.deltaTime * 2.5f);
+        plyRB.velocity = Vector3.SmoothDamp(plyRB.velocity, new Vector3(horizontalInput * moveSpeed * Time.deltaTime, plyRB.velocity.y), ref smoothDampVelocity, Time.deltaTime * 2.5f);
 	}
 
     // For mobile input

@@ -28,7 +28,7 @@ public class SetEnding : MonoBehaviour
 
     bool ended, once;
 
-    Vector3 someVelocity = Vector3.zero;
+    Vector3 smoothDampVelocity = Vector3.zero;
 
     public SpriteRenderer blackGradient;
 
