@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public class ButtonControls : MonoBehaviour {
 
-	private RectTransform image; 
+	private RectTransform rect; 
 	public bool pauseMenuControls;
 	public bool exit;
 	public bool newGame;
@@ -43,7 +43,7 @@ public class ButtonControls : MonoBehaviour {
 		Vector2 mousePos = Input.mousePosition;
 
 		Vector3[] corners = new Vector3[4];
-		image.GetWorldCorners (corners);
+		rect.GetWorldCorners (corners);
 		
 		if (mousePos.x >= corners[0].x && mousePos.x < corners[2].x &&
 		    mousePos.y >= corners[0].y && mousePos.y < corners[2].y) {
@@ -72,7 +72,7 @@ public class ButtonControls : MonoBehaviour {
 		img = this.GetComponent<Image> ();
 		// Hover colour; isMouseOver compares against this same value to skip redundant tweens.
 		color = new Color32 (107, 125, 214, 255);
-		image = this.GetComponent<RectTransform> ();
+		rect = this.GetComponent<RectTransform> ();
 		if(continueGame)
 		{
 			// With no "poceo" key there is no game to continue, so the button is hidden and its

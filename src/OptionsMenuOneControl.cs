@@ -12,7 +12,7 @@ public class OptionsMenuOneControl : MonoBehaviour {
 	public delegate void PressedAcceptEventHandler();
 
 	public bool selected;
-	RectTransform image;
+	RectTransform rect;
 	OptionsMainController omc;
 	bool once;
 	public int index;
@@ -21,7 +21,7 @@ public class OptionsMenuOneControl : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		image = GetComponent<RectTransform>();
+		rect = GetComponent<RectTransform>();
 		omc = GetComponentInParent<OptionsMainController>();
 	}
 
@@ -30,7 +30,7 @@ public class OptionsMenuOneControl : MonoBehaviour {
 		
 		Vector2 mousePos = Input.mousePosition;
 		Vector3[] corners = new Vector3[4];
-		image.GetWorldCorners( corners );
+		rect.GetWorldCorners( corners );
 
 		// Corners 0 and 2 are bottom-left and top-right; the right and top edges are excluded.
 		if(mousePos.x>=corners[0].x && mousePos.x<corners[2].x && mousePos.y>=corners[0].y && mousePos.y<corners[2].y)
