@@ -32,8 +32,8 @@ public class WormBehavior : MonoBehaviour {
 			CutsceneDialog.SetSubtitles (ChoseDialog ());
 			CutsceneDialog.StartTalking (true);
 			startSpeaking = true;
-			foreach (Transform children in transform) {
-				children.GetComponent<AnimalsShowText> ().showText = false;
+			foreach (Transform child in transform) {
+				child.GetComponent<AnimalsShowText> ().showText = false;
 			}
 			audio.Play ();
 			StartCoroutine (AudioAutoFade.FadeAudio (0.2f, "in", audio));
@@ -94,16 +94,16 @@ public class WormBehavior : MonoBehaviour {
 	}
 	void OnTriggerStay2D(Collider2D col){
 		if (col.gameObject.tag == "Player" && col.gameObject.layer != LayerMask.NameToLayer ("IgnoreCollision") && !startSpeaking) {
-			foreach (Transform children in transform) {
-				children.GetComponent<AnimalsShowText> ().showText = true;
+			foreach (Transform child in transform) {
+				child.GetComponent<AnimalsShowText> ().showText = true;
 			}
 			insideTrigger = true;
 		}
 	}
 	void OnTriggerExit2D(Collider2D col){
 		if (col.gameObject.tag == "Player" && col.gameObject.layer != LayerMask.NameToLayer ("IgnoreCollision")) {
-			foreach (Transform children in transform) {
-				children.GetComponent<AnimalsShowText> ().showText = false;
+			foreach (Transform child in transform) {
+				child.GetComponent<AnimalsShowText> ().showText = false;
 			}
 			// Cancels a conversation in progress when the player leaves.
 			if (CutsceneDialog.sentences.Count != 0) {
