@@ -68,7 +68,6 @@ public class AutoFade : MonoBehaviour
         fade.fadeOutTime = fadeOutTime;
         fade.sceneIndex = sceneIndex;
         fade.sceneName = sceneName;
-        // The tint is written to the object held in overlay.
         overlay.GetComponent<SpriteRenderer>().color = new Color(color.r, color.g, color.b, fade.alpha);
         shouldFadeIn = false;
         shouldFadeOut = true;
