@@ -41,7 +41,7 @@ public class BigAssFlowerBehavior : MonoBehaviour {
     }
 
     /// <summary>
-    /// Re-schedules itself every 0.15 s until createButterflies goes false, so about 6 s of
+    /// Re-schedules itself every 0.15 s until createButterflies goes false, so about 4.5 s of
     /// spawning gives roughly 30 butterfly prefabs.
     /// </summary>
     IEnumerator InstantiateButterflies() {

@@ -276,7 +276,7 @@ public class Mobile_PlayerBehaviourInterphase : MonoBehaviour
     {
         anim.SetBool ("jumping", true);
         // Vertical impulse is multiplied by mass, so the velocity change is howMuch whatever the
-        // mass; a fifth of 1/100 of the current horizontal speed is carried as well.
+        // mass; a twentieth of the current horizontal speed is carried as well.
         Vector2 jumpVelocity = new Vector2 (plyRB.velocity.x / 20f, howMuch * plyRB.mass);
         plyRB.AddForce (jumpVelocity, ForceMode2D.Impulse);
     }
