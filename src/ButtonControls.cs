@@ -169,7 +169,7 @@ public class ButtonControls : MonoBehaviour {
 			optionsMenu.SetActive(true);
 		}
 
-		// The first click starts a one-second timer; clicks are counted until it ends.
+		// The first click starts a timer that ticks once a second; clicks are counted until it ends.
 		if(selneraCheatZaOtkljucavanje)
 		{
 			if(cheatTimesPressed == 0)

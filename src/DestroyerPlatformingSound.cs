@@ -19,7 +19,7 @@ public class DestroyerPlatformingSound : MonoBehaviour
         bd = buttonDoor.GetComponent<ButtonDoor>();
         // The 0.3 inset at each end keeps the sound silent while the door rests at either stop.
         startX = buttonDoor.transform.position.x + 0.3f;
-        // With startX = 10 and offset.x = 5, endX = 10.3 + 5 - 0.6 = 14.7, so the sound plays for x
+        // With the door at x = 10 and offset.x = 5, endX = 10.3 + 5 - 0.6 = 14.7, so the sound plays for x
         // in 10.3..14.7.
         endX = startX + bd.offset.x - 0.6f;
     }
